@@ -1,0 +1,14 @@
+using Assets.Props.Player;
+using UnityEngine;
+
+public class ArachnophobeMark : Mark
+{
+	public override bool Obtained()
+	{
+		int totalSpiderMama = Stats.Instance.GetKillCount(Enemy.EnemiesTypes.SpiderMama);
+		int spiderMamaPerfectBind = Stats.Instance.GetSpiderMamaPerfectCount();
+
+		// Needs more than 3 kills and at least half of them perfect; 4 kills need 2 perfect.
+		return 2 * spiderMamaPerfectBind >= totalSpiderMama && totalSpiderMama > 3;
+	}
+}

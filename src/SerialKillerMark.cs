@@ -1,0 +1,12 @@
+using Assets.Props.Player;
+using UnityEngine;
+
+public class SerialKillerMark : Mark
+{
+	public override bool Obtained()
+	{
+		int inGameBonusMs = Stats.Instance.GetInGameBonusCount("MASSACRE");
+		// Needs at least three MASSACRE bonuses.
+		return inGameBonusMs >= 3;
+	}
+}

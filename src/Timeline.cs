@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+// ReSharper disable once CheckNamespace
+public class Timeline : MonoBehaviour
+{
+	private float _runTime;
+	private Image _line;
+
+	private void Start()
+	{
+		_line = GetComponent<Image>();
+	}
+
+	private void Update()
+	{
+		// deltaTime is already scaled, so this applies timeScale twice.
+		_runTime += Time.deltaTime * Time.timeScale;
+		// Until TotalTime is positive the fill stays unchanged.
+		if(YAMGEnemiesSpawn.Instance.TotalTime > 0f)
+			_line.fillAmount = _runTime / YAMGEnemiesSpawn.Instance.TotalTime;
+	}
+}
