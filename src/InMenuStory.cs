@@ -83,7 +83,7 @@ public class InMenuStory : Story
 		foreach (JSONValue levelObj in orderedLevelsForWall)
 		{
 			var completion = LevelCompletion(levelObj.Obj);
-			nbDone += (completion != LevelSelector.Completion.NO) ? 1 : 0;
+			nbDone += (completion != LevelSelector.Completion.INCOMPLETE) ? 1 : 0;
 		}
 
 		// A wall counts as new when none of its levels has any completion.

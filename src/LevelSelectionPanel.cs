@@ -99,7 +99,7 @@ public class LevelSelectionPanel : MonoBehaviour {
 		
         
         var toggleNavigation = toggle.navigation;
-        toggleNavigation.mode = Navigation.Mode.Explicit;
+        toggleNavigation.mode = UnityEngine.UI.Navigation.Mode.Explicit;
         toggle.navigation = toggleNavigation;
 
 		_sortedLevelToggles.Add(toggle);

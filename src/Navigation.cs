@@ -91,10 +91,10 @@ public class Navigation : MonoBehaviour
         }
         PlayerPrefs.Save();
         // When going to the menu, an unseen narration scene is loaded in its place and marked as
-        // done at once. In this way it plays only once, and never in the LightTelnero2016
+        // done at once. In this way it plays only once, and never in the LightAubonne2016
         // version.
         if (Story.Instance != null && levelName == N_Menu && Story.NarrationScene != string.Empty && Story.Instance.HasSeenNarration(Story.NarrationScene) == false
-            && Assets.Props.Init.GameMode.Version != Assets.Props.Init.GameMode.Versions.LightTelnero2016)
+            && Assets.Props.Init.GameMode.Version != Assets.Props.Init.GameMode.Versions.LightAubonne2016)
         {
             levelName = Story.NarrationScene;
             Story.Instance.SetNarrationDone(Story.NarrationScene);

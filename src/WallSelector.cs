@@ -26,7 +26,7 @@ public class WallSelector : MonoBehaviour
         get
         {
             return PlayerPrefs.GetString("SelectedWall",
-                                         GameMode.Version == GameMode.Versions.LightTelnero2016 ? "MAIN GATE" : "MAIN WALL");
+                                         GameMode.Version == GameMode.Versions.LightAubonne2016 ? "MAIN GATE" : "MAIN WALL");
         }
         set { PlayerPrefs.SetString("SelectedWall", value); }
     }

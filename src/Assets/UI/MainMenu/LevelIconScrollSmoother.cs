@@ -27,7 +27,7 @@ namespace Assets.UI.MainMenu {
 		}
 
 		void Update() {
-			if(GameMode.Target == GameMode.TargetGroups.PCConsole && Input.GetMouseButton(0)) {
+			if(GameMode.Target == GameMode.TargetGroups.PCConsole && UnityEngine.Input.GetMouseButton(0)) {
 				_autoMoving = false;
 			}
 

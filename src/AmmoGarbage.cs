@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class AmmoGarbage : AGarbage
+{
+    public int NbAmmo;
+    public int NbMetalFragment;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BigGunGarbage : AGarbage
+{
+    public int NbBigGunAmmo;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Smoke : MonoBehaviour
+{
+    public void Pop()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SpecialAbilityGarbage : AGarbage
+{
+    public int NbSpecialAbilityAmmo;
+}

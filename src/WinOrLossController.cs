@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class WinOrLossController : MonoBehaviour
+{
+    public delegate void GameEndedEvent();
+    public static event GameEndedEvent OnGameEnded;
+}
