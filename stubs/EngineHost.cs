@@ -91,6 +91,12 @@ namespace UnityEngine
         private static void Frame()
         {
             Time.BeginFrame();
+            try { RunFrame(); }
+            finally { Time.inFrame = false; }
+        }
+
+        private static void RunFrame()
+        {
             if (_sceneToLoad != null) LoadNow();
             WakeAll();
             StartAll();
@@ -360,7 +366,7 @@ namespace UnityEngine
         // What the engine keeps of a field when it copies: the engine's own components keep everything.
         private static bool Serialized(FieldInfo f)
         {
-            if (f.IsInitOnly || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
+            if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
             if (f.DeclaringType.Assembly == Engine) return true;
             return (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && SerializableType(f.FieldType);
         }

@@ -594,6 +594,7 @@ namespace UnityEngine
         internal readonly string methodName;
         private readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
         private float _resumeAt = -1;
+        private int _resumeFrame;
         private bool _waitFixed;
         private Coroutine _waitFor;
         private WWW _www;
@@ -621,7 +622,7 @@ namespace UnityEngine
             if (fixedStep) return false;
             if (_waitFor != null) return _waitFor.done;
             if (_www != null) return _www.isDone;
-            return Time.time >= _resumeAt;
+            return Time.time >= _resumeAt && Time.frameCount >= _resumeFrame;
         }
 
         // Runs the routine up to its next yield.
@@ -631,6 +632,7 @@ namespace UnityEngine
             _waitFor = null;
             _www = null;
             _resumeAt = -1;
+            _resumeFrame = 0;
             _running = true;
             try
             {
@@ -655,7 +657,7 @@ namespace UnityEngine
                     else if (y is WaitForFixedUpdate) _waitFixed = true;
                     else if (y is Coroutine c) _waitFor = c;
                     else if (y is WWW www) _www = www;
-                    else _resumeAt = Time.time + 1e-6f; // null or anything else: the next frame
+                    else _resumeFrame = Time.frameCount + 1; // null or anything else: the next frame
                     return;
                 }
                 if (!done) Stop();
