@@ -1,15 +1,18 @@
 using System;
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Something the loading scene waits for; it calls Ready once done.
+/// Something the loading scene waits for. It is ready one frame after its Start, once every object
+/// of the scene has started, so that GameLoader, which subscribes in its Start, hears it.
 /// </summary>
 public class WaitForMe : MonoBehaviour
 {
     public event Action IAmReady;
 
-    public void Ready()
+    private IEnumerator Start()
     {
+        yield return null;
         if (IAmReady != null)
         {
             IAmReady();
