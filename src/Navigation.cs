@@ -7,7 +7,7 @@ public class Navigation : MonoBehaviour
     public static readonly string N_Game = "game";
     public static readonly string N_Menu = "main_menu";
     public static readonly string N_GunFactory = "openmenu_gunfactory";
-    public static readonly string N_Tutorial = "level0";
+    public static readonly string N_Tutorial = "chapter0";
     public static readonly string N_Weapons = "openmenu_weapons";
     public GameObject LoadingUI;
     public static Navigation Instance { get; private set; }

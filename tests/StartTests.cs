@@ -14,17 +14,63 @@ public class StartTests : GameTest
         for (int run = 1; run <= 2; run++)
         {
             Host.RegisterScene(Scenes.Tutorial, () => { });
-            Host.RegisterScene(Navigation.N_Menu, () => { });
+            Host.RegisterScene(global::Navigation.N_Menu, () => { });
             Host.Build(Scenes.BuildLoading);
             Assert.Equal(run == 2, GameMode.IsDebugMode);
             Assert.True(Host.RunUntil(() => Host.CurrentScene != "", 10));
-            Assert.Equal(run == 1 ? Scenes.Tutorial : Navigation.N_Menu, Host.CurrentScene);
+            Assert.Equal(run == 1 ? Scenes.Tutorial : global::Navigation.N_Menu, Host.CurrentScene);
             Assert.Empty(Host.Errors);
             PlayerPrefs.SetInt("TUTO_FIRST_TIME", 1); // what the tutorial's last step saves
             PlayerPrefs.Save();
             File.WriteAllText(GameMode.CheatFile(), "");
             Restart();
         }
+    }
+
+    // Job 2: menu, game, gun factory, weapons, tutorial, quit; the flags read once; stats saved
+    // and reset on the game scene.
+    [Fact]
+    public void Navigation()
+    {
+        foreach (string scene in new[] { Scenes.Tutorial, global::Navigation.N_Menu, global::Navigation.N_Game })
+            Host.RegisterScene(scene, () =>
+            {
+                new GameObject("Links").AddComponent<NavigationLink>();
+                var narration = new GameObject("Narration");
+                narration.AddComponent<Image>();
+                narration.AddComponent<NextImage>().NextSprites = new[] { new Sprite("page 2") };
+            });
+        Host.Build(Scenes.BuildLoading);
+        Assert.True(Host.RunUntil(() => Host.CurrentScene == Scenes.Tutorial, 10));
+        NavigationLink Link() => Object.FindObjectOfType<NavigationLink>();
+        void Go(System.Action load, string scene) { load(); Host.Step(); Assert.Equal(scene, Host.CurrentScene); }
+
+        Go(Link().LoadGunFactory, global::Navigation.N_Menu);
+        Assert.True(global::Navigation.LoadGunFactoryOnMenuLoad);
+        Assert.False(global::Navigation.LoadGunFactoryOnMenuLoad); // read once
+        Go(global::Navigation.Instance.LoadWeapons, global::Navigation.N_Menu);
+        Go(global::Navigation.Instance.LoadTutorial, Scenes.Tutorial);
+        Assert.True(global::Navigation.LoadWeaponsOnMenuLoad);
+        Assert.False(global::Navigation.LoadWeaponsOnMenuLoad);
+
+        global::Navigation.LoadWeaponsOnMenuLoad = true;
+        var narration = Object.FindObjectOfType<NextImage>();
+        narration.Next();
+        Assert.Equal("page 2", narration.GetComponent<Image>().sprite.name);
+        Go(narration.Next, global::Navigation.N_Menu); // after the last image: the screen asked for
+        Assert.False(global::Navigation.LoadGunFactoryOnMenuLoad);
+        Assert.True(global::Navigation.LoadWeaponsOnMenuLoad);
+
+        global::Navigation.LoadGunFactoryOnMenuLoad = true;
+        Time.timeScale = 0;
+        Go(Link().LoadMenu, global::Navigation.N_Menu);
+        Assert.False(global::Navigation.LoadGunFactoryOnMenuLoad);
+        Assert.Equal(1, Time.timeScale);
+
+        Go(Link().LoadGame, global::Navigation.N_Game);
+        global::Navigation.Instance.Quit();
+        Assert.True(Host.QuitRequested);
+        Assert.Empty(Host.Errors);
     }
 
     // Job 17: a chain steps in and out on its conditions, skips a done step, runs its work steps.
