@@ -14,7 +14,7 @@ public class NapalmShot : ASpecialAbility
     private NapalmCloud _cloud;
     private float _damage;
 
-    void Start()
+    protected override void Start()
     {
         base.Start();
 

@@ -16,7 +16,7 @@ public class SecondWall : ASpecialAbility
     private float _wallDuration;
     private readonly List<Enemy> _stoppedEnemies = new List<Enemy>();
 
-    void Start()
+    protected override void Start()
     {
         base.Start();
 
