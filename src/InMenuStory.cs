@@ -150,8 +150,7 @@ public class InMenuStory : Story
 	
 	private void BuyItem(JSONObject obj, double price)
 	{
-		// The price is added, so callers pass it negative to spend.
-		MetalAvailable += price;
+		MetalAvailable -= price;
 	    bool unlocked = IsUnlocked(obj);
 	    if (!unlocked)
 	    {

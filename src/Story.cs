@@ -100,8 +100,8 @@ public class Story : MonoBehaviour
     public void SetNarrationDone(string narrationScene)
     {
         PlayerPrefs.SetInt("Narration." + narrationScene, 1);
+        PlayerPrefs.Save();
         DisableNarration();
-        Save();
     }
     #endregion
 

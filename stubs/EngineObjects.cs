@@ -414,13 +414,14 @@ namespace UnityEngine
 
     public static class RectTransformUtility
     {
-        // The rectangle that the children of trans cover, in trans's own space.
+        // The rectangle that trans and its children cover, in trans's own space.
         public static Rect CalculateRelativeRectTransformBounds(Transform trans)
         {
-            var rects = trans.children.OfType<RectTransform>().ToList();
+            var rects = trans.children.OfType<RectTransform>().Select(r => new Rect(r.offsetMin.x, r.offsetMin.y, r.sizeDelta.x, r.sizeDelta.y)).ToList();
+            if (trans is RectTransform own) rects.Add(own.rect);
             if (rects.Count == 0) return new Rect();
-            float xMin = rects.Min(r => r.offsetMin.x), yMin = rects.Min(r => r.offsetMin.y);
-            float xMax = rects.Max(r => r.offsetMax.x), yMax = rects.Max(r => r.offsetMax.y);
+            float xMin = rects.Min(r => r.xMin), yMin = rects.Min(r => r.yMin);
+            float xMax = rects.Max(r => r.xMax), yMax = rects.Max(r => r.yMax);
             return new Rect(xMin, yMin, xMax - xMin, yMax - yMin);
         }
     }

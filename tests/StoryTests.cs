@@ -1,0 +1,527 @@
+using System;
+using System.Linq;
+using Assets.Props.IAP;
+using Assets.Props.Init;
+using Assets.UI.MainMenu;
+using Boomlagoon.JSON;
+using Sdkbox;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The story (issue 3) and the menu jobs of issue 11: progression, main menu, gun factory, weapons, shop.
+public class StoryTests : GameTest
+{
+    private JSONObject _loaded;
+
+    private void Loaded(JSONObject story) { _loaded = story; }
+
+    public override void Dispose()
+    {
+        Story.OnStoryLoaded -= Loaded;
+        // Ends the scene with its messages, so the listeners of the static story event go with it.
+        foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>()) UnityEngine.Object.Destroy(go);
+        Host.Step();
+        base.Dispose();
+    }
+
+    private static T Ui<T>(string name, Transform parent = null) where T : Component
+    {
+        var go = new GameObject(name, typeof(RectTransform));
+        if (parent != null) go.transform.SetParent(parent, false);
+        return go.GetComponent<T>() ?? go.AddComponent<T>();
+    }
+
+    private static Animator NewAnimator(string name) { return new GameObject(name).AddComponent<Animator>(); }
+
+    // The menu scene's story, with the walls a test gives it.
+    private static InMenuStory MenuStory(params WallSelector[] walls)
+    {
+        var story = new GameObject("Story").AddComponent<InMenuStory>();
+        story.Dots = walls;
+        story.LevelToggles = new GameObject("LevelToggles").AddComponent<ToggleGroup>();
+        story.WallToggles = new GameObject("WallToggles").AddComponent<ToggleGroup>();
+        story.LevelPanelAnimator = NewAnimator("LevelPanel");
+        story.DefendButtonAnimator = NewAnimator("DefendButton");
+        return story;
+    }
+
+    private static InMenuStory LoadMenuStory()
+    {
+        InMenuStory story = null;
+        Host.Build(() => story = MenuStory());
+        Host.Step();
+        return story;
+    }
+
+    [Fact]
+    public void StoryLoadsItsShippedDefinition()
+    {
+        Story.OnStoryLoaded += Loaded;
+        InMenuStory story = LoadMenuStory();
+
+        Assert.True(story.StoryLoaded);
+        Assert.Same(story, Story.Instance);
+        Assert.Equal(story.Levels.Length, _loaded["Levels"].Array.Length);
+        foreach (string item in new[] { "RECYCLER", "AMMO CAPACITY", "MAIN CANNON", "TECH CREW", "VACUUMER", "RATE OF FIRE" })
+            Assert.Equal(story.Upgrades[item].Obj["prices"].Array.Length, story.Upgrades[item].Obj["values"].Array.Length);
+        foreach (string bullet in Enum.GetNames(typeof(SpecialBulletDrop.Types)).Skip(1))
+            Assert.Equal(story.Upgrades[bullet].Obj["prices"].Array.Length, story.Upgrades[bullet].Obj["chance"].Array.Length);
+        // The weapons find their entry by their enum name, and the cheats' levels (2 and 3) exist.
+        foreach (string gun in Enum.GetNames(typeof(ABigGun.BigGunType)).Skip(1))
+            Assert.Equal(3, story.FindItemNamed(gun)["maxRounds"].Array.Length);
+        foreach (string ability in Enum.GetNames(typeof(ASpecialAbility.SpecialAbilities)).Skip(1))
+            Assert.Equal(4, story.FindItemNamed(ability)["power"].Array.Length);
+        Assert.Null(story.FindItemNamed("NOTHING"));
+
+        // Every level ships its waves, naming the spawners of src/.
+        string[] spawners = { "Moskito", "Moskitor", "GreenCell", "JellyFish", "LittleGirl", "Narval", "Rhino", "SpiderMama", "Toktok", "Twin" };
+        foreach (JSONValue level in story.Levels)
+        {
+            JSONArray waves = JSONArray.Parse(Default.getJSONLevel(level.Obj["levelfile"].Str));
+            Assert.All(waves, w => Assert.Contains(w.Obj["enemy"].Str.Split('.')[0], spawners));
+        }
+        Assert.Single(story.Levels, l => l.Obj.ContainsKey("boss") && l.Obj["boss"].Boolean);
+        Assert.Equal(string.Empty, Default.getJSONLevel("no_such_level"));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void PurchaseSpendsMetalRaisesTheLevelAndSurvivesARestart()
+    {
+        InMenuStory story = LoadMenuStory();
+        story.MetalAvailable = 300;
+        string bought = null;
+        story.OnItemBought += name => bought = name;
+
+        Assert.Equal(100, story.FindPriceForItem("RECYCLER"));
+        Assert.True(story.Buy("RECYCLER", 100));
+        Assert.Equal("RECYCLER", bought);
+        Assert.Equal(250, story.FindPriceForItem("RECYCLER"));
+
+        // Too little metal, or an unknown item, buy nothing.
+        Assert.False(story.Buy("RECYCLER", 250));
+        Assert.False(story.Buy("GOLDEN CANNON", 10));
+
+        Restart();
+        story = LoadMenuStory();
+        Assert.Equal(200, story.MetalAvailable);
+        Assert.Equal(1, story.ProgressForItem(story.FindItemNamed("RECYCLER")).Number);
+        Assert.True(story.IsUnlocked(story.FindItemNamed("RECYCLER")));
+        Assert.False(story.IsUnlocked(story.FindItemNamed("LASER")));
+        Assert.True(story.CanBuyAnyUpgrade());
+        story.MetalAvailable = 99;
+        Assert.False(story.CanBuyAnything());
+    }
+
+    [Fact]
+    public void StoryAndProgressionSavedBetweenRuns()
+    {
+        InMenuStory story = LoadMenuStory();
+        story.UnlockAllGuns();
+        story.UnlockMaxUpgrades();
+        LevelSelector.SelectedLevel = "main_wall_2";
+        story.CheatCurrentLevelCompletion(LevelSelector.Completion.SILVER);
+
+        Restart();
+        story = LoadMenuStory();
+        Assert.Equal(2, story.ProgressForItem(story.FindItemNamed("TESLA_GUN")).Number);
+        Assert.True(story.IsMaxLevel("AcidBullet"));
+        Assert.Null(story.FindPriceForItem("RATE OF FIRE"));
+        Assert.Equal(LevelSelector.Completion.SILVER, story.LevelCompletion(story.FindLevel("main_wall_2")));
+        Assert.False(story.HasCompletedAllLevels());
+
+        story.UnlockAllLevels();
+        story.UnlockAllUpgrades(-1); // one below the top: 5 prices give 3
+        Restart();
+        story = LoadMenuStory();
+        Assert.True(story.HasAllGold());
+        Assert.Equal(3, story.ProgressForItem(story.FindItemNamed("VACUUMER")).Number);
+
+        story.LockAllUpgrades();
+        Assert.Null(story.ProgressForItem(story.FindItemNamed("VACUUMER")));
+        story.LockAll();
+        Restart();
+        story = LoadMenuStory();
+        Assert.Equal(LevelSelector.Completion.INCOMPLETE, story.LevelCompletion(story.FindLevel("main_wall_1")));
+        Assert.False(story.IsUnlocked(story.FindItemNamed("TESLA_GUN")));
+    }
+
+    [Fact]
+    public void LevelCompletedKeepsTheBetterMedalThenTheNextLevelAndTheNarrationOnce()
+    {
+        InGameStory story = null;
+        Navigation navigation = null;
+        Host.Build(() =>
+        {
+            new GameObject("Stats").AddComponent<Stats>();
+            navigation = new GameObject("Navigation").AddComponent<Navigation>();
+            story = new GameObject("Story").AddComponent<InGameStory>();
+            story.enabled = false; // its Start equips the ship, which is not part of this test
+        });
+        Host.RegisterScene(Navigation.N_Menu, () => { });
+        Host.RegisterScene("narration_1", () => { });
+        story.SendMessage("ReadStoryFile");
+
+        LevelSelector.SelectedLevel = "main_wall_3";
+        SetFinalBaseHealth(60);
+        Assert.Equal(LevelSelector.Completion.SILVER, Story.MedalForLevel());
+        story.CurrentLevelCompleted();
+        SetFinalBaseHealth(20);
+        story.CurrentLevelCompleted();
+        Assert.Equal(LevelSelector.Completion.SILVER, story.LevelCompletion(story.FindLevel("main_wall_3")));
+        SetFinalBaseHealth(95);
+        story.CurrentLevelCompleted();
+        Assert.Equal(LevelSelector.Completion.GOLD, story.LevelCompletion(story.FindLevel("main_wall_3")));
+        Assert.Equal("main_wall_4", story.FindNextLevel()["levelfile"].Str);
+        Assert.False(story.IsBossLevel("main_wall_3"));
+
+        // The boss level's narration plays on the way back to the menu, once.
+        Assert.False(story.IsLevelUnlocked(story.FindLevel("north_wall_1")));
+        LevelSelector.SelectedLevel = "main_wall_4";
+        story.CurrentLevelCompleted();
+        Assert.True(story.IsLevelUnlocked(story.FindLevel("north_wall_1")));
+        navigation.LoadMenu();
+        Host.Step();
+        Assert.Equal("narration_1", Host.CurrentScene);
+
+        Restart();
+        Host.Build(() =>
+        {
+            new GameObject("Stats").AddComponent<Stats>();
+            navigation = new GameObject("Navigation").AddComponent<Navigation>();
+            story = new GameObject("Story").AddComponent<InGameStory>();
+            story.enabled = false;
+        });
+        Host.RegisterScene(Navigation.N_Menu, () => { });
+        story.SendMessage("ReadStoryFile");
+        story.CurrentLevelCompleted();
+        navigation.LoadMenu();
+        Host.Step();
+        Assert.Equal(Navigation.N_Menu, Host.CurrentScene);
+        Assert.Empty(Host.Errors);
+    }
+
+    private static void SetFinalBaseHealth(float health)
+    {
+        typeof(MainBase).GetProperty("FinalBaseHealth").SetValue(null, health);
+    }
+
+    // A wall dot with its level panel, as the menu scene holds them.
+    private static WallSelector Wall(string name, Transform levels, MedalPack medals, GameObject icon, GameObject bossIcon)
+    {
+        var wall = new GameObject(name).AddComponent<WallSelector>();
+        wall.NewWallArrow = new GameObject("NewWall");
+        wall.LevelBackground = new Texture2D(name + " background");
+        wall.LeToggle = wall.gameObject.AddComponent<Toggle>();
+        wall.LeToggle.onValueChanged.AddListener(on => wall.OnSelectionChanged());
+        wall.CompletionGauge = new GameObject("Gauge").AddComponent<Image>();
+
+        var panel = Ui<LevelSelectionPanel>(name + " levels", levels);
+        ((RectTransform)panel.transform).sizeDelta = new Vector2(400, 300);
+        panel.gameObject.AddComponent<ScrollRect>();
+        panel.gameObject.AddComponent<LevelIconScrollSmoother>();
+        panel.Content = Ui<GridLayoutGroup>("Content", panel.transform).gameObject;
+        ((RectTransform)panel.Content.transform).sizeDelta = new Vector2(400, 100);
+        panel.UITextName = new GameObject("WallName").AddComponent<Text>();
+        panel.NbIconPerLine = 2;
+        panel.IncomingNavigationItems = new Selectable[0];
+        panel.OutcomingNavigationItem = new GameObject("Defend").AddComponent<Button>();
+        panel.LevelIconPrefab = icon;
+        panel.BossIconPrefab = bossIcon;
+        wall.LevelSelectionPanel = panel;
+        return wall;
+    }
+
+    private static GameObject LevelIcon(string name, MedalPack medals)
+    {
+        GameObject icon = GameObject.CreatePrefab(name, typeof(RectTransform), typeof(Toggle));
+        var selector = icon.AddComponent<LevelSelector>();
+        selector.Medal = Ui<Image>("Medal", icon.transform);
+        Ui<Text>("Number", icon.transform);
+        selector.Medals = medals;
+        return icon;
+    }
+
+    [Fact]
+    public void MainMenuShowsWallsLevelMedalsLocksAndTheQuitPrompt()
+    {
+        InMenuStory story = LoadMenuStory();
+        story.Progression.Add("MW1", "GOLD");
+        story.Progression.Add("MW2", "BRONZE");
+        story.Save();
+        Restart();
+        PlayerPrefs.SetString("TargetGroup", "PCConsole"); // what GameMode saves on a PC build
+
+        WallSelector main = null, north = null;
+        MenuSelector menu = null;
+        Host.Build(() =>
+        {
+            var medals = new GameObject("Medals").AddComponent<MedalPack>();
+            medals.GoldMedal = new Sprite("gold");
+            medals.BronzeMedal = new Sprite("bronze");
+            medals.UncompleteMedal = new Sprite("uncomplete");
+            medals.LockedMedal = new Sprite("locked");
+            var levels = new GameObject("Levels").AddComponent<ToggleGroup>();
+            main = Wall("MAIN WALL", levels.transform, medals, LevelIcon("Icon", medals), LevelIcon("BossIcon", medals));
+            north = Wall("NORTH WALL", levels.transform, medals, LevelIcon("Icon", medals), LevelIcon("BossIcon", medals));
+            story = MenuStory(main, north);
+            story.LevelToggles = levels;
+            main.LeToggle.group = north.LeToggle.group = story.WallToggles;
+
+            menu = new GameObject("Menu").AddComponent<MenuSelector>();
+            menu.Navigation = new GameObject("Navigation").AddComponent<Navigation>();
+            new GameObject("Stats").AddComponent<Stats>();
+            menu.GunFactory = Ui<MenuSimplePositioner>("GunFactory");
+            menu.GunFactory.MenuCanvasTransform = (RectTransform)new GameObject("Canvas", typeof(RectTransform)).transform;
+            menu.ConfirmBox = ConfirmBox();
+            menu.ConfirmBox.gameObject.SetActive(false);
+        });
+        Host.Step();
+
+        // The main wall is chosen by default and its panel selects its first incomplete level.
+        Assert.Equal("MAIN WALL", story.ActiveWall);
+        Assert.True(main.LevelSelectionPanel.gameObject.activeSelf);
+        Assert.False(main.NewWallArrow.activeSelf);
+        Assert.Equal(2 / 3f, main.CompletionGauge.fillAmount, 3);
+        LevelSelector[] icons = main.LevelSelectionPanel.Content.GetComponentsInChildren<LevelSelector>();
+        Assert.Equal(new[] { "gold", "bronze", "uncomplete", "uncomplete" }, icons.Select(i => i.Medal.sprite.name));
+        Assert.Equal(new[] { true, true, true, false }, icons.Select(i => i.GetComponent<Toggle>().interactable));
+        Assert.Equal("Level_4_boss", icons[3].name);
+        Assert.Equal("main_wall_3", LevelSelector.SelectedLevel);
+        // The north wall waits for the boss of the main wall.
+        Assert.False(north.gameObject.activeSelf);
+
+        // Two icons a line, two lines: each icon knows its line from the top and the bottom.
+        LevelIconAutoScroll scroll = icons[3].GetComponent<LevelIconAutoScroll>();
+        Assert.Equal(new[] { 0f, 0f, 1f, 1f }, icons.Select(i => i.GetComponent<LevelIconAutoScroll>().LineNumberFromTop));
+        Assert.Equal(2f, scroll.LineNormalizedHeight); // a 200 line over 100 of scrolling
+        scroll.ScrollArea.verticalNormalizedPosition = 1;
+        scroll.OnSelect(null);
+        Assert.Equal(0f, scroll.Smoother.NormalizedTarget);
+
+        // Escape asks before leaving.
+        Input.PressKey(KeyCode.Escape);
+        Host.Step();
+        Assert.True(menu.ConfirmBox.gameObject.activeSelf);
+        Assert.Equal("Leave the battlefield?", menu.ConfirmBox.PromptLabel.text);
+        menu.ConfirmBox.Accept();
+        Assert.True(Host.QuitRequested);
+        Assert.Empty(Host.Errors);
+    }
+
+    private static ConfirmBox ConfirmBox()
+    {
+        var box = new GameObject("ConfirmBox").AddComponent<ConfirmBox>();
+        box.PromptLabel = new GameObject("Prompt").AddComponent<Text>();
+        box.YesButton = new GameObject("Yes");
+        box.NoButton = new GameObject("No");
+        box.CloseButton = new GameObject("Close");
+        return box;
+    }
+
+    [Fact]
+    public void GunFactoryUpgrades()
+    {
+        UpgradesPanel panel = null;
+        UpgradeDot dot = null;
+        Image gauge = null;
+        ItemAvailable mark = null, root = null;
+        DisableHiddenWeapon laser = null;
+        Host.Build(() =>
+        {
+            panel = new GameObject("Upgrades").AddComponent<UpgradesPanel>();
+            panel.DescriptionPanel = new GameObject("Description");
+            panel.Name = new GameObject("Name").AddComponent<Text>();
+            panel.Description = new GameObject("Text").AddComponent<Text>();
+            panel.Icon = new GameObject("Icon").AddComponent<Image>();
+            panel.Level = new GameObject("Level").AddComponent<Text>();
+            panel.Cost = new GameObject("Cost").AddComponent<Text>();
+            panel.MetalIcon = new GameObject("Metal").AddComponent<Image>();
+            panel.BuyButton = new GameObject("Buy").AddComponent<Button>();
+            panel.UpgradeButton = new GameObject("Upgrade").AddComponent<Button>();
+            panel.ConfirmBox = ConfirmBox();
+
+            dot = new GameObject("RECYCLER").AddComponent<UpgradeDot>();
+            dot.FullName = "Recycler";
+            gauge = new GameObject("Gauge", typeof(Image)).AddComponent<CompletionJauge>().GetComponent<Image>();
+            gauge.transform.SetParent(dot.transform);
+
+            mark = new GameObject("Mark").AddComponent<ItemAvailable>();
+            mark.NotificationLevel = ItemAvailable.Level.Item;
+            mark.ItemName = "RECYCLER";
+            mark.NotificationIcon = new GameObject("New");
+            root = new GameObject("Root").AddComponent<ItemAvailable>();
+            root.NotificationIcon = new GameObject("New");
+
+            laser = new GameObject("LASER").AddComponent<DisableHiddenWeapon>();
+            laser.gameObject.AddComponent<Button>();
+            new GameObject("Mask").AddComponent<Image>().transform.SetParent(laser.transform);
+            MenuStory();
+        });
+        Host.Step();
+        InMenuStory story = InMenuStory.Instance;
+        Assert.Equal(0f, gauge.fillAmount);
+        Assert.Equal(Color.black, laser.transform.GetChild(0).GetComponent<Image>().color);
+        Assert.False(laser.GetComponent<Button>().interactable);
+        Host.Step();
+        Assert.False(mark.NotificationIcon.activeSelf);
+
+        story.MetalAvailable = 300;
+        Host.Step();
+        Assert.True(mark.NotificationIcon.activeSelf);
+        Assert.True(root.NotificationIcon.activeSelf);
+        dot.ValueChanged(true);
+        Assert.Equal("LVL 1", panel.Level.text);
+        Assert.Equal("100", panel.Cost.text);
+        Assert.True(panel.BuyButton.gameObject.activeSelf);
+        panel.Buy();
+        panel.ConfirmBox.Accept();
+        Assert.Equal(200, story.MetalAvailable);
+        Assert.Equal("LVL 2", panel.Level.text);
+        Assert.True(panel.UpgradeButton.gameObject.activeSelf);
+        Assert.Equal(0.25f, gauge.fillAmount);
+
+        // Short of metal: a close-only box, nothing spent.
+        panel.Upgrade();
+        Assert.True(panel.ConfirmBox.CloseButton.activeSelf);
+        Assert.Equal(200, story.MetalAvailable);
+        Host.Step();
+        Assert.False(mark.NotificationIcon.activeSelf);
+
+        story.UnlockMaxUpgrades();
+        story.Restart();
+        dot.ValueChanged(true);
+        Assert.Equal("LVL MAX", panel.Level.text);
+        Assert.Equal(1f, gauge.fillAmount);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void WeaponsEquipABigGunOrASpecialAbility()
+    {
+        EquippableWeapon laser = null, blast = null;
+        EquippedWeaponPanel panel = null;
+        ToggleImitator imitator = null;
+        Navigation navigation = null;
+        Host.Build(() =>
+        {
+            laser = Weapon("LASER");
+            blast = Weapon("BLAST");
+            panel = new GameObject("Equip").AddComponent<EquippedWeaponPanel>();
+            panel.Title = new GameObject("Title").AddComponent<Text>();
+            panel.EffectAnimator = NewAnimator("Effect");
+            panel.WeaponIcon = new GameObject("Icon").AddComponent<Image>();
+            panel.EquippedToggleBG = new GameObject("BG", typeof(Image)).AddComponent<MyToggle>();
+            panel.EquippedToggleSA = new GameObject("SA", typeof(Image)).AddComponent<MyToggle>();
+            panel.EquippedButton = new GameObject("Equipped").AddComponent<Button>();
+            panel.EquipButton = new GameObject("EquipIt").AddComponent<Button>();
+            panel.BigGunLineToggle = new GameObject("BigGunLine").AddComponent<Toggle>();
+            imitator = new GameObject("Line", typeof(Toggle)).AddComponent<ToggleImitator>();
+            imitator.OtherToggle = panel.BigGunLineToggle;
+
+            var factory = new GameObject("GunFactory").AddComponent<GunFactoryMenu>();
+            var canvas = (RectTransform)new GameObject("Canvas", typeof(RectTransform)).transform;
+            factory.Positioner = new GameObject("Positioner").AddComponent<MenuMultiPositioner>();
+            factory.Positioner.MenuCanvasTransform = canvas;
+            factory.UpgradesMenu = Ui<MenuPositionedElement>("UpgradesMenu");
+            factory.WeaponsMenu = Ui<MenuPositionedElement>("WeaponsMenu");
+            factory.WeaponsMenu.StartIndex = 1;
+            factory.ShopMenu = Ui<MenuPositionedElement>("ShopMenu");
+            factory.Positioner.MenuElements = new[] { factory.UpgradesMenu, factory.WeaponsMenu, factory.ShopMenu };
+            factory.WeaponsMenuSwap = Ui<MenuSimplePositioner>("Weapons");
+            factory.EquipWeaponMenuSwap = Ui<MenuSimplePositioner>("EquipWeapon");
+            factory.WeaponsMenuSwap.MenuCanvasTransform = factory.EquipWeaponMenuSwap.MenuCanvasTransform = canvas;
+            factory.UpgradesToggle = new GameObject("UpgradesTab").AddComponent<Toggle>();
+            factory.WeaponsToggle = new GameObject("WeaponsTab").AddComponent<Toggle>();
+            factory.ShopToggle = new GameObject("ShopTab").AddComponent<Toggle>();
+            new GameObject("Stats").AddComponent<Stats>();
+            navigation = new GameObject("Navigation").AddComponent<Navigation>();
+        });
+        Host.RegisterScene(Navigation.N_Game, () => { });
+        Host.Step();
+
+        laser.OpenEquipMenu();
+        Assert.True(GunFactoryMenu.Instance.EquipWeaponMenuSwap.IsVisible);
+        Assert.True(panel.EquipButton.gameObject.activeSelf);
+        imitator.OnOtherToggleSelected();
+        Assert.True(imitator.GetComponent<Toggle>().isOn);
+        panel.Equip();
+        blast.OpenEquipMenu();
+        panel.Equip();
+        Host.Step();
+        Assert.True(laser.GetComponentInChildren<MyToggle>().IsOn);
+        Assert.True(blast.GetComponentInChildren<MyToggle>().IsOn);
+        Assert.True(GunFactoryMenu.Instance.WeaponsToggle.isOn);
+
+        // The choice is still there when the next game starts.
+        navigation.LoadGameLevel();
+        Host.Step();
+        Restart();
+        Assert.Equal(ABigGun.BigGunType.LASER, ABigGun.SelectedBigGun);
+        Assert.Equal(ASpecialAbility.SpecialAbilities.BLAST, ASpecialAbility.SelectedSpecialAbility);
+    }
+
+    private static EquippableWeapon Weapon(string name)
+    {
+        var weapon = new GameObject(name).AddComponent<EquippableWeapon>();
+        new GameObject("Icon").AddComponent<Image>().transform.SetParent(weapon.transform);
+        new GameObject("Equipped", typeof(Image)).AddComponent<MyToggle>().transform.SetParent(weapon.transform);
+        return weapon;
+    }
+
+    [Fact]
+    public void ShopSellsMetalAndThePremiumRecyclerThroughTheBillingStandIn()
+    {
+        IAP iap = null;
+        IAPPriceDisplay metalPrice = null, recyclerPrice = null;
+        IAPPurchase purchase = null;
+        Host.Build(() =>
+        {
+            MenuStory();
+            iap = new GameObject("Shop").AddComponent<IAP>();
+            iap.Products.Add(new Product { name = "metal_1000", price = "0,99 €" });
+            iap.Products.Add(new Product { name = "premium_recycler", price = "2,99 €" });
+            iap.gameObject.AddComponent<IAPCallbackHandler>();
+            purchase = iap.gameObject.AddComponent<IAPPurchase>();
+            purchase.IapSdk = iap;
+            purchase.IapName = "metal_1000";
+
+            var metal = new GameObject("Metal").AddComponent<IAPMetalValue>();
+            metal.transform.SetParent(iap.transform);
+            metal.IapName = "metal_1000";
+            metal.NbMetal = 1000;
+            metal.TextAmount = new GameObject("Amount").AddComponent<Text>();
+            metalPrice = metal.gameObject.AddComponent<IAPPriceDisplay>();
+            metalPrice.IapName = "metal_1000";
+            metalPrice.PriceDisplay = new GameObject("Price").AddComponent<Text>();
+
+            var recycler = new GameObject("Recycler", typeof(Button)).AddComponent<IAPPriceDisplay>();
+            recycler.transform.SetParent(iap.transform);
+            recyclerPrice = recycler;
+            recyclerPrice.IapName = "premium_recycler";
+            recyclerPrice.PriceDisplay = new GameObject("Price").AddComponent<Text>();
+            recycler.gameObject.AddComponent<IAPPremiumRecycler>().IapName = "premium_recycler";
+        });
+        Host.Step(2);
+        Assert.Equal("0,99 €", metalPrice.PriceDisplay.text);
+        Assert.Equal("2,99 €", recyclerPrice.PriceDisplay.text);
+
+        // Nothing is given for a purchase the billing service does not report paid.
+        purchase.Purchase();
+        Host.Step();
+        Assert.Equal(0, Story.Instance.MetalAvailable);
+
+        iap.ReportPaidForTest("metal_1000");
+        iap.ReportPaidForTest("premium_recycler");
+        Host.Step();
+        Assert.Equal("Installed", recyclerPrice.PriceDisplay.text);
+        Assert.False(recyclerPrice.GetComponent<Button>().enabled);
+
+        Restart();
+        InMenuStory story = LoadMenuStory();
+        Assert.Equal(1000, story.MetalAvailable);
+        Assert.True(story.HasPremiumRecycler);
+        Assert.Empty(Host.Errors);
+    }
+}
