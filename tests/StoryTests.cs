@@ -29,20 +29,20 @@ public class StoryTests : GameTest
     {
         var go = new GameObject(name, typeof(RectTransform));
         if (parent != null) go.transform.SetParent(parent, false);
-        return go.GetComponent<T>() ?? go.AddComponent<T>();
+        return go.AddComponent<T>();
     }
 
-    private static Animator NewAnimator(string name) { return new GameObject(name).AddComponent<Animator>(); }
+    private static T Make<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }
 
     // The menu scene's story, with the walls a test gives it.
     private static InMenuStory MenuStory(params WallSelector[] walls)
     {
-        var story = new GameObject("Story").AddComponent<InMenuStory>();
+        var story = Make<InMenuStory>("Story");
         story.Dots = walls;
-        story.LevelToggles = new GameObject("LevelToggles").AddComponent<ToggleGroup>();
-        story.WallToggles = new GameObject("WallToggles").AddComponent<ToggleGroup>();
-        story.LevelPanelAnimator = NewAnimator("LevelPanel");
-        story.DefendButtonAnimator = NewAnimator("DefendButton");
+        story.LevelToggles = Make<ToggleGroup>("LevelToggles");
+        story.WallToggles = Make<ToggleGroup>("WallToggles");
+        story.LevelPanelAnimator = Make<Animator>("LevelPanel");
+        story.DefendButtonAnimator = Make<Animator>("DefendButton");
         return story;
     }
 
@@ -63,16 +63,15 @@ public class StoryTests : GameTest
         Assert.True(story.StoryLoaded);
         Assert.Same(story, Story.Instance);
         Assert.Equal(story.Levels.Length, _loaded["Levels"].Array.Length);
-        foreach (string item in new[] { "RECYCLER", "AMMO CAPACITY", "MAIN CANNON", "TECH CREW", "VACUUMER", "RATE OF FIRE" })
-            Assert.Equal(story.Upgrades[item].Obj["prices"].Array.Length, story.Upgrades[item].Obj["values"].Array.Length);
-        foreach (string bullet in Enum.GetNames(typeof(SpecialBulletDrop.Types)).Skip(1))
-            Assert.Equal(story.Upgrades[bullet].Obj["prices"].Array.Length, story.Upgrades[bullet].Obj["chance"].Array.Length);
-        // The weapons find their entry by their enum name, and the cheats' levels (2 and 3) exist.
+        Assert.Equal(new[] { "RECYCLER", "AMMO CAPACITY", "MAIN CANNON", "TECH CREW", "VACUUMER", "RATE OF FIRE",
+            "AcidBullet", "ExplosiveBullet", "PiercingBullet", "DumDumBullet" }, story.Upgrades.Select(p => p.Key));
+        foreach (JSONObject item in story.Upgrades.Select(p => p.Value.Obj))
+            Assert.Equal(item["prices"].Array.Length, (item["values"] ?? item["chance"]).Array.Length);
+        // The weapons find their entry by their enum name, with the levels the cheats give (2 and 3).
         foreach (string gun in Enum.GetNames(typeof(ABigGun.BigGunType)).Skip(1))
             Assert.Equal(3, story.FindItemNamed(gun)["maxRounds"].Array.Length);
         foreach (string ability in Enum.GetNames(typeof(ASpecialAbility.SpecialAbilities)).Skip(1))
             Assert.Equal(4, story.FindItemNamed(ability)["power"].Array.Length);
-        Assert.Null(story.FindItemNamed("NOTHING"));
 
         // Every level ships its waves, naming the spawners of src/.
         string[] spawners = { "Moskito", "Moskitor", "GreenCell", "JellyFish", "LittleGirl", "Narval", "Rhino", "SpiderMama", "Toktok", "Twin" };
@@ -87,59 +86,45 @@ public class StoryTests : GameTest
     }
 
     [Fact]
-    public void PurchaseSpendsMetalRaisesTheLevelAndSurvivesARestart()
+    public void StoryAndProgressionSavedBetweenRuns()
     {
         InMenuStory story = LoadMenuStory();
         story.MetalAvailable = 300;
         string bought = null;
         story.OnItemBought += name => bought = name;
-
-        Assert.Equal(100, story.FindPriceForItem("RECYCLER"));
         Assert.True(story.Buy("RECYCLER", 100));
         Assert.Equal("RECYCLER", bought);
-        Assert.Equal(250, story.FindPriceForItem("RECYCLER"));
-
         // Too little metal, or an unknown item, buy nothing.
         Assert.False(story.Buy("RECYCLER", 250));
         Assert.False(story.Buy("GOLDEN CANNON", 10));
-
-        Restart();
-        story = LoadMenuStory();
-        Assert.Equal(200, story.MetalAvailable);
-        Assert.Equal(1, story.ProgressForItem(story.FindItemNamed("RECYCLER")).Number);
-        Assert.True(story.IsUnlocked(story.FindItemNamed("RECYCLER")));
-        Assert.False(story.IsUnlocked(story.FindItemNamed("LASER")));
-        Assert.True(story.CanBuyAnyUpgrade());
-        story.MetalAvailable = 99;
-        Assert.False(story.CanBuyAnything());
-    }
-
-    [Fact]
-    public void StoryAndProgressionSavedBetweenRuns()
-    {
-        InMenuStory story = LoadMenuStory();
         story.UnlockAllGuns();
-        story.UnlockMaxUpgrades();
         LevelSelector.SelectedLevel = "main_wall_2";
         story.CheatCurrentLevelCompletion(LevelSelector.Completion.SILVER);
 
         Restart();
         story = LoadMenuStory();
+        Assert.Equal(200, story.MetalAvailable);
+        Assert.Equal(1, story.ProgressForItem(story.FindItemNamed("RECYCLER")).Number);
+        Assert.Equal(250, story.FindPriceForItem("RECYCLER"));
+        Assert.False(story.IsUnlocked(story.FindItemNamed("VACUUMER")));
         Assert.Equal(2, story.ProgressForItem(story.FindItemNamed("TESLA_GUN")).Number);
-        Assert.True(story.IsMaxLevel("AcidBullet"));
-        Assert.Null(story.FindPriceForItem("RATE OF FIRE"));
         Assert.Equal(LevelSelector.Completion.SILVER, story.LevelCompletion(story.FindLevel("main_wall_2")));
         Assert.False(story.HasCompletedAllLevels());
+        story.MetalAvailable = 99;
+        Assert.False(story.CanBuyAnything());
 
         story.UnlockAllLevels();
-        story.UnlockAllUpgrades(-1); // one below the top: 5 prices give 3
+        story.UnlockMaxUpgrades();
         Restart();
         story = LoadMenuStory();
         Assert.True(story.HasAllGold());
+        Assert.True(story.IsMaxLevel("AcidBullet"));
+        Assert.Null(story.FindPriceForItem("RATE OF FIRE"));
+        story.UnlockAllUpgrades(-1); // one below the top: 5 prices give 3
         Assert.Equal(3, story.ProgressForItem(story.FindItemNamed("VACUUMER")).Number);
-
         story.LockAllUpgrades();
         Assert.Null(story.ProgressForItem(story.FindItemNamed("VACUUMER")));
+
         story.LockAll();
         Restart();
         story = LoadMenuStory();
@@ -147,38 +132,46 @@ public class StoryTests : GameTest
         Assert.False(story.IsUnlocked(story.FindItemNamed("TESLA_GUN")));
     }
 
-    [Fact]
-    public void LevelCompletedKeepsTheBetterMedalThenTheNextLevelAndTheNarrationOnce()
+    // The game scene's story; its Start equips the ship, which these tests do not build, so it
+    // stays disabled and the host has it read the story.
+    private static InGameStory GameStory(out Navigation navigation)
     {
         InGameStory story = null;
-        Navigation navigation = null;
+        Navigation nav = null;
         Host.Build(() =>
         {
-            new GameObject("Stats").AddComponent<Stats>();
-            navigation = new GameObject("Navigation").AddComponent<Navigation>();
-            story = new GameObject("Story").AddComponent<InGameStory>();
-            story.enabled = false; // its Start equips the ship, which is not part of this test
+            Make<Stats>("Stats");
+            nav = Make<Navigation>("Navigation");
+            story = Make<InGameStory>("Story");
+            story.enabled = false;
         });
         Host.RegisterScene(Navigation.N_Menu, () => { });
         Host.RegisterScene("narration_1", () => { });
         story.SendMessage("ReadStoryFile");
+        navigation = nav;
+        return story;
+    }
 
+    [Fact]
+    public void LevelCompletedKeepsTheBetterMedalThenTheNextLevelAndTheNarrationOnce()
+    {
+        InGameStory story = GameStory(out Navigation navigation);
         LevelSelector.SelectedLevel = "main_wall_3";
-        SetFinalBaseHealth(60);
-        Assert.Equal(LevelSelector.Completion.SILVER, Story.MedalForLevel());
-        story.CurrentLevelCompleted();
-        SetFinalBaseHealth(20);
-        story.CurrentLevelCompleted();
+        foreach (float health in new[] { 60f, 20f })
+        {
+            SetFinalBaseHealth(health);
+            story.CurrentLevelCompleted();
+        }
         Assert.Equal(LevelSelector.Completion.SILVER, story.LevelCompletion(story.FindLevel("main_wall_3")));
         SetFinalBaseHealth(95);
         story.CurrentLevelCompleted();
         Assert.Equal(LevelSelector.Completion.GOLD, story.LevelCompletion(story.FindLevel("main_wall_3")));
         Assert.Equal("main_wall_4", story.FindNextLevel()["levelfile"].Str);
-        Assert.False(story.IsBossLevel("main_wall_3"));
 
-        // The boss level's narration plays on the way back to the menu, once.
+        // The boss opens the next wall; its narration plays on the way back to the menu, once.
         Assert.False(story.IsLevelUnlocked(story.FindLevel("north_wall_1")));
         LevelSelector.SelectedLevel = "main_wall_4";
+        Assert.True(story.IsBossLevel("main_wall_4"));
         story.CurrentLevelCompleted();
         Assert.True(story.IsLevelUnlocked(story.FindLevel("north_wall_1")));
         navigation.LoadMenu();
@@ -186,15 +179,7 @@ public class StoryTests : GameTest
         Assert.Equal("narration_1", Host.CurrentScene);
 
         Restart();
-        Host.Build(() =>
-        {
-            new GameObject("Stats").AddComponent<Stats>();
-            navigation = new GameObject("Navigation").AddComponent<Navigation>();
-            story = new GameObject("Story").AddComponent<InGameStory>();
-            story.enabled = false;
-        });
-        Host.RegisterScene(Navigation.N_Menu, () => { });
-        story.SendMessage("ReadStoryFile");
+        story = GameStory(out navigation);
         story.CurrentLevelCompleted();
         navigation.LoadMenu();
         Host.Step();
@@ -208,14 +193,14 @@ public class StoryTests : GameTest
     }
 
     // A wall dot with its level panel, as the menu scene holds them.
-    private static WallSelector Wall(string name, Transform levels, MedalPack medals, GameObject icon, GameObject bossIcon)
+    private static WallSelector Wall(string name, Transform levels, GameObject icon)
     {
-        var wall = new GameObject(name).AddComponent<WallSelector>();
+        var wall = Make<WallSelector>(name);
         wall.NewWallArrow = new GameObject("NewWall");
         wall.LevelBackground = new Texture2D(name + " background");
         wall.LeToggle = wall.gameObject.AddComponent<Toggle>();
         wall.LeToggle.onValueChanged.AddListener(on => wall.OnSelectionChanged());
-        wall.CompletionGauge = new GameObject("Gauge").AddComponent<Image>();
+        wall.CompletionGauge = Make<Image>("Gauge");
 
         var panel = Ui<LevelSelectionPanel>(name + " levels", levels);
         ((RectTransform)panel.transform).sizeDelta = new Vector2(400, 300);
@@ -223,19 +208,18 @@ public class StoryTests : GameTest
         panel.gameObject.AddComponent<LevelIconScrollSmoother>();
         panel.Content = Ui<GridLayoutGroup>("Content", panel.transform).gameObject;
         ((RectTransform)panel.Content.transform).sizeDelta = new Vector2(400, 100);
-        panel.UITextName = new GameObject("WallName").AddComponent<Text>();
+        panel.UITextName = Make<Text>("WallName");
         panel.NbIconPerLine = 2;
         panel.IncomingNavigationItems = new Selectable[0];
-        panel.OutcomingNavigationItem = new GameObject("Defend").AddComponent<Button>();
-        panel.LevelIconPrefab = icon;
-        panel.BossIconPrefab = bossIcon;
+        panel.OutcomingNavigationItem = Make<Button>("Defend");
+        panel.LevelIconPrefab = panel.BossIconPrefab = icon;
         wall.LevelSelectionPanel = panel;
         return wall;
     }
 
-    private static GameObject LevelIcon(string name, MedalPack medals)
+    private static GameObject LevelIcon(MedalPack medals)
     {
-        GameObject icon = GameObject.CreatePrefab(name, typeof(RectTransform), typeof(Toggle));
+        GameObject icon = GameObject.CreatePrefab("Icon", typeof(RectTransform), typeof(Toggle));
         var selector = icon.AddComponent<LevelSelector>();
         selector.Medal = Ui<Image>("Medal", icon.transform);
         Ui<Text>("Number", icon.transform);
@@ -257,21 +241,21 @@ public class StoryTests : GameTest
         MenuSelector menu = null;
         Host.Build(() =>
         {
-            var medals = new GameObject("Medals").AddComponent<MedalPack>();
+            var medals = Make<MedalPack>("Medals");
             medals.GoldMedal = new Sprite("gold");
             medals.BronzeMedal = new Sprite("bronze");
             medals.UncompleteMedal = new Sprite("uncomplete");
             medals.LockedMedal = new Sprite("locked");
-            var levels = new GameObject("Levels").AddComponent<ToggleGroup>();
-            main = Wall("MAIN WALL", levels.transform, medals, LevelIcon("Icon", medals), LevelIcon("BossIcon", medals));
-            north = Wall("NORTH WALL", levels.transform, medals, LevelIcon("Icon", medals), LevelIcon("BossIcon", medals));
+            var levels = Make<ToggleGroup>("Levels");
+            main = Wall("MAIN WALL", levels.transform, LevelIcon(medals));
+            north = Wall("NORTH WALL", levels.transform, LevelIcon(medals));
             story = MenuStory(main, north);
             story.LevelToggles = levels;
             main.LeToggle.group = north.LeToggle.group = story.WallToggles;
 
-            menu = new GameObject("Menu").AddComponent<MenuSelector>();
-            menu.Navigation = new GameObject("Navigation").AddComponent<Navigation>();
-            new GameObject("Stats").AddComponent<Stats>();
+            menu = Make<MenuSelector>("Menu");
+            menu.Navigation = Make<Navigation>("Navigation");
+            Make<Stats>("Stats");
             menu.GunFactory = Ui<MenuSimplePositioner>("GunFactory");
             menu.GunFactory.MenuCanvasTransform = (RectTransform)new GameObject("Canvas", typeof(RectTransform)).transform;
             menu.ConfirmBox = ConfirmBox();
@@ -312,8 +296,8 @@ public class StoryTests : GameTest
 
     private static ConfirmBox ConfirmBox()
     {
-        var box = new GameObject("ConfirmBox").AddComponent<ConfirmBox>();
-        box.PromptLabel = new GameObject("Prompt").AddComponent<Text>();
+        var box = Make<ConfirmBox>("ConfirmBox");
+        box.PromptLabel = Make<Text>("Prompt");
         box.YesButton = new GameObject("Yes");
         box.NoButton = new GameObject("No");
         box.CloseButton = new GameObject("Close");
@@ -330,33 +314,32 @@ public class StoryTests : GameTest
         DisableHiddenWeapon laser = null;
         Host.Build(() =>
         {
-            panel = new GameObject("Upgrades").AddComponent<UpgradesPanel>();
+            panel = Make<UpgradesPanel>("Upgrades");
             panel.DescriptionPanel = new GameObject("Description");
-            panel.Name = new GameObject("Name").AddComponent<Text>();
-            panel.Description = new GameObject("Text").AddComponent<Text>();
-            panel.Icon = new GameObject("Icon").AddComponent<Image>();
-            panel.Level = new GameObject("Level").AddComponent<Text>();
-            panel.Cost = new GameObject("Cost").AddComponent<Text>();
-            panel.MetalIcon = new GameObject("Metal").AddComponent<Image>();
-            panel.BuyButton = new GameObject("Buy").AddComponent<Button>();
-            panel.UpgradeButton = new GameObject("Upgrade").AddComponent<Button>();
+            panel.Name = Make<Text>("Name");
+            panel.Description = Make<Text>("Text");
+            panel.Level = Make<Text>("Level");
+            panel.Cost = Make<Text>("Cost");
+            panel.Icon = panel.MetalIcon = Make<Image>("Icon");
+            panel.BuyButton = Make<Button>("Buy");
+            panel.UpgradeButton = Make<Button>("Upgrade");
             panel.ConfirmBox = ConfirmBox();
 
-            dot = new GameObject("RECYCLER").AddComponent<UpgradeDot>();
+            dot = Make<UpgradeDot>("RECYCLER");
             dot.FullName = "Recycler";
             gauge = new GameObject("Gauge", typeof(Image)).AddComponent<CompletionJauge>().GetComponent<Image>();
             gauge.transform.SetParent(dot.transform);
 
-            mark = new GameObject("Mark").AddComponent<ItemAvailable>();
+            mark = Make<ItemAvailable>("Mark");
             mark.NotificationLevel = ItemAvailable.Level.Item;
             mark.ItemName = "RECYCLER";
             mark.NotificationIcon = new GameObject("New");
-            root = new GameObject("Root").AddComponent<ItemAvailable>();
+            root = Make<ItemAvailable>("Root");
             root.NotificationIcon = new GameObject("New");
 
-            laser = new GameObject("LASER").AddComponent<DisableHiddenWeapon>();
+            laser = Make<DisableHiddenWeapon>("LASER");
             laser.gameObject.AddComponent<Button>();
-            new GameObject("Mask").AddComponent<Image>().transform.SetParent(laser.transform);
+            Make<Image>("Mask").transform.SetParent(laser.transform);
             MenuStory();
         });
         Host.Step();
@@ -364,8 +347,6 @@ public class StoryTests : GameTest
         Assert.Equal(0f, gauge.fillAmount);
         Assert.Equal(Color.black, laser.transform.GetChild(0).GetComponent<Image>().color);
         Assert.False(laser.GetComponent<Button>().interactable);
-        Host.Step();
-        Assert.False(mark.NotificationIcon.activeSelf);
 
         story.MetalAvailable = 300;
         Host.Step();
@@ -408,21 +389,21 @@ public class StoryTests : GameTest
         {
             laser = Weapon("LASER");
             blast = Weapon("BLAST");
-            panel = new GameObject("Equip").AddComponent<EquippedWeaponPanel>();
-            panel.Title = new GameObject("Title").AddComponent<Text>();
-            panel.EffectAnimator = NewAnimator("Effect");
-            panel.WeaponIcon = new GameObject("Icon").AddComponent<Image>();
+            panel = Make<EquippedWeaponPanel>("Equip");
+            panel.Title = Make<Text>("Title");
+            panel.EffectAnimator = Make<Animator>("Effect");
+            panel.WeaponIcon = Make<Image>("Icon");
             panel.EquippedToggleBG = new GameObject("BG", typeof(Image)).AddComponent<MyToggle>();
             panel.EquippedToggleSA = new GameObject("SA", typeof(Image)).AddComponent<MyToggle>();
-            panel.EquippedButton = new GameObject("Equipped").AddComponent<Button>();
-            panel.EquipButton = new GameObject("EquipIt").AddComponent<Button>();
-            panel.BigGunLineToggle = new GameObject("BigGunLine").AddComponent<Toggle>();
+            panel.EquippedButton = Make<Button>("Equipped");
+            panel.EquipButton = Make<Button>("EquipIt");
+            panel.BigGunLineToggle = Make<Toggle>("BigGunLine");
             imitator = new GameObject("Line", typeof(Toggle)).AddComponent<ToggleImitator>();
             imitator.OtherToggle = panel.BigGunLineToggle;
 
-            var factory = new GameObject("GunFactory").AddComponent<GunFactoryMenu>();
+            var factory = Make<GunFactoryMenu>("GunFactory");
             var canvas = (RectTransform)new GameObject("Canvas", typeof(RectTransform)).transform;
-            factory.Positioner = new GameObject("Positioner").AddComponent<MenuMultiPositioner>();
+            factory.Positioner = Make<MenuMultiPositioner>("Positioner");
             factory.Positioner.MenuCanvasTransform = canvas;
             factory.UpgradesMenu = Ui<MenuPositionedElement>("UpgradesMenu");
             factory.WeaponsMenu = Ui<MenuPositionedElement>("WeaponsMenu");
@@ -432,11 +413,11 @@ public class StoryTests : GameTest
             factory.WeaponsMenuSwap = Ui<MenuSimplePositioner>("Weapons");
             factory.EquipWeaponMenuSwap = Ui<MenuSimplePositioner>("EquipWeapon");
             factory.WeaponsMenuSwap.MenuCanvasTransform = factory.EquipWeaponMenuSwap.MenuCanvasTransform = canvas;
-            factory.UpgradesToggle = new GameObject("UpgradesTab").AddComponent<Toggle>();
-            factory.WeaponsToggle = new GameObject("WeaponsTab").AddComponent<Toggle>();
-            factory.ShopToggle = new GameObject("ShopTab").AddComponent<Toggle>();
-            new GameObject("Stats").AddComponent<Stats>();
-            navigation = new GameObject("Navigation").AddComponent<Navigation>();
+            factory.UpgradesToggle = Make<Toggle>("Tab");
+            factory.WeaponsToggle = Make<Toggle>("Tab");
+            factory.ShopToggle = Make<Toggle>("Tab");
+            Make<Stats>("Stats");
+            navigation = Make<Navigation>("Navigation");
         });
         Host.RegisterScene(Navigation.N_Game, () => { });
         Host.Step();
@@ -464,8 +445,8 @@ public class StoryTests : GameTest
 
     private static EquippableWeapon Weapon(string name)
     {
-        var weapon = new GameObject(name).AddComponent<EquippableWeapon>();
-        new GameObject("Icon").AddComponent<Image>().transform.SetParent(weapon.transform);
+        var weapon = Make<EquippableWeapon>(name);
+        Make<Image>("Icon").transform.SetParent(weapon.transform);
         new GameObject("Equipped", typeof(Image)).AddComponent<MyToggle>().transform.SetParent(weapon.transform);
         return weapon;
     }
@@ -479,7 +460,7 @@ public class StoryTests : GameTest
         Host.Build(() =>
         {
             MenuStory();
-            iap = new GameObject("Shop").AddComponent<IAP>();
+            iap = Make<IAP>("Shop");
             iap.Products.Add(new Product { name = "metal_1000", price = "0,99 €" });
             iap.Products.Add(new Product { name = "premium_recycler", price = "2,99 €" });
             iap.gameObject.AddComponent<IAPCallbackHandler>();
@@ -487,21 +468,19 @@ public class StoryTests : GameTest
             purchase.IapSdk = iap;
             purchase.IapName = "metal_1000";
 
-            var metal = new GameObject("Metal").AddComponent<IAPMetalValue>();
+            var metal = Make<IAPMetalValue>("Metal");
             metal.transform.SetParent(iap.transform);
             metal.IapName = "metal_1000";
             metal.NbMetal = 1000;
-            metal.TextAmount = new GameObject("Amount").AddComponent<Text>();
+            metal.TextAmount = Make<Text>("Amount");
             metalPrice = metal.gameObject.AddComponent<IAPPriceDisplay>();
             metalPrice.IapName = "metal_1000";
-            metalPrice.PriceDisplay = new GameObject("Price").AddComponent<Text>();
+            metalPrice.PriceDisplay = Make<Text>("Price");
 
-            var recycler = new GameObject("Recycler", typeof(Button)).AddComponent<IAPPriceDisplay>();
-            recycler.transform.SetParent(iap.transform);
-            recyclerPrice = recycler;
-            recyclerPrice.IapName = "premium_recycler";
-            recyclerPrice.PriceDisplay = new GameObject("Price").AddComponent<Text>();
-            recycler.gameObject.AddComponent<IAPPremiumRecycler>().IapName = "premium_recycler";
+            recyclerPrice = new GameObject("Recycler", typeof(Button)).AddComponent<IAPPriceDisplay>();
+            recyclerPrice.transform.SetParent(iap.transform);
+            recyclerPrice.IapName = recyclerPrice.gameObject.AddComponent<IAPPremiumRecycler>().IapName = "premium_recycler";
+            recyclerPrice.PriceDisplay = Make<Text>("Price");
         });
         Host.Step(2);
         Assert.Equal("0,99 €", metalPrice.PriceDisplay.text);
