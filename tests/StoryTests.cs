@@ -312,6 +312,7 @@ public class StoryTests : GameTest
         Image gauge = null;
         ItemAvailable mark = null, root = null;
         DisableHiddenWeapon laser = null;
+        RequireLevelsCompleted gate = null;
         Host.Build(() =>
         {
             panel = Make<UpgradesPanel>("Upgrades");
@@ -340,6 +341,8 @@ public class StoryTests : GameTest
             laser = Make<DisableHiddenWeapon>("LASER");
             laser.gameObject.AddComponent<Button>();
             Make<Image>("Mask").transform.SetParent(laser.transform);
+            gate = Make<RequireLevelsCompleted>("AfterTheBoss");
+            gate.RequiredLevelIds = new[] { "MW4" };
             MenuStory();
         });
         Host.Step();
@@ -347,6 +350,7 @@ public class StoryTests : GameTest
         Assert.Equal(0f, gauge.fillAmount);
         Assert.Equal(Color.black, laser.transform.GetChild(0).GetComponent<Image>().color);
         Assert.False(laser.GetComponent<Button>().interactable);
+        Assert.False(gate.gameObject.activeSelf);
 
         story.MetalAvailable = 300;
         Host.Step();
