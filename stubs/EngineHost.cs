@@ -51,7 +51,7 @@ namespace UnityEngine
         // Ends everything, as when the program stops; the next run reads the saved prefs again.
         public static void Restart()
         {
-            foreach (GameObject go in AllObjects.ToList()) DestroyNow(go, false);
+            foreach (GameObject go in AllObjects.Where(g => g.transform.parent == null).ToList()) DestroyNow(go, true);
             AllObjects.Clear();
             Destroys.Clear();
             Scenes.Clear();
