@@ -23,7 +23,7 @@ public class AcidBullet : Bullet {
 		// Poison is only applied to a target that survives the hit, and scaled by the global
 		// bonus.
 		if (something.HitPoints > 0)
-			DOTEffect.ApplyDOT(EffectName, something, Duration, Damage * BonusHitFactor, Interval, 0.2f, EffectPrefab);
+			DOTEffect.ApplyDOT(EffectName, something, Interval, Damage * BonusHitFactor, Duration, 0.2f, EffectPrefab);
 	    return hit;
 	}
 }

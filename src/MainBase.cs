@@ -18,4 +18,8 @@ public class MainBase : MonoBehaviour
     {
         Instance = this;
     }
+
+    public void Damage(float amount)
+    {
+    }
 }

@@ -1,5 +1,8 @@
 using UnityEngine;
 
+/// <summary>
+/// The giant mosquito boss (Type Moskitor).
+/// </summary>
 public class Moskitor : ABoss
 {
 }

@@ -49,6 +49,10 @@ public class Stats : MonoBehaviour
     {
     }
 
+    public void AddKill(Enemy.EnemiesTypes type)
+    {
+    }
+
     public void AddMark(string markName)
     {
     }

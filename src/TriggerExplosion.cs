@@ -1,12 +1,17 @@
 using UnityEngine;
 
+/// <summary>
+/// Hurts every living enemy within Radius of it by DamageInBoomFactor Moskito hit points.
+/// </summary>
 public class TriggerExplosion : MonoBehaviour
 {
     // A field so that a value set on a prefab is copied to its instances.
     public float DamageInBoomFactor;
+    public float Radius;
 
     public void Boom()
     {
+        Explode(null);
     }
 
     /// <summary>
@@ -14,5 +19,20 @@ public class TriggerExplosion : MonoBehaviour
     /// </summary>
     public void Explode(System.Action<int> onExploded)
     {
+        int nbTouched = 0;
+        foreach (var enemy in Enemy.GetAllLivingEnemies())
+        {
+            if (((Vector2)(enemy.transform.position - transform.position)).magnitude > Radius)
+            {
+                continue;
+            }
+            enemy.Touched(DamageInBoomFactor * TakeHits.MoskitoHitPoints);
+            nbTouched++;
+        }
+
+        if (onExploded != null)
+        {
+            onExploded(nbTouched);
+        }
     }
 }
