@@ -12,7 +12,7 @@ public abstract class ABoss : Enemy
         AttackingWall
     }
 
-    [Tooltip("Its BossGarbage carries the weapon's name and full name")]
+    [Tooltip("Its BossGarbage carries the weapon the boss level gives: name, full name and level")]
     public GameObject BossGarbagePrefab;
     public float AttackInterval;
 
@@ -37,19 +37,9 @@ public abstract class ABoss : Enemy
         if (!Dead)
         {
             BossGaugeUpdater.Hide();
-            DropWeapon();
+            Instantiate(BossGarbagePrefab, transform.position, Quaternion.identity);
         }
         base._doDie();
-    }
-
-    /// <summary>
-    /// The weapon is unlocked (level 0) when not bought yet, else raised one level.
-    /// </summary>
-    void DropWeapon()
-    {
-        var garbage = Instantiate(BossGarbagePrefab, transform.position, Quaternion.identity).GetComponentInChildren<BossGarbage>();
-        var progress = Story.Instance.ProgressForItem(Story.Instance.FindItemNamed(garbage.WeaponName));
-        garbage.UpgradeLevel = progress == null ? 0 : (int)progress.Number + 1;
     }
 
     protected override void ReachedWall()

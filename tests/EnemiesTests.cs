@@ -11,6 +11,7 @@ using Object = UnityEngine.Object;
 public class EnemiesTests : GameTest
 {
     private YAMGEnemiesSpawn _spawns;
+    private SpaceShip _ship;
     private int _kills;
 
     public EnemiesTests()
@@ -20,8 +21,8 @@ public class EnemiesTests : GameTest
         Bullet.BonusHitFactor = 1;
     }
 
-    // What a level scene holds: stats, the smoke pool, the wall and the spawns.
-    private void BuildLevel(Action more)
+    // What a level scene holds: stats, the smoke pool, the wall, the ship and the spawns.
+    private void BuildLevel(Action more = null)
     {
         Host.Build(() =>
         {
@@ -36,8 +37,9 @@ public class EnemiesTests : GameTest
             var wall = new GameObject("Wall", typeof(BoxCollider2D), typeof(MainBase));
             wall.transform.position = new Vector3(-8.5f, 0);
             wall.GetComponent<BoxCollider2D>().size = new Vector2(1, 10);
+            _ship = Ship();
             _spawns = new GameObject("Spawns").AddComponent<YAMGEnemiesSpawn>();
-            more();
+            more?.Invoke();
         });
     }
 
@@ -83,7 +85,7 @@ public class EnemiesTests : GameTest
         return prefab;
     }
 
-    // The docked-off ship at the left, firing along y = 0 from its pool.
+    // The undocked ship at the left, firing along y = 0 from its pool.
     private static SpaceShip Ship()
     {
         var ship = new GameObject("Ship", typeof(Animator), typeof(Recycler), typeof(BulletPool), typeof(SpaceShip)).GetComponent<SpaceShip>();
@@ -130,12 +132,7 @@ public class EnemiesTests : GameTest
     [Fact]
     public void EnemiesFightBackAndDie()
     {
-        SpaceShip ship = null;
-        BuildLevel(() =>
-        {
-            Spawner<Spawn>("Moskito", 0, 0, EnemyPrefab<ExplodingPiecesEnemy>("Moskito", Enemy.EnemiesTypes.Moskito, 3, 1));
-            ship = Ship();
-        });
+        BuildLevel(() => Spawner<Spawn>("Moskito", 0, 0, EnemyPrefab<ExplodingPiecesEnemy>("Moskito", Enemy.EnemiesTypes.Moskito, 3, 1)));
         Host.Step();
 
         _spawns.SpawnEnemies("Moskito", 1, 0, 0);
@@ -145,9 +142,9 @@ public class EnemiesTests : GameTest
         Assert.Equal(8 - 0.5f * 17.78f / Enemy.MoskitoTravelTime, moskito.transform.position.x, 1);
         Assert.Equal(1, Enemy.NbEnemiesAlive);
 
-        ship.FiringAreaPressed();
+        _ship.FiringAreaPressed();
         Assert.True(Host.RunUntil(() => moskito == null, 200));
-        ship.FiringAreaReleased();
+        _ship.FiringAreaReleased();
         Assert.Equal(1, _kills);
         Assert.Equal(2, Object.FindObjectsOfType<AmmoGarbage>().Length);
         Assert.NotNull(GameObject.Find("Explosion(Clone)"));
@@ -166,8 +163,7 @@ public class EnemiesTests : GameTest
     [Fact]
     public void AnExplosiveBulletsExplosionReportsTheEnemiesItTouched()
     {
-        SpaceShip ship = null;
-        BuildLevel(() => ship = Ship());
+        BuildLevel();
         var target = EnemyPrefab<ExplodingPiecesEnemy>("Target", Enemy.EnemiesTypes.Moskito, 10, 0);
         var hit = Place(target, 2, 0);
         var near = new[] { hit, Place(target, 2.5f, 1), Place(target, 2.5f, -1) };
@@ -177,7 +173,7 @@ public class EnemiesTests : GameTest
         int reported = -1;
         ExplosiveBullet.ExplosionZoneDamageHandler report = n => reported = n;
         ExplosiveBullet.OnExplosion += report;
-        FireOne(ship, BulletPool.BulletType.Explosive);
+        FireOne(_ship, BulletPool.BulletType.Explosive);
         Host.RunUntil(() => reported >= 0, 100);
         ExplosiveBullet.OnExplosion -= report;
 
@@ -190,8 +186,7 @@ public class EnemiesTests : GameTest
     [Fact]
     public void AcidDamageOverTimeKillsAndIsReported()
     {
-        SpaceShip ship = null;
-        BuildLevel(() => ship = Ship());
+        BuildLevel();
         var target = Place(EnemyPrefab<ExplodingPiecesEnemy>("Target", Enemy.EnemiesTypes.Moskito, 5, 0), 2, 0);
         Host.Step();
 
@@ -199,9 +194,9 @@ public class EnemiesTests : GameTest
         DOTEffect.EnemyKilledByDOTEvent report = name => killedBy = name;
         DOTEffect.OnEnemyKilledByDOT += report;
         // A second acid hit refreshes the effect; it does not add one.
-        FireOne(ship, BulletPool.BulletType.Acid);
+        FireOne(_ship, BulletPool.BulletType.Acid);
         Host.RunFor(0.2f);
-        FireOne(ship, BulletPool.BulletType.Acid);
+        FireOne(_ship, BulletPool.BulletType.Acid);
         Host.RunUntil(() => target.HitPoints <= 3, 100);
         Assert.Single(target.GetComponents<DOTEffect>());
         Assert.Equal(3, target.HitPoints);
@@ -306,7 +301,6 @@ public class EnemiesTests : GameTest
         GameObject panel = null;
         BuildLevel(() =>
         {
-            new GameObject("Story").AddComponent<Story>();
             var gaugeUpdater = new GameObject("BossGauge").AddComponent<BossGaugeUpdater>();
             panel = gaugeUpdater.UIPanel = new GameObject("Panel");
             gauge = gaugeUpdater.GaugeImage = new GameObject("Gauge").AddComponent<Image>();
@@ -315,7 +309,9 @@ public class EnemiesTests : GameTest
         var boss = prefab.GetComponent<Moskitor>();
         boss.AttackInterval = 1;
         boss.BossGarbagePrefab = GameObject.CreatePrefab("BossCrate", typeof(BossGarbage));
-        boss.BossGarbagePrefab.GetComponent<BossGarbage>().WeaponName = "TESLA_GUN";
+        var weapon = boss.BossGarbagePrefab.GetComponent<BossGarbage>();
+        weapon.WeaponName = "TESLA_GUN";
+        weapon.UpgradeLevel = 2;
         boss = (Moskitor)Place(prefab, 5, 0);
         Host.Step();
         Assert.True(panel.activeSelf);
@@ -330,7 +326,7 @@ public class EnemiesTests : GameTest
         boss.Touched(boss.HitPoints);
         Assert.False(panel.activeSelf);
         Assert.Equal("TESLA_GUN", BossGarbage.Instance.WeaponName);
-        Assert.Equal(0, BossGarbage.Instance.UpgradeLevel);
+        Assert.Equal(2, BossGarbage.Instance.UpgradeLevel);
         Assert.Equal(1, _kills);
         Assert.Empty(Host.Errors);
     }
@@ -338,16 +334,19 @@ public class EnemiesTests : GameTest
     [Fact]
     public void Waves()
     {
-        File.WriteAllText(Path.Combine(Application.persistentDataPath, "waves.json"),
+        // A downloaded file takes the place of the built-in level of that name.
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "main_wall_1.json"),
             "[{\"enemy\": \"Moskito.1\", \"start\": 0, \"end\": 3, \"quantity\": 2}," +
             " {\"enemy\": \"Narval.0\", \"start\": 0, \"end\": 1, \"quantity\": 4}," +
             " {\"enemy\": \"Moskito.0.Line\", \"start\": 2, \"end\": 2, \"quantity\": 0}]");
         Image timeline = null;
+        Text levelInfo = null, levelName = null;
+        Spawn toktoks = null;
         bool empty = false;
         BuildLevel(() =>
         {
             var step = new GameObject("Step").AddComponent<SetSpawnersLevel>();
-            step.LevelName = "waves";
+            step.LevelName = "main_wall_1";
             step.AtEnable = true;
             var line = GameObject.CreatePrefab("Line");
             _spawns.PatternPrefabs = new[] { line };
@@ -362,9 +361,18 @@ public class EnemiesTests : GameTest
             Spawner<NarvalSpawner>("Narval", -3, 3, EnemyPrefab<Narval>("Narval", Enemy.EnemiesTypes.Narval, 1, 0));
             timeline = new GameObject("Timeline").AddComponent<Image>();
             timeline.gameObject.AddComponent<Timeline>();
+            toktoks = Spawner<ToktokSpawner>("Toktok", -3, 3, EnemyPrefab<ExplodingPiecesEnemy>("Toktok", Enemy.EnemiesTypes.Toktok, 1, 0));
+            ((ToktokSpawner)toktoks).MinSpacePct = 0.3f;
+            new GameObject("Story").AddComponent<InGameStory>();
+            var intro = new GameObject("Intro", typeof(Animator)).AddComponent<LevelIntroPanel>();
+            levelInfo = intro.LevelInfoText = new GameObject("Info").AddComponent<Text>();
+            levelName = intro.LevelNameText = new GameObject("Name").AddComponent<Text>();
         });
         _spawns.OnSpawnsEmpty += () => empty = true;
         Host.RunFor(0.9f);
+        Assert.Equal("MAIN WALL / LEVEL 1", levelInfo.text);
+        Assert.Equal("First Contact", levelName.text);
+        Assert.True(GameObject.Find("Intro").GetComponent<Animator>().IsTriggerSet("Go"));
         Assert.Equal(3, _spawns.TotalTime);
         // The narvals change row at each one: 10% then 90% of the band.
         Assert.Equal(new[] { -2.4f, 2.4f, -2.4f, 2.4f }, Object.FindObjectsOfType<Narval>().Select(n => (float)Math.Round(n.transform.position.y, 1)));
@@ -391,6 +399,16 @@ public class EnemiesTests : GameTest
         _spawns.CancelAndKillSpawns();
         Host.Step();
         Assert.True(empty);
+
+        // The built-in level: its Toktoks are spread out, at least 30% of the band apart.
+        var builtIn = new GameObject("Step").AddComponent<SetSpawnersLevel>();
+        builtIn.LevelName = "main_wall_2";
+        builtIn.ReloadLevel = true;
+        builtIn.WorkStepIn();
+        Assert.Equal(40, _spawns.TotalTime);
+        var ys = toktoks.GetComponentsInChildren<Enemy>(true).Select(t => t.transform.position.y).ToArray();
+        Assert.Equal(4, ys.Length);
+        Assert.All(ys.Skip(1).Zip(ys), pair => Assert.True(Math.Abs(pair.First - pair.Second) >= 1.8f));
         Assert.Empty(Host.Errors);
     }
 }
