@@ -21,6 +21,12 @@ public class EnemiesTests : GameTest
         Bullet.BonusHitFactor = 1;
     }
 
+    public override void Dispose()
+    {
+        Enemy.OnEnemyKilled = null;
+        base.Dispose();
+    }
+
     // What a level scene holds: stats, the smoke pool, the wall, the ship and the spawns.
     private void BuildLevel(Action more = null)
     {
@@ -372,7 +378,12 @@ public class EnemiesTests : GameTest
         Host.RunFor(0.9f);
         Assert.Equal("MAIN WALL / LEVEL 1", levelInfo.text);
         Assert.Equal("First Contact", levelName.text);
-        Assert.True(GameObject.Find("Intro").GetComponent<Animator>().IsTriggerSet("Go"));
+        var intro = GameObject.Find("Intro");
+        Assert.True(intro.GetComponent<Animator>().IsTriggerSet("Go"));
+        // Its animation over, the panel is switched off and goes (and stops listening to the story).
+        intro.SetActive(false);
+        Host.Step();
+        Assert.True(intro == null);
         Assert.Equal(3, _spawns.TotalTime);
         // The narvals change row at each one: 10% then 90% of the band.
         Assert.Equal(new[] { -2.4f, 2.4f, -2.4f, 2.4f }, Object.FindObjectsOfType<Narval>().Select(n => (float)Math.Round(n.transform.position.y, 1)));
