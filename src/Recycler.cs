@@ -197,8 +197,7 @@ public class Recycler : MonoBehaviour
 
         ASpecialAbility gun = SpaceShip.Instance.CurrentSpecialAbility;
         gun.Reload(garbage.NbSpecialAbilityAmmo);
-        // Counted under the same stat as BigGunGarbage.
-        Stats.Instance.AddBigGunCrateCollected();
+        Stats.Instance.AddSpecialAbilityCrateCollected();
     }
 
     public void Recycle(BulletCrate crate)
