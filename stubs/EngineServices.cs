@@ -417,13 +417,24 @@ namespace UnityEngine
     }
 
     // Fetches a URL with a real HTTP GET; a coroutine that yields it waits until it is done.
+    // A setting sends a host's requests elsewhere: the environment variable GAME_HOSTS, e.g.
+    // "levels-api.example=127.0.0.1:5080" (several mappings separated by ';').
     public class WWW
     {
         private readonly Task<string> _request;
 
         public WWW(string url)
         {
-            _request = Task.Run(() => new HttpClient().GetStringAsync(url));
+            var uri = new UriBuilder(url);
+            foreach (string mapping in (Environment.GetEnvironmentVariable("GAME_HOSTS") ?? "").Split(';', StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] hostAndTarget = mapping.Split('=');
+                if (hostAndTarget[0].Trim() != uri.Host) continue;
+                var target = new Uri("http://" + hostAndTarget[1].Trim());
+                uri.Host = target.Host;
+                uri.Port = target.Port;
+            }
+            _request = Task.Run(() => new HttpClient().GetStringAsync(uri.Uri));
         }
 
         public bool isDone { get { return _request.IsCompleted; } }
