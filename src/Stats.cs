@@ -131,7 +131,7 @@ public class Stats : MonoBehaviour
         Add("EnemiesKilled", 1);
     }
 
-    public void AddWallDamage(float damage)
+    public void AddWallDamage(int damage)
     {
         Add("WallDamage", damage);
     }
@@ -298,8 +298,7 @@ public class Stats : MonoBehaviour
 
     public int GetWallDamage()
     {
-        // Rounded up: any damage to the wall counts.
-        return Mathf.CeilToInt(Count(_game, "WallDamage"));
+        return Game("WallDamage");
     }
 
     public int GetZeroAmmo()
