@@ -147,4 +147,26 @@ public class SmallScreensTests : GameTest
         toggle.isOn = false;
         Assert.True(panel.activeSelf); // whatever the value
     }
+
+    [Fact]
+    public void SmallScreens_AllGoldImageShowsOnceEveryLevelHasGold()
+    {
+        Image image = null;
+        InMenuStory story = null;
+        Host.Build(() =>
+        {
+            image = new GameObject("AllGold", typeof(Image), typeof(AllGoldImageActivator)).GetComponent<Image>();
+            story = new GameObject("Story").AddComponent<InMenuStory>();
+            story.Dots = new WallSelector[0];
+            story.LevelToggles = new GameObject("Levels").AddComponent<ToggleGroup>();
+            story.WallToggles = new GameObject("Walls").AddComponent<ToggleGroup>();
+            story.LevelPanelAnimator = new GameObject("LevelPanel").AddComponent<Animator>();
+            story.DefendButtonAnimator = new GameObject("Defend").AddComponent<Animator>();
+        });
+        Host.Step();
+        Assert.False(image.enabled);
+        story.UnlockAllLevels();
+        story.Restart();
+        Assert.True(image.enabled);
+    }
 }

@@ -242,8 +242,40 @@ public class StatsTests : GameTest
         Assert.Empty(Host.Errors);
     }
 
+    [Fact]
+    public void OnlineServices_StoryAchievementsReportUnlocksGoldAndPurchases()
+    {
+        Social.localUser.Authenticate(null);
+        InMenuStory story = null;
+        Host.Build(() =>
+        {
+            new GameObject("Stats").AddComponent<Stats>();
+            BuildOnlineServices().AddComponent<StoryAchievements>();
+            story = new GameObject("Story").AddComponent<InMenuStory>();
+            story.Dots = new WallSelector[0];
+            story.LevelToggles = new GameObject("Levels").AddComponent<ToggleGroup>();
+            story.WallToggles = new GameObject("Walls").AddComponent<ToggleGroup>();
+            story.LevelPanelAnimator = new GameObject("LevelPanel").AddComponent<Animator>();
+            story.DefendButtonAnimator = new GameObject("Defend").AddComponent<Animator>();
+        });
+        Host.Step();
+        Assert.False(Social.ReportedProgress.ContainsKey("AllGold"));
+
+        story.UnlockAllLevels();
+        story.UnlockAllGuns();
+        story.Restart(); // the story is read again
+        foreach (string name in new[] { "AllGold", "WorldSaver", "Laser", "HeavyWeapon" })
+            Assert.Equal(100, Social.ReportedProgress[name]);
+
+        story.MetalAvailable += 150;
+        Assert.True(story.Buy("AcidBullet", 150));
+        Assert.True(Social.ReportedProgress["UpgradeMaster"] >= 10);
+        Assert.Equal(0, Social.ReportedProgress["Chemist"]);
+        Assert.Empty(Host.Errors);
+    }
+
     // The online services object of a scene, each achievement and board under its own name as id.
-    private static void BuildOnlineServices()
+    private static GameObject BuildOnlineServices()
     {
         var go = new GameObject("OnlineServices");
         go.AddComponent<SocialServices>();
@@ -256,5 +288,6 @@ public class StatsTests : GameTest
         go.AddComponent<StatAchievements>();
         go.AddComponent<GameAchievements>();
         go.AddComponent<Leaderboards>();
+        return go;
     }
 }
