@@ -1,5 +1,8 @@
 using UnityEngine;
 
+/// <summary>
+/// Tells when the last level of the story is won.
+/// </summary>
 public class GameCompleted : MonoBehaviour
 {
     public delegate void GameCompletedEvent();
@@ -10,5 +13,18 @@ public class GameCompleted : MonoBehaviour
     void Awake()
     {
         Instance = this;
+        WinOrLossController.OnGameEnded += GameEnded;
+    }
+
+    void OnDestroy()
+    {
+        WinOrLossController.OnGameEnded -= GameEnded;
+    }
+
+    private void GameEnded()
+    {
+        // A level is won when it ends with the wall standing.
+        if (MainBase.FinalBaseHealth > 0 && Story.Instance.FindNextLevel() == null && OnGameCompleted != null)
+            OnGameCompleted();
     }
 }

@@ -81,6 +81,10 @@ public class Stats : MonoBehaviour
     {
     }
 
+    public void AddWallDamage(int damage)
+    {
+    }
+
     public void AddZeroAmmo()
     {
     }
