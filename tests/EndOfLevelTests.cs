@@ -1,0 +1,256 @@
+using System.IO;
+using System.Linq;
+using Assets.Props.Player;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Issue 8 and issue 11 job 14: the end of a level, its marks and its metal.
+public class EndOfLevelTests : GameTest
+{
+    private const string FirstLevel = "level1", SecondLevel = "level2", LastLevel = "level9";
+
+    private EndGameUI _end;
+    private MarksGenerator _marks;
+    private bool _gameCompleted;
+
+    // The game scene as it would hold the parts the end of a level runs through; the level file,
+    // as downloaded, holds one wave of two enemies.
+    private void BuildLevel(string level)
+    {
+        LevelSelector.SelectedLevel = level;
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, level + ".json"),
+            "[{\"enemy\":\"Moskito\",\"start\":0,\"end\":1,\"quantity\":2}]");
+        var enemy = GameObject.CreatePrefab("Moskito", typeof(Enemy));
+        enemy.GetComponent<Enemy>().HitPointsFactor = 1;
+        Host.RegisterScene(Navigation.N_Game, () => { });
+        Host.Build(() =>
+        {
+            new GameObject("Stats").AddComponent<Stats>();
+            new GameObject("Navigation").AddComponent<Navigation>();
+            new GameObject("Story").AddComponent<InGameStory>();
+            new GameObject("GameCompleted").AddComponent<GameCompleted>();
+            var recycler = new GameObject("Recycler").AddComponent<Recycler>();
+            recycler.AmmoCapacity = 100;
+            recycler.RecycledMetalNotif = new GameObject("MetalNotif").AddComponent<Animator>();
+            recycler.RecycledMetalNotifCount = new GameObject("MetalNotifCount").AddComponent<TextMesh>();
+            new GameObject("Gravity").AddComponent<RotatingGravity>();
+            new GameObject("Input").AddComponent<Assets.Input.AutoInput>();
+            var ship = new GameObject("Ship").AddComponent<SpaceShip>();
+            ship.Recycler = recycler;
+            ship.Animator = ship.gameObject.AddComponent<Animator>();
+            ship.VacuumSprite = new GameObject("Vacuum");
+            ship.UpperBound = new GameObject("Upper");
+            ship.LowerBound = new GameObject("Lower");
+            ship.BulletPool = new GameObject("Bullets").AddComponent<BulletPool>();
+            ship.BulletPool.World = new GameObject("World");
+            new GameObject("Handle").AddComponent<SpaceShipHandle>().Player = ship;
+
+            var wall = new GameObject("Wall").AddComponent<WallDamage>();
+            wall.WallSprite = new GameObject("WallSprite", typeof(RectTransform)).AddComponent<Image>();
+            wall.Wall100 = new[] { new Sprite("wall100") };
+            wall.Wall75 = new[] { new Sprite("wall75") };
+            wall.Wall50 = new[] { new Sprite("wall50") };
+            wall.Wall25 = new[] { new Sprite("wall25") };
+            wall.Wall00 = new[] { new Sprite("wall00") };
+            new GameObject("Base").AddComponent<MainBase>().WallDamage = wall;
+
+            var spawner = new GameObject("Spawner").AddComponent<YAMGEnemiesSpawn>();
+            var spawn = new GameObject("Moskito").AddComponent<Spawn>();
+            spawn.transform.parent = spawner.transform;
+            spawn.Items = new[] { enemy };
+            spawn.LowerBound = new GameObject("SpawnLow");
+            spawn.UpperBound = new GameObject("SpawnHigh");
+
+            _marks = new GameObject("Marks").AddComponent<MarksGenerator>();
+            var away = _marks.gameObject.AddComponent<AwayMark>();
+            away.Name = "Away";
+            away.MetalValue = 3;
+            var justInTime = _marks.gameObject.AddComponent<JustInTimeMark>();
+            justInTime.Name = "Just in time";
+            justInTime.MetalValue = 5;
+
+            _end = BuildEndScreen();
+            new GameObject("WinOrLoss").AddComponent<WinOrLossController>().EndGameUI = _end;
+        });
+        GameCompleted.Instance.OnGameCompleted += () => _gameCompleted = true;
+    }
+
+    private EndGameUI BuildEndScreen()
+    {
+        var screen = Panel("EndGameUI", null);
+        screen.SetActive(false);
+        var end = screen.AddComponent<EndGameUI>();
+        end.TopPanel = Panel("Top", screen);
+        end.CentralPanel = Panel("Central", screen);
+        end.ButtonPanel = Panel("Buttons", screen);
+        end.GameOverText = Panel("GameOver", screen);
+        end.SkipOnClickButton = Panel("Skip", screen);
+        end.GlobalCounter = Metal("Global", screen);
+
+        var medal = Panel("Medal", end.CentralPanel).AddComponent<TextIncrease>();
+        medal.TextUI = medal.gameObject.AddComponent<Text>();
+        medal.MedalImage = Panel("MedalImage", medal.gameObject).AddComponent<Image>();
+        medal.MedalImageAnimator = medal.MedalImage.gameObject.AddComponent<Animator>();
+        medal.MetalCounter = Metal("MedalMetal", end.CentralPanel);
+        medal.Speed = 100;
+        end.MedalCounter = medal;
+        end.IGBCounter = Switch<IGBTextSwitch>("IGB", end.CentralPanel, true);
+        var marks = Switch<MarksTextSwitch>("Marks", end.CentralPanel, true);
+        marks.Marks = _marks;
+        marks.MarkCurrentImage = Panel("MarkImage", marks.gameObject).AddComponent<Image>();
+        marks.MarkLevelImage = Panel("MarkLevel", marks.gameObject).AddComponent<Image>();
+        end.MarksCounter = marks;
+        var descr = Switch<MarksdescrTextSwitch>("MarksDescr", end.CentralPanel, false);
+        descr.Marks = _marks;
+        end.MarksDescrCounter = descr;
+
+        end.MetalGenerator = screen.AddComponent<MetalGenerator>();
+        end.MetalGenerator.MetalCrate1 = Crate(1);
+        end.MetalGenerator.MetalCrate5 = Crate(5);
+        end.MetalGenerator.MetalCrate10 = Crate(10);
+        end.MetalGenerator.IGBCreationPoint = end.MetalGenerator.MedalCreationPoint =
+            end.MetalGenerator.MarksCreationPoint = screen.transform;
+
+        end.PlayOrRetryButton = Panel("PlayOrRetry", end.ButtonPanel).AddComponent<NextLevelButton>();
+        end.PlayOrRetryButton.Pairs = new[] { "Wall1", "Wall2", "Wall3" }.Select(name =>
+            new NextLevelButton.WallNameBackgroundPair { WallName = name, Background = new Texture2D(name + "Background") }).ToArray();
+        end.TopPanel.SetActive(false);
+        end.CentralPanel.SetActive(false);
+        end.ButtonPanel.SetActive(false);
+        return end;
+    }
+
+    private static GameObject Panel(string name, GameObject parent)
+    {
+        var go = new GameObject(name, typeof(RectTransform));
+        if (parent != null) go.transform.SetParent(parent.transform);
+        return go;
+    }
+
+    private static MetalCounter Metal(string name, GameObject parent)
+    {
+        var counter = Panel(name, parent).AddComponent<MetalCounter>();
+        counter.TextUI = counter.gameObject.AddComponent<Text>();
+        counter.StringFormat = "{0}";
+        return counter;
+    }
+
+    private static T Switch<T>(string name, GameObject parent, bool withMetal) where T : TextSwitch
+    {
+        var counter = Panel(name, parent).AddComponent<T>();
+        counter.TextUI = Panel(name + "Text", counter.gameObject).AddComponent<Text>();
+        counter.MetalCounter = withMetal ? Metal(name + "Metal", parent) : null;
+        counter.FinalText = "TOTAL";
+        counter.CompletionTime = 2;
+        counter.MaxTimePerText = 0.2f;
+        counter.Speed = 1000;
+        counter.DisplacementInPx = 100;
+        return counter;
+    }
+
+    private static GameObject Crate(int metal)
+    {
+        var crate = GameObject.CreatePrefab("Crate" + metal, typeof(Rigidbody2D), typeof(EndGameCrate));
+        crate.GetComponent<EndGameCrate>().NbMetal = metal;
+        return crate;
+    }
+
+    // The ship vacuums 7 metal, then every enemy of the waves is shot down.
+    private void PlayAndKillTheWaves()
+    {
+        var scrap = GameObject.CreatePrefab("Scrap", typeof(MetalGarbage)).GetComponent<MetalGarbage>();
+        scrap.NbMetal = 7;
+        Host.Step();
+        Recycler.Instance.Recycle(scrap);
+        Host.RunFor(1.5f);
+        foreach (var enemy in Object.FindObjectsOfType<Enemy>())
+            enemy.Touched(enemy.HitPoints);
+        Host.RunUntil(() => _end.gameObject.activeSelf, 100);
+    }
+
+    [Fact]
+    public void EndOfLevel_WavesKilledWinTheMedalSaveItWithTheMetalCountTheMarksAndOfferTheNextLevel()
+    {
+        BuildLevel(FirstLevel);
+        PlayAndKillTheWaves();
+
+        Assert.True(_end.Victory);
+        Assert.Equal(100, MainBase.FinalBaseHealth);
+        Assert.Equal(LevelSelector.Completion.GOLD, Story.Instance.LevelCompletion(Story.Instance.FindLevel(FirstLevel)));
+        Assert.Equal(7, Story.Instance.MetalAvailable);
+        Host.RunUntil(() => _end.MedalCounter.Done && _end.IGBCounter.Done && _end.MarksCounter.Done && _end.MarksDescrCounter.Done, 1000);
+        Assert.False(_end.GameOverText.activeSelf);
+        Assert.Equal("100 %", ((TextIncrease)_end.MedalCounter).TextUI.text);
+        Assert.Equal(20 + 3, _end.MedalCounter.MetalEarned + _end.MarksCounter.MetalEarned);
+        Assert.Equal(new[] { "Away" }, _marks.GetEarnedMarks().Select(mark => mark.Name)); // the wall stood well above 10
+        Assert.False(_gameCompleted);
+
+        _end.Skip();
+        Host.RunFor(4);
+        Assert.False(_end.ButtonPanel.activeSelf);
+        foreach (var crate in Object.FindObjectsOfType<EndGameCrate>()) Object.Destroy(crate.gameObject); // the vacuum takes them
+        Host.Step();
+        Assert.True(_end.ButtonPanel.activeSelf);
+        Assert.True(_end.PlayOrRetryButton.gameObject.activeSelf);
+        _end.PlayOrRetryButton.PlayNextLevel();
+        Assert.Equal(SecondLevel, LevelSelector.SelectedLevel);
+        Assert.Empty(Host.Errors);
+
+        Restart();
+        BuildLevel(SecondLevel);
+        Host.Step();
+        Assert.Equal(LevelSelector.Completion.GOLD, Story.Instance.LevelCompletion(Story.Instance.FindLevel(FirstLevel)));
+        Assert.Equal(7, Story.Instance.MetalAvailable);
+    }
+
+    [Fact]
+    public void EndOfLevel_TheWallFallsLosesSavesNoMedalAndOffersRetry()
+    {
+        BuildLevel(FirstLevel);
+        Host.RunFor(0.5f);
+        MainBase.Instance.Damage(60); // as the enemies reaching it do
+        MainBase.Instance.Damage(60);
+        Host.Step(2);
+
+        Assert.True(_end.gameObject.activeSelf);
+        Assert.False(_end.Victory);
+        Assert.Equal(0, MainBase.FinalBaseHealth);
+        Assert.Equal(LevelSelector.Completion.INCOMPLETE, Story.Instance.LevelCompletion(Story.Instance.FindLevel(FirstLevel)));
+        Assert.True(_end.GameOverText.activeSelf);
+        Assert.False(_end.CentralPanel.activeSelf);
+        Assert.True(_end.ButtonPanel.activeSelf);
+        Assert.False(_end.PlayOrRetryButton.gameObject.activeSelf);
+        Assert.False(_gameCompleted);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void Wall_CountsTheHitsShowsItsStateAndTheTechCrewRepairsItUnlessFallen()
+    {
+        BuildLevel(FirstLevel);
+        Host.Step();
+        var wall = Object.FindObjectOfType<WallDamage>();
+        MainBase.Instance.RegenOverTime = 10;
+        MainBase.Instance.Damage(30);
+        Assert.Equal(30, Stats.Instance.GetWallDamage());
+        Assert.Equal("wall75", wall.WallSprite.sprite.name);
+        Host.RunFor(1.1f);
+        Assert.Equal("wall100", wall.WallSprite.sprite.name);
+        Assert.InRange(MainBase.Instance.Health, 80, 82);
+
+        MainBase.Instance.Damage(100);
+        Host.RunFor(1);
+        Assert.Equal(0, MainBase.Instance.Health);
+        Assert.Equal("wall00", wall.WallSprite.sprite.name);
+    }
+
+    [Fact]
+    public void GameCompleted_WinningTheLastLevelCompletesTheGame()
+    {
+        BuildLevel(LastLevel);
+        PlayAndKillTheWaves();
+        Assert.True(_end.Victory);
+        Assert.True(_gameCompleted);
+    }
+}
