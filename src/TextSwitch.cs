@@ -65,8 +65,8 @@ public abstract class TextSwitch : ICounter
 			float currentX = TextUI.rectTransform.offsetMin.x;
 			float s = Speed * Time.deltaTime;
 			currentX += s;
-			// Snapping to zero ends the slide, so OnTextInPlace fires once per text.
-			if (currentX > 0.001f)
+			// Snapping to zero ends the slide (also when a step lands on zero), so OnTextInPlace fires once per text.
+			if (currentX > -0.001f)
 			{
 				currentX = 0;
 				OnTextInPlace();

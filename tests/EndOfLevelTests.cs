@@ -8,7 +8,7 @@ using Xunit;
 // Issue 8 and issue 11 job 14: the end of a level, its marks and its metal.
 public class EndOfLevelTests : GameTest
 {
-    private const string FirstLevel = "level1", SecondLevel = "level2", LastLevel = "level9";
+    private const string FirstLevel = "main_wall_1", SecondLevel = "main_wall_2", LastLevel = "north_wall_3";
 
     private EndGameUI _end;
     private MarksGenerator _marks;
@@ -113,7 +113,7 @@ public class EndOfLevelTests : GameTest
             end.MetalGenerator.MarksCreationPoint = screen.transform;
 
         end.PlayOrRetryButton = Panel("PlayOrRetry", end.ButtonPanel).AddComponent<NextLevelButton>();
-        end.PlayOrRetryButton.Pairs = new[] { "Wall1", "Wall2", "Wall3" }.Select(name =>
+        end.PlayOrRetryButton.Pairs = new[] { "MAIN WALL", "NORTH WALL" }.Select(name =>
             new NextLevelButton.WallNameBackgroundPair { WallName = name, Background = new Texture2D(name + "Background") }).ToArray();
         end.TopPanel.SetActive(false);
         end.CentralPanel.SetActive(false);
@@ -174,7 +174,6 @@ public class EndOfLevelTests : GameTest
     {
         BuildLevel(FirstLevel);
         PlayAndKillTheWaves();
-
         Assert.True(_end.Victory);
         Assert.Equal(100, MainBase.FinalBaseHealth);
         Assert.Equal(LevelSelector.Completion.GOLD, Story.Instance.LevelCompletion(Story.Instance.FindLevel(FirstLevel)));
@@ -193,6 +192,7 @@ public class EndOfLevelTests : GameTest
         Host.Step();
         Assert.True(_end.ButtonPanel.activeSelf);
         Assert.True(_end.PlayOrRetryButton.gameObject.activeSelf);
+        Host.Step();
         _end.PlayOrRetryButton.PlayNextLevel();
         Assert.Equal(SecondLevel, LevelSelector.SelectedLevel);
         Assert.Empty(Host.Errors);
