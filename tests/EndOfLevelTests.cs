@@ -166,7 +166,7 @@ public class EndOfLevelTests : GameTest
         Host.RunFor(1.5f);
         foreach (var enemy in Object.FindObjectsOfType<Enemy>())
             enemy.Touched(enemy.HitPoints);
-        Host.RunUntil(() => _end.gameObject.activeSelf, 100);
+        Assert.True(Host.RunUntil(() => _end.gameObject.activeSelf, 100));
     }
 
     [Fact]
@@ -178,7 +178,7 @@ public class EndOfLevelTests : GameTest
         Assert.Equal(100, MainBase.FinalBaseHealth);
         Assert.Equal(LevelSelector.Completion.GOLD, Story.Instance.LevelCompletion(Story.Instance.FindLevel(FirstLevel)));
         Assert.Equal(7, Story.Instance.MetalAvailable);
-        Host.RunUntil(() => _end.MedalCounter.Done && _end.IGBCounter.Done && _end.MarksCounter.Done && _end.MarksDescrCounter.Done, 1000);
+        Assert.True(Host.RunUntil(() => _end.MedalCounter.Done && _end.IGBCounter.Done && _end.MarksCounter.Done && _end.MarksDescrCounter.Done, 1000));
         Assert.False(_end.GameOverText.activeSelf);
         Assert.Equal("100 %", ((TextIncrease)_end.MedalCounter).TextUI.text);
         Assert.Equal(20 + 3, _end.MedalCounter.MetalEarned + _end.MarksCounter.MetalEarned);
