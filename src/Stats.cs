@@ -196,6 +196,10 @@ public class Stats : MonoBehaviour
         Add("TrucksGenerated_" + type, 1);
     }
 
+    public void AddWallDamage(int damage)
+    {
+    }
+
     public void AddZeroAmmo()
     {
         Add("ZeroAmmo", 1);
