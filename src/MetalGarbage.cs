@@ -4,11 +4,8 @@ public class MetalGarbage : AGarbage
 {
     public int NbMetal;
 
-    protected void Start()
+    protected override void Recycle()
     {
-    }
-
-    protected void OnTriggerEnter2D(Collider2D other)
-    {
+        Recycler.Instance.Recycle(this);
     }
 }

@@ -49,6 +49,10 @@ public class Stats : MonoBehaviour
     {
     }
 
+    public void AddInGameBonus(string bonusName)
+    {
+    }
+
     public void AddMark(string markName)
     {
     }

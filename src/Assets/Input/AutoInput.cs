@@ -3,7 +3,8 @@ using UnityEngine;
 namespace Assets.Input
 {
     /// <summary>
-    /// The player's input source: a vertical axis and screen touches.
+    /// The player's input source, read from the engine's input: the vertical axis, and the screen
+    /// position of a touch (or a held click) each frame it lasts.
     /// </summary>
     public class AutoInput : MonoBehaviour
     {
@@ -22,6 +23,14 @@ namespace Assets.Input
         void Awake()
         {
             Input = this;
+        }
+
+        void Update()
+        {
+            AxisY = UnityEngine.Input.GetAxis("Vertical");
+
+            if (UnityEngine.Input.GetMouseButton(0) && OnInputTouched != null)
+                OnInputTouched(UnityEngine.Input.mousePosition);
         }
     }
 }

@@ -1,0 +1,185 @@
+using System.Linq;
+using Assets.Input;
+using Assets.Props.Player;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The ship's objects as the game scene holds them, for any test that needs the player's ship.
+// Call inside Host.Build. The ship stands at x = -7; with the default camera it docks at y = -4.
+public static class ShipScene
+{
+    public static SpaceShip Ship;
+    public static BulletPool Pool;
+    public static Recycler Recycler;
+    public static SpaceShipHandle Handle;
+    public static RotatingGravity Vacuum;
+
+    public static void Build()
+    {
+        new GameObject("Stats").AddComponent<Stats>();
+        new GameObject("Story").AddComponent<Story>();
+        new GameObject("Input").AddComponent<AutoInput>();
+
+        Vacuum = new GameObject("Vacuum").AddComponent<RotatingGravity>();
+        Vacuum.VacuumStrength = 25;
+
+        Recycler = new GameObject("Recycler").AddComponent<Recycler>();
+        Recycler.AmmoCapacity = 100;
+        Recycler.InitialAmmo = 20;
+        Recycler.RecycleBatchSize = 5;
+        Recycler.RecycledMetalNotif = new GameObject("MetalNotif").AddComponent<Animator>();
+        Recycler.RecycledMetalNotifCount = new GameObject("MetalCount").AddComponent<TextMesh>();
+        Recycler.RecycledBigGunNotif = new GameObject("BigGunNotif", typeof(Animator));
+        Recycler.RecycledBigGunNotifCount = new GameObject("BigGunCount").AddComponent<TextMesh>();
+        Recycler.RecycledSpecialAmmoNotif = new GameObject("SpecialNotif", typeof(Animator));
+        Recycler.RecycledSpecialAmmoNotifCount = new GameObject("SpecialCount").AddComponent<TextMesh>();
+        Recycler.GunFlareSprite = new GameObject("Flare").AddComponent<SpriteRenderer>();
+
+        GameObject bullet = GameObject.CreatePrefab("Bullet", typeof(Rigidbody2D), typeof(BoxCollider2D));
+        bullet.GetComponent<BoxCollider2D>().size = new Vector2(0.2f, 0.2f);
+        var regular = bullet.AddComponent<RegularBullet>();
+        regular.ScreenTravelTime = new Vector2(1, 0);
+        regular.HitPoints = 1;
+        regular.ExplosionAnimation = GameObject.CreatePrefab("Explosion");
+        Pool = new GameObject("Pool").AddComponent<BulletPool>();
+        Pool.World = new GameObject("World");
+        Pool.NbInEachPool = 5;
+        Pool.RegularBulletPrefab = Pool.AcidBulletPrefab = Pool.ExplosiveBulletPrefab = Pool.PiercingBulletPrefab =
+            Pool.DumDumBulletPrefab = Pool.VulcainBulletPrefab = Pool.IceBulletPrefab = bullet;
+
+        var ship = new GameObject("Ship", typeof(BoxCollider2D), typeof(Animator)) { tag = "Player" };
+        ship.transform.position = new Vector3(-7, 2, 0);
+        Ship = ship.AddComponent<SpaceShip>();
+        Ship.Animator = ship.GetComponent<Animator>();
+        Ship.Recycler = Recycler;
+        Ship.BulletPool = Pool;
+        Ship.ConnectionZone = 0.1f;
+        Ship.CannonCooldown = 0.25f;
+        Ship.Muzzle = Child("Muzzle", ship, new Vector3(-6, 2, 0)).transform;
+        Ship.Sprite = Child("Sprite", ship, ship.transform.position);
+        Ship.VacuumSprite = Child("VacuumSprite", ship, ship.transform.position);
+        Ship.UpperBound = new GameObject("UpperBound");
+        Ship.UpperBound.transform.position = new Vector3(-7, 4, 0);
+        Ship.LowerBound = new GameObject("LowerBound");
+        Ship.LowerBound.transform.position = new Vector3(-7, -4.5f, 0);
+
+        Handle = Child("Handle", ship, ship.transform.position).AddComponent<SpaceShipHandle>();
+        Handle.Player = Ship;
+    }
+
+    // A garbage prefab as an exploding enemy holds it: a small falling piece.
+    public static GameObject GarbagePrefab<T>(string name) where T : AGarbage
+    {
+        GameObject piece = GameObject.CreatePrefab(name, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(T));
+        piece.tag = "ammunition";
+        piece.GetComponent<BoxCollider2D>().size = new Vector2(0.3f, 0.3f);
+        return piece;
+    }
+
+    // The screen point a touch at world height y gives with the default camera.
+    public static Vector3 ScreenAt(float y)
+    {
+        return new Vector3(100, (y + 5) / 10 * Screen.height, 0);
+    }
+
+    private static GameObject Child(string name, GameObject parent, Vector3 position)
+    {
+        var go = new GameObject(name);
+        go.transform.position = position;
+        go.transform.SetParent(parent.transform);
+        return go;
+    }
+}
+
+public class GarbageTests : GameTest
+{
+    public GarbageTests()
+    {
+        // Statics outlive a program stop here, not in the engine.
+        AGarbage.AllGarbages.Clear();
+        AGarbage.NB_AMMO_INSTANCES = 0;
+    }
+
+    [Fact]
+    public void TheShip()
+    {
+        Text counter = null;
+        WeaponsAmmoGauge gauge = null;
+        AnimateBase animateBase = null;
+        Host.Build(() =>
+        {
+            ShipScene.Build();
+            var counterUI = new GameObject("AmmoCounter", typeof(Text), typeof(Animator)).AddComponent<AmmoCounterUI>();
+            counterUI.WarnSprite = new GameObject("Warn");
+            counterUI.WarnAtPctEmpty = 0.1f;
+            counterUI.TextWhenEmpty = "EMPTY";
+            counter = counterUI.GetComponent<Text>();
+            gauge = new GameObject("Gauge").AddComponent<WeaponsAmmoGauge>();
+            gauge.GaugePanel = new GameObject("Panel", typeof(RectTransform)).GetComponent<RectTransform>();
+            gauge.BigGunAmmoFill = new GameObject("BigGunFill").AddComponent<Image>();
+            gauge.SpecialAbilityAmmoFill = new GameObject("SpecialFill").AddComponent<Image>();
+            gauge.AmmoTypeImage = new GameObject("AmmoType").AddComponent<Toggle>();
+            animateBase = new GameObject("AnimateBase").AddComponent<AnimateBase>();
+            animateBase.Base = new GameObject("Base");
+            animateBase.Base.SetActive(false);
+        });
+        SpaceShip ship = ShipScene.Ship;
+        Host.Step();
+        Assert.True(animateBase.Base.activeSelf);
+        Assert.NotNull(animateBase.Base.GetComponent<Animator>());
+
+        // A touch moves the ship to its height; the vertical axis moves it on.
+        Input.SetMouseButton(0, true, ShipScene.ScreenAt(1));
+        Host.Step();
+        Input.SetMouseButton(0, false, ShipScene.ScreenAt(1));
+        Assert.Equal(1, ship.transform.position.y, 3);
+        Input.SetAxis("Vertical", 1);
+        Host.RunFor(0.1f);
+        Input.SetAxis("Vertical", 0);
+        Assert.True(ship.transform.position.y > 1.5f);
+
+        // Held fire shoots from the pool once per cooldown.
+        Input.PressButton("Fire");
+        Host.RunFor(0.3f);
+        Input.ReleaseButton("Fire");
+        Host.Step();
+        Assert.Equal(18, ShipScene.Recycler.Ammo);
+        Assert.Equal(2, Object.FindObjectsOfType<Bullet>().Length);
+        Assert.Equal("18", counter.text);
+        Assert.Equal(0, gauge.BigGunAmmoFill.fillAmount);
+        Assert.False(gauge.GaugePanel.gameObject.activeSelf);
+
+        // Docking at the bottom starts the vacuum, which reloads from the garbage lying there.
+        GameObject piece = Object.Instantiate(ShipScene.GarbagePrefab<AmmoGarbage>("Scrap"), new Vector3(0, -4, 0), Quaternion.identity);
+        piece.GetComponent<AmmoGarbage>().NbAmmo = 7;
+        Input.SetMouseButton(0, true, ShipScene.ScreenAt(-5));
+        Host.Step(2);
+        Input.SetMouseButton(0, false, ShipScene.ScreenAt(-5));
+        Assert.True(ship.IsConnected);
+        Assert.Equal(ship.ReloadZone, ship.transform.position.y, 3);
+        Assert.True(ship.VacuumSprite.activeSelf);
+        Assert.True(gauge.AmmoTypeImage.isOn);
+        Assert.True(Host.RunUntil(() => piece == null, 200));
+        Assert.Equal(25, ShipScene.Recycler.Ammo);
+        Assert.Equal("25", counter.text);
+
+        // A docked ship does not fire; with infinite ammo, fired shots cost nothing.
+        Input.PressButton("Fire");
+        Host.Step();
+        Input.ReleaseButton("Fire");
+        Assert.Equal(25, ShipScene.Recycler.Ammo);
+        new GameObject("Cheat").AddComponent<SetInfiniteAmmo>();
+        Input.SetMouseButton(0, true, ShipScene.ScreenAt(2));
+        Host.Step();
+        Input.SetMouseButton(0, false, ShipScene.ScreenAt(2));
+        Assert.False(ship.IsConnected);
+        Assert.False(ship.VacuumSprite.activeSelf);
+        Input.PressButton("Fire");
+        Host.Step();
+        Input.ReleaseButton("Fire");
+        Host.RunFor(0.3f);
+        Assert.Equal(25, ShipScene.Recycler.Ammo);
+        Assert.Empty(Host.Errors);
+    }
+}
