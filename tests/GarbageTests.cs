@@ -182,4 +182,70 @@ public class GarbageTests : GameTest
         Assert.Equal(25, ShipScene.Recycler.Ammo);
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void RecyclingAndSupplyTrucks()
+    {
+        SpecialBulletDrop drop = null;
+        Host.Build(() =>
+        {
+            ShipScene.Build();
+            ShipScene.Ship.transform.position = new Vector3(-7, -5, 0);
+            drop = new GameObject("Drop").AddComponent<SpecialBulletDrop>();
+            drop.TruckPrefab = GameObject.CreatePrefab("Truck", typeof(Rigidbody2D));
+            var truck = drop.TruckPrefab.AddComponent<Truck>();
+            truck.SpeedComingIn = -10;
+            truck.SpeedGoingOut = 10;
+            truck.BoundLeft = -12;
+            truck.BoundRight = 12;
+            var anchor = new GameObject("CrateAnchor");
+            anchor.transform.SetParent(new GameObject("Sprite").transform);
+            anchor.transform.parent.SetParent(drop.TruckPrefab.transform);
+            drop.TruckPrefab.transform.position = new Vector3(10, -4, 0);
+            GameObject crate = GameObject.CreatePrefab("AcidCrate", typeof(BoxCollider2D));
+            crate.AddComponent<BulletCrate>().BulletType = BulletPool.BulletType.Acid;
+            drop.CrateInfosArray = new[] { new SpecialBulletDrop.CrateInfo { BulletName = "ACID", BulletType = BulletPool.BulletType.Acid, CratePrefab = crate } };
+        });
+        Host.Step();
+        Assert.True(ShipScene.Ship.IsConnected);
+
+        // An enemy's garbage falls, is vacuumed into the docked ship and recycled: its ammo, and a
+        // metal each time the scraps pass the batch size, doubled with the premium recycler.
+        GameObject scrap = ShipScene.GarbagePrefab<AmmoGarbage>("Scrap");
+        scrap.GetComponent<AmmoGarbage>().NbAmmo = 10;
+        scrap.GetComponent<AmmoGarbage>().NbMetalFragment = 3;
+        GameObject piece = Object.Instantiate(scrap, new Vector3(3, 1, 0), Quaternion.identity);
+        Host.Step();
+        Assert.True(piece.transform.position.y < 1);
+        Assert.True(Host.RunUntil(() => piece == null, 200));
+        Assert.Equal(30, ShipScene.Recycler.Ammo);
+        Assert.Equal(1, Recycler.MetalRecycled);
+        Story.Instance.HasPremiumRecycler = true;
+        piece = Object.Instantiate(scrap, new Vector3(3, 1, 0), Quaternion.identity);
+        Assert.True(Host.RunUntil(() => piece == null, 200));
+        Assert.Equal(40, ShipScene.Recycler.Ammo);
+        Assert.Equal(3, Recycler.MetalRecycled);
+
+        // A supply truck brings its crate to the docked ship: the bullets switch to its type until
+        // its rounds are spent.
+        drop.CrateInfos[BulletPool.BulletType.Acid].Rounds = 2;
+        drop.ForceDropType = BulletPool.BulletType.Acid;
+        drop.ForceDrop = true;
+        Assert.True(Host.RunUntil(() => ShipScene.Ship.CurrentBulletType == BulletPool.BulletType.Acid, 200));
+        Assert.Equal(42, ShipScene.Recycler.Ammo);
+        Truck truckOnScreen = Object.FindObjectOfType<Truck>();
+        Assert.True(truckOnScreen.GetComponent<Rigidbody2D>().velocity.x > 0);
+        Assert.True(Host.RunUntil(() => truckOnScreen == null, 200));
+
+        Input.SetMouseButton(0, true, ShipScene.ScreenAt(0));
+        Host.Step();
+        Input.SetMouseButton(0, false, ShipScene.ScreenAt(0));
+        Input.PressButton("Fire");
+        Host.Step();
+        Assert.Equal(BulletPool.BulletType.Acid, ShipScene.Ship.CurrentBulletType);
+        Host.RunFor(0.3f);
+        Input.ReleaseButton("Fire");
+        Assert.Equal(BulletPool.BulletType.Regular, ShipScene.Ship.CurrentBulletType);
+        Assert.Empty(Host.Errors);
+    }
 }
