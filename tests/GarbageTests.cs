@@ -248,4 +248,105 @@ public class GarbageTests : GameTest
         Assert.Equal(BulletPool.BulletType.Regular, ShipScene.Ship.CurrentBulletType);
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void ABouncedBulletKillGivesItsBonus()
+    {
+        ActionBonusGiver giver = null;
+        TakeHits target = null;
+        Host.Build(() =>
+        {
+            new GameObject("Stats").AddComponent<Stats>();
+            giver = new GameObject("BonusGiver").AddComponent<ActionBonusGiver>();
+            giver.BonusTextPrefab = GameObject.CreatePrefab("BonusText", typeof(Text));
+            giver.TextParent = new GameObject("Texts").transform;
+            Enemy("Shield", 3, 100).BounceBullets = true;
+            target = Enemy("Target", -3, 1);
+            var bullet = new GameObject("Bullet", typeof(Rigidbody2D), typeof(BoxCollider2D)).AddComponent<RegularBullet>();
+            bullet.GetComponent<BoxCollider2D>().size = new Vector2(0.2f, 0.2f);
+            bullet.ScreenTravelTime = new Vector2(1, 0);
+            bullet.HitPoints = 1;
+            bullet.ExplosionAnimation = GameObject.CreatePrefab("Explosion");
+        });
+        Assert.True(Host.RunUntil(() => target == null, 100));
+        Text bonus = Assert.Single(giver.TextParent.GetComponentsInChildren<Text>());
+        Assert.EndsWith("BOUNCEKILL", bonus.text);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void WithRotationReloadTheVacuumRunsWhileTheDockedShipIsTilted()
+    {
+        Host.Build(() =>
+        {
+            new GameObject("GameMode").AddComponent<Assets.Props.Init.GameMode>().ParamUseRotationReload = true;
+            ShipScene.Build();
+            ShipScene.Ship.transform.position = new Vector3(-7, -5, 0);
+        });
+        GameObject piece = Object.Instantiate(ShipScene.GarbagePrefab<AmmoGarbage>("Scrap"), new Vector3(0, -4, 0), Quaternion.identity);
+        Host.RunFor(1);
+        Assert.True(ShipScene.Ship.IsConnected);
+        Assert.Equal(0, piece.transform.position.x);
+
+        Input.acceleration = new Vector3(-0.8f, -0.6f, 0);
+        Host.Step();
+        Assert.True(ShipScene.Ship.VacuumSprite.activeSelf);
+        Assert.True(Host.RunUntil(() => piece == null, 100));
+        Input.acceleration = new Vector3(0, -1, 0);
+        Host.Step();
+        Assert.False(ShipScene.Ship.VacuumSprite.activeSelf);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void BlastThrowsTheGarbageAtTheEnemiesOutOfTheVacuumForAWhile()
+    {
+        TakeHits enemy = null;
+        GameObject lying = null;
+        Host.Build(() =>
+        {
+            ShipScene.Build();
+            ShipScene.Ship.transform.position = new Vector3(-7, -5, 0);
+            enemy = Enemy("Enemy", 2.5f, 100);
+            enemy.transform.position = new Vector3(2.5f, -1, 0);
+            enemy.GetComponent<BoxCollider2D>().size = new Vector2(4, 4);
+        });
+        GameObject scrap = ShipScene.GarbagePrefab<AmmoGarbage>("Scrap");
+        scrap.GetComponent<AmmoGarbage>().NbAmmo = 1;
+        lying = Object.Instantiate(scrap, new Vector3(0, -4, 0), Quaternion.identity);
+        lying.GetComponent<AGarbage>().NoVaccumForSeconds(1);
+        Host.Step();
+        int allCollected = 0;
+        AGarbage.AllGarbageCollectedEvent count = () => allCollected++;
+        AGarbage.OnAllGarbageCollected += count;
+
+        GameObject debris = GameObject.CreatePrefab("Debris");
+        GameObject piece = ShipScene.GarbagePrefab<AmmoGarbage>("BlastScrap");
+        piece.GetComponent<AmmoGarbage>().NbAmmo = 1;
+        piece.transform.SetParent(debris.transform);
+        var blast = GameObject.CreatePrefab("Blast").AddComponent<BlastAction>();
+        blast.BlastAmmoPrefab = debris;
+        blast.LeftAngle = 60;
+        blast.RightAngle = 30;
+        Object.Instantiate(blast).HitPointsPerGarbage = 5;
+        Host.RunFor(1);
+        Assert.Equal(90, enemy.HitPoints);
+        Assert.Equal(2, AGarbage.NB_AMMO_INSTANCES);
+        Host.RunFor(3.5f);
+        Assert.Equal(2, AGarbage.AllGarbages.Count);
+        Assert.True(Host.RunUntil(() => AGarbage.AllGarbages.Count == 0, 100));
+        Assert.Equal(22, ShipScene.Recycler.Ammo);
+        Assert.Equal(0, AGarbage.NB_AMMO_INSTANCES);
+        Assert.Equal(1, allCollected);
+        AGarbage.OnAllGarbageCollected -= count;
+        Assert.Empty(Host.Errors);
+    }
+
+    private static TakeHits Enemy(string name, float x, float hitPoints)
+    {
+        var enemy = new GameObject(name, typeof(BoxCollider2D)) { tag = "enemy" }.AddComponent<TakeHits>();
+        enemy.transform.position = new Vector3(x, 0, 0);
+        enemy.HitPointsFactor = hitPoints;
+        return enemy;
+    }
 }
