@@ -101,6 +101,15 @@ public class GarbageTests : GameTest
         AGarbage.NB_AMMO_INSTANCES = 0;
     }
 
+    // Ends the scene as a scene change would, so no static event keeps a handler of this test.
+    public override void Dispose()
+    {
+        foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>())
+            Object.Destroy(b.gameObject);
+        Host.Step();
+        base.Dispose();
+    }
+
     [Fact]
     public void TheShip()
     {
