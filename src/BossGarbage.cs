@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The weapon a boss drops; Instance is set only while one exists. Once recycled, the weapon is
-/// unlocked, or raised, to UpgradeLevel in the story's progression and equipped.
+/// unlocked (UpgradeLevel 0: level 1 in the story's progression) or raised to the level above
+/// UpgradeLevel, saved and equipped.
 /// </summary>
 public class BossGarbage : AGarbage
 {
@@ -30,9 +31,10 @@ public class BossGarbage : AGarbage
     {
         JSONObject weapon = Story.Instance.FindItemNamed(WeaponName);
         JSONValue progress = Story.Instance.ProgressForItem(weapon);
-        if (progress == null || progress.Number < UpgradeLevel)
+        int level = UpgradeLevel + 1;
+        if (progress == null || progress.Number < level)
         {
-            Story.Instance.Progression.Add(weapon["id"].Str, UpgradeLevel);
+            Story.Instance.Progression.Add(weapon["id"].Str, level);
             Story.Instance.Save();
         }
 

@@ -7,6 +7,8 @@ using Xunit;
 
 // The ship's objects as the game scene holds them, for any test that needs the player's ship.
 // Call inside Host.Build. The ship stands at x = -7; with the default camera it docks at y = -4.
+// The in-game story applies the saved upgrades at start (level 0: a metal per 10 scraps,
+// capacity 100, a shot every 0.25 s, vacuum strength 25).
 public static class ShipScene
 {
     public static SpaceShip Ship;
@@ -18,16 +20,14 @@ public static class ShipScene
     public static void Build()
     {
         new GameObject("Stats").AddComponent<Stats>();
-        new GameObject("Story").AddComponent<Story>();
+        new GameObject("Story").AddComponent<InGameStory>();
+        new GameObject("Wall").AddComponent<MainBase>();
         new GameObject("Input").AddComponent<AutoInput>();
 
         Vacuum = new GameObject("Vacuum").AddComponent<RotatingGravity>();
-        Vacuum.VacuumStrength = 25;
 
         Recycler = new GameObject("Recycler").AddComponent<Recycler>();
-        Recycler.AmmoCapacity = 100;
         Recycler.InitialAmmo = 20;
-        Recycler.RecycleBatchSize = 5;
         Recycler.RecycledMetalNotif = new GameObject("MetalNotif").AddComponent<Animator>();
         Recycler.RecycledMetalNotifCount = new GameObject("MetalCount").AddComponent<TextMesh>();
         Recycler.RecycledBigGunNotif = new GameObject("BigGunNotif", typeof(Animator));
@@ -55,7 +55,6 @@ public static class ShipScene
         Ship.Recycler = Recycler;
         Ship.BulletPool = Pool;
         Ship.ConnectionZone = 0.1f;
-        Ship.CannonCooldown = 0.25f;
         Ship.Muzzle = Child("Muzzle", ship, new Vector3(-6, 2, 0)).transform;
         Ship.Sprite = Child("Sprite", ship, ship.transform.position);
         Ship.VacuumSprite = Child("VacuumSprite", ship, ship.transform.position);
@@ -116,6 +115,7 @@ public class GarbageTests : GameTest
         Text counter = null;
         WeaponsAmmoGauge gauge = null;
         AnimateBase animateBase = null;
+        PlayerPrefs.SetString("Progression", "{\"rate_of_fire\": 2, \"ammo_capacity\": 1}");
         Host.Build(() =>
         {
             ShipScene.Build();
@@ -135,6 +135,8 @@ public class GarbageTests : GameTest
         });
         SpaceShip ship = ShipScene.Ship;
         Host.Step();
+        Assert.Equal(1 / 6f, ship.CannonCooldown, 4);
+        Assert.Equal(130, ShipScene.Recycler.AmmoCapacity);
         Assert.True(animateBase.Base.activeSelf);
         Assert.NotNull(animateBase.Base.GetComponent<Animator>());
 
@@ -213,7 +215,7 @@ public class GarbageTests : GameTest
             drop.TruckPrefab.transform.position = new Vector3(10, -4, 0);
             GameObject crate = GameObject.CreatePrefab("AcidCrate", typeof(BoxCollider2D));
             crate.AddComponent<BulletCrate>().BulletType = BulletPool.BulletType.Acid;
-            drop.CrateInfosArray = new[] { new SpecialBulletDrop.CrateInfo { BulletName = "ACID", BulletType = BulletPool.BulletType.Acid, CratePrefab = crate } };
+            drop.CrateInfosArray = new[] { new SpecialBulletDrop.CrateInfo { BulletName = "AcidBullet", BulletType = BulletPool.BulletType.Acid, CratePrefab = crate } };
         });
         Host.Step();
         Assert.True(ShipScene.Ship.IsConnected);
@@ -222,7 +224,7 @@ public class GarbageTests : GameTest
         // metal each time the scraps pass the batch size, doubled with the premium recycler.
         GameObject scrap = ShipScene.GarbagePrefab<AmmoGarbage>("Scrap");
         scrap.GetComponent<AmmoGarbage>().NbAmmo = 10;
-        scrap.GetComponent<AmmoGarbage>().NbMetalFragment = 3;
+        scrap.GetComponent<AmmoGarbage>().NbMetalFragment = 7;
         GameObject piece = Object.Instantiate(scrap, new Vector3(3, 1, 0), Quaternion.identity);
         Host.Step();
         Assert.True(piece.transform.position.y < 1);
