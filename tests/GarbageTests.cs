@@ -16,6 +16,7 @@ public static class ShipScene
     public static Recycler Recycler;
     public static SpaceShipHandle Handle;
     public static RotatingGravity Vacuum;
+    public static GameObject BulletPrefab;
 
     public static void Build()
     {
@@ -36,7 +37,7 @@ public static class ShipScene
         Recycler.RecycledSpecialAmmoNotifCount = new GameObject("SpecialCount").AddComponent<TextMesh>();
         Recycler.GunFlareSprite = new GameObject("Flare").AddComponent<SpriteRenderer>();
 
-        GameObject bullet = GameObject.CreatePrefab("Bullet", typeof(Rigidbody2D), typeof(BoxCollider2D));
+        GameObject bullet = BulletPrefab = GameObject.CreatePrefab("Bullet", typeof(Rigidbody2D), typeof(BoxCollider2D));
         bullet.GetComponent<BoxCollider2D>().size = new Vector2(0.2f, 0.2f);
         var regular = bullet.AddComponent<RegularBullet>();
         regular.ScreenTravelTime = new Vector2(1, 0);
@@ -58,6 +59,8 @@ public static class ShipScene
         Ship.Muzzle = Child("Muzzle", ship, new Vector3(-6, 2, 0)).transform;
         Ship.Sprite = Child("Sprite", ship, ship.transform.position);
         Ship.VacuumSprite = Child("VacuumSprite", ship, ship.transform.position);
+        Ship.BigGunButton = new GameObject("BigGunButton").AddComponent<Toggle>();
+        Ship.SpecialAbilityButton = new GameObject("SpecialAbilityButton").AddComponent<Toggle>();
         Ship.UpperBound = new GameObject("UpperBound");
         Ship.UpperBound.transform.position = new Vector3(-7, 4, 0);
         Ship.LowerBound = new GameObject("LowerBound");
@@ -261,7 +264,83 @@ public class GarbageTests : GameTest
     }
 
     [Fact]
-    public void ABouncedBulletKillGivesItsBonus()
+    public void ABigGunCrateReloadsTheEquippedBigGun()
+    {
+        ABigGun.SelectedBigGun = ABigGun.BigGunType.SUPERSHOT;
+        PlayerPrefs.SetString("Progression", "{\"supershot\": 1}");
+        Supershot gun = null;
+        ActionBonusGiver giver = null;
+        Host.Build(() =>
+        {
+            ShipScene.Build();
+            giver = new GameObject("BonusGiver").AddComponent<ActionBonusGiver>();
+            giver.BonusTextPrefab = GameObject.CreatePrefab("BonusText", typeof(Text));
+            giver.TextParent = new GameObject("Texts").transform;
+            gun = ShipScene.Ship.gameObject.AddComponent<Supershot>();
+            gun.Muzzle = ShipScene.Ship.Muzzle;
+            gun.SuperShotBulletPrefab = ShipScene.BulletPrefab;
+            gun.RewardPrefab = GameObject.CreatePrefab("RewardCrate");
+            ShipScene.GarbagePrefab<BigGunGarbage>("BigGunAmmo").transform.SetParent(gun.RewardPrefab.transform);
+        });
+        Host.RunFor(1.1f);
+        Assert.Same(gun, ShipScene.Ship.CurrentBigGun);
+        Assert.Equal(5, gun.Rounds);
+
+        // Two supershots from the animation's events, then a kill streak gives the reward crate.
+        for (int shot = 0; shot < 2; shot++)
+        {
+            Input.PressButton("BlowAll");
+            Host.Step();
+            gun.SendMessage("SupershotIsLive");
+            gun.SendMessage("SupershotLaunched");
+        }
+        Assert.Equal(3, gun.Rounds);
+        for (int kill = 0; kill < 10; kill++)
+            global::Enemy.OnEnemyKilled();
+        Assert.Contains("BIG GUN ROUNDS +2", giver.TextParent.GetComponentsInChildren<Text>().Select(t => t.text));
+
+        // The crate falls and the docked ship vacuums it.
+        Input.SetMouseButton(0, true, ShipScene.ScreenAt(-5));
+        Host.Step();
+        Input.SetMouseButton(0, false, ShipScene.ScreenAt(-5));
+        Assert.True(Host.RunUntil(() => AGarbage.AllGarbages.Count == 0, 200));
+        Assert.Equal(5, gun.Rounds);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void ABossWeaponRecycledIsUnlockedOrRaisedAndEquipped()
+    {
+        Supershot gun = null;
+        Host.Build(() =>
+        {
+            ShipScene.Build();
+            ShipScene.Ship.transform.position = new Vector3(-7, -5, 0);
+            gun = ShipScene.Ship.gameObject.AddComponent<Supershot>();
+            gun.SuperShotBulletPrefab = ShipScene.BulletPrefab;
+        });
+        Host.Step();
+        Assert.Null(ShipScene.Ship.CurrentBigGun);
+
+        GameObject bossWeapon = ShipScene.GarbagePrefab<BossGarbage>("BossWeapon");
+        bossWeapon.GetComponent<BossGarbage>().WeaponName = "SUPERSHOT";
+        GameObject dropped = Object.Instantiate(bossWeapon, new Vector3(3, 0, 0), Quaternion.identity);
+        Assert.Same(dropped.GetComponent<BossGarbage>(), BossGarbage.Instance);
+        Assert.True(Host.RunUntil(() => BossGarbage.Instance == null, 200));
+        Assert.Same(gun, ShipScene.Ship.CurrentBigGun);
+        Assert.Equal(1, Story.Instance.Progression["supershot"].Number);
+        Assert.Equal(5, gun.Rounds);
+
+        bossWeapon.GetComponent<BossGarbage>().UpgradeLevel = 1;
+        Object.Instantiate(bossWeapon, new Vector3(3, 0, 0), Quaternion.identity);
+        Assert.True(Host.RunUntil(() => BossGarbage.Instance == null, 200));
+        Assert.Equal(8, gun.Rounds);
+        Assert.Contains("\"supershot\":2", PlayerPrefs.GetString("Progression", "").Replace(" ", ""));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void InGameBonusesForABouncedBulletKillAndForKillStreaks()
     {
         ActionBonusGiver giver = null;
         TakeHits target = null;
@@ -282,6 +361,17 @@ public class GarbageTests : GameTest
         Assert.True(Host.RunUntil(() => target == null, 100));
         Text bonus = Assert.Single(giver.TextParent.GetComponentsInChildren<Text>());
         Assert.EndsWith("BOUNCEKILL", bonus.text);
+
+        // Kills each within a second of the last: 5 make a massacre, 10 an extermination.
+        for (int kill = 0; kill < 8; kill++)
+        {
+            global::Enemy.OnEnemyKilled();
+            Host.RunFor(kill == 3 ? 1.1f : 0.5f);
+        }
+        Assert.Single(giver.TextParent.GetComponentsInChildren<Text>());
+        for (int kill = 0; kill < 6; kill++)
+            global::Enemy.OnEnemyKilled();
+        Assert.Equal(new[] { bonus.text, "MASSACRE", "EXTERMINATION" }, giver.TextParent.GetComponentsInChildren<Text>().Select(t => t.text));
         Assert.Empty(Host.Errors);
     }
 
