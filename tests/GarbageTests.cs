@@ -96,22 +96,6 @@ public static class ShipScene
 
 public class GarbageTests : GameTest
 {
-    public GarbageTests()
-    {
-        // Statics outlive a program stop here, not in the engine.
-        AGarbage.AllGarbages.Clear();
-        AGarbage.NB_AMMO_INSTANCES = 0;
-    }
-
-    // Ends the scene as a scene change would, so no static event keeps a handler of this test.
-    public override void Dispose()
-    {
-        foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>())
-            Object.Destroy(b.gameObject);
-        Host.Step();
-        base.Dispose();
-    }
-
     [Fact]
     public void TheShip()
     {
