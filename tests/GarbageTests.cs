@@ -79,10 +79,12 @@ public static class ShipScene
         return piece;
     }
 
-    // The screen point a touch at world height y gives with the default camera.
-    public static Vector3 ScreenAt(float y)
+    // A touch for one frame at the screen point of world height y (default camera).
+    public static void Touch(float y)
     {
-        return new Vector3(100, (y + 5) / 10 * Screen.height, 0);
+        Input.SetMouseButton(0, true, new Vector3(100, (y + 5) / 10 * Screen.height, 0));
+        Host.Step();
+        Input.SetMouseButton(0, false, Input.mousePosition);
     }
 
     private static GameObject Child(string name, GameObject parent, Vector3 position)
@@ -128,9 +130,7 @@ public class GarbageTests : GameTest
         Assert.NotNull(animateBase.Base.GetComponent<Animator>());
 
         // A touch moves the ship to its height; the vertical axis moves it on.
-        Input.SetMouseButton(0, true, ShipScene.ScreenAt(1));
-        Host.Step();
-        Input.SetMouseButton(0, false, ShipScene.ScreenAt(1));
+        ShipScene.Touch(1);
         Assert.Equal(1, ship.transform.position.y, 3);
         Input.SetAxis("Vertical", 1);
         Host.RunFor(0.1f);
@@ -151,9 +151,8 @@ public class GarbageTests : GameTest
         // Docking at the bottom starts the vacuum, which reloads from the garbage lying there.
         GameObject piece = Object.Instantiate(ShipScene.GarbagePrefab<AmmoGarbage>("Scrap"), new Vector3(0, -4, 0), Quaternion.identity);
         piece.GetComponent<AmmoGarbage>().NbAmmo = 7;
-        Input.SetMouseButton(0, true, ShipScene.ScreenAt(-5));
-        Host.Step(2);
-        Input.SetMouseButton(0, false, ShipScene.ScreenAt(-5));
+        ShipScene.Touch(-5);
+        Host.Step();
         Assert.True(ship.IsConnected);
         Assert.Equal(ship.ReloadZone, ship.transform.position.y, 3);
         Assert.True(ship.VacuumSprite.activeSelf);
@@ -168,14 +167,10 @@ public class GarbageTests : GameTest
         Input.ReleaseButton("Fire");
         Assert.Equal(25, ShipScene.Recycler.Ammo);
         new GameObject("Cheat").AddComponent<SetInfiniteAmmo>();
-        Input.SetMouseButton(0, true, ShipScene.ScreenAt(2));
-        Host.Step();
-        Input.SetMouseButton(0, false, ShipScene.ScreenAt(2));
+        ShipScene.Touch(2);
         Assert.False(ship.IsConnected);
         Assert.False(ship.VacuumSprite.activeSelf);
         Input.PressButton("Fire");
-        Host.Step();
-        Input.ReleaseButton("Fire");
         Host.RunFor(0.3f);
         Assert.Equal(25, ShipScene.Recycler.Ammo);
         Assert.Empty(Host.Errors);
@@ -235,9 +230,7 @@ public class GarbageTests : GameTest
         Assert.True(truckOnScreen.GetComponent<Rigidbody2D>().velocity.x > 0);
         Assert.True(Host.RunUntil(() => truckOnScreen == null, 200));
 
-        Input.SetMouseButton(0, true, ShipScene.ScreenAt(0));
-        Host.Step();
-        Input.SetMouseButton(0, false, ShipScene.ScreenAt(0));
+        ShipScene.Touch(0);
         Input.PressButton("Fire");
         Host.Step();
         Assert.Equal(BulletPool.BulletType.Acid, ShipScene.Ship.CurrentBulletType);
@@ -257,9 +250,7 @@ public class GarbageTests : GameTest
         Host.Build(() =>
         {
             ShipScene.Build();
-            giver = new GameObject("BonusGiver").AddComponent<ActionBonusGiver>();
-            giver.BonusTextPrefab = GameObject.CreatePrefab("BonusText", typeof(Text));
-            giver.TextParent = new GameObject("Texts").transform;
+            giver = BonusGiver();
             gun = ShipScene.Ship.gameObject.AddComponent<Supershot>();
             gun.Muzzle = ShipScene.Ship.Muzzle;
             gun.SuperShotBulletPrefab = ShipScene.BulletPrefab;
@@ -280,13 +271,11 @@ public class GarbageTests : GameTest
         }
         Assert.Equal(3, gun.Rounds);
         for (int kill = 0; kill < 10; kill++)
-            global::Enemy.OnEnemyKilled();
+            Enemy.OnEnemyKilled();
         Assert.Contains("BIG GUN ROUNDS +2", giver.TextParent.GetComponentsInChildren<Text>().Select(t => t.text));
 
         // The crate falls and the docked ship vacuums it.
-        Input.SetMouseButton(0, true, ShipScene.ScreenAt(-5));
-        Host.Step();
-        Input.SetMouseButton(0, false, ShipScene.ScreenAt(-5));
+        ShipScene.Touch(-5);
         Assert.True(Host.RunUntil(() => AGarbage.AllGarbages.Count == 0, 200));
         Assert.Equal(5, gun.Rounds);
         Assert.Empty(Host.Errors);
@@ -331,11 +320,9 @@ public class GarbageTests : GameTest
         Host.Build(() =>
         {
             new GameObject("Stats").AddComponent<Stats>();
-            giver = new GameObject("BonusGiver").AddComponent<ActionBonusGiver>();
-            giver.BonusTextPrefab = GameObject.CreatePrefab("BonusText", typeof(Text));
-            giver.TextParent = new GameObject("Texts").transform;
-            Enemy("Shield", 3, 100).BounceBullets = true;
-            target = Enemy("Target", -3, 1);
+            giver = BonusGiver();
+            Target("Shield", 3, 100).BounceBullets = true;
+            target = Target("Target", -3, 1);
             var bullet = new GameObject("Bullet", typeof(Rigidbody2D), typeof(BoxCollider2D)).AddComponent<RegularBullet>();
             bullet.GetComponent<BoxCollider2D>().size = new Vector2(0.2f, 0.2f);
             bullet.ScreenTravelTime = new Vector2(1, 0);
@@ -349,12 +336,12 @@ public class GarbageTests : GameTest
         // Kills each within a second of the last: 5 make a massacre, 10 an extermination.
         for (int kill = 0; kill < 8; kill++)
         {
-            global::Enemy.OnEnemyKilled();
+            Enemy.OnEnemyKilled();
             Host.RunFor(kill == 3 ? 1.1f : 0.5f);
         }
         Assert.Single(giver.TextParent.GetComponentsInChildren<Text>());
         for (int kill = 0; kill < 6; kill++)
-            global::Enemy.OnEnemyKilled();
+            Enemy.OnEnemyKilled();
         Assert.Equal(new[] { bonus.text, "MASSACRE", "EXTERMINATION" }, giver.TextParent.GetComponentsInChildren<Text>().Select(t => t.text));
         Assert.Empty(Host.Errors);
     }
@@ -387,19 +374,17 @@ public class GarbageTests : GameTest
     public void BlastThrowsTheGarbageAtTheEnemiesOutOfTheVacuumForAWhile()
     {
         TakeHits enemy = null;
-        GameObject lying = null;
         Host.Build(() =>
         {
             ShipScene.Build();
             ShipScene.Ship.transform.position = new Vector3(-7, -5, 0);
-            enemy = Enemy("Enemy", 2.5f, 100);
-            enemy.transform.position = new Vector3(2.5f, -1, 0);
+            enemy = Target("Enemy", 2.5f, 100);
+            enemy.transform.position += new Vector3(0, -1, 0);
             enemy.GetComponent<BoxCollider2D>().size = new Vector2(4, 4);
         });
         GameObject scrap = ShipScene.GarbagePrefab<AmmoGarbage>("Scrap");
         scrap.GetComponent<AmmoGarbage>().NbAmmo = 1;
-        lying = Object.Instantiate(scrap, new Vector3(0, -4, 0), Quaternion.identity);
-        lying.GetComponent<AGarbage>().NoVaccumForSeconds(1);
+        Object.Instantiate(scrap, new Vector3(0, -4, 0), Quaternion.identity).GetComponent<AGarbage>().NoVaccumForSeconds(1);
         Host.Step();
         int allCollected = 0;
         AGarbage.AllGarbageCollectedEvent count = () => allCollected++;
@@ -427,11 +412,19 @@ public class GarbageTests : GameTest
         Assert.Empty(Host.Errors);
     }
 
-    private static TakeHits Enemy(string name, float x, float hitPoints)
+    private static TakeHits Target(string name, float x, float hitPoints)
     {
         var enemy = new GameObject(name, typeof(BoxCollider2D)) { tag = "enemy" }.AddComponent<TakeHits>();
         enemy.transform.position = new Vector3(x, 0, 0);
         enemy.HitPointsFactor = hitPoints;
         return enemy;
+    }
+
+    private static ActionBonusGiver BonusGiver()
+    {
+        var giver = new GameObject("BonusGiver").AddComponent<ActionBonusGiver>();
+        giver.BonusTextPrefab = GameObject.CreatePrefab("BonusText", typeof(Text));
+        giver.TextParent = new GameObject("Texts").transform;
+        return giver;
     }
 }
