@@ -7,6 +7,7 @@ using UnityEngine;
 /// height and lies there, is pulled toward the docked ship while the vacuum runs, and is recycled
 /// when it touches the ship.
 /// </summary>
+[RequireComponent(typeof(Rigidbody2D))]
 public abstract class AGarbage : MonoBehaviour
 {
     private const float FallAcceleration = 9.81f;
