@@ -153,6 +153,10 @@ public class Stats : MonoBehaviour
     {
     }
 
+    public void AddInGameBonus(string bonusName)
+    {
+    }
+
     public void AddMark(string markName)
     {
         Add("Mark_" + markName, 1);
