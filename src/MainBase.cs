@@ -44,8 +44,4 @@ public class MainBase : MonoBehaviour
         // Rounded up, so only a wall at 0 shows as fallen.
         WallDamage.SetHealth(Mathf.CeilToInt(Health));
     }
-
-    public void Damage(float amount)
-    {
-    }
 }

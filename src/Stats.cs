@@ -149,14 +149,6 @@ public class Stats : MonoBehaviour
             _maxStreak = _streak;
     }
 
-    public void AddKill(Enemy.EnemiesTypes type)
-    {
-    }
-
-    public void AddInGameBonus(string bonusName)
-    {
-    }
-
     public void AddMark(string markName)
     {
         Add("Mark_" + markName, 1);
@@ -198,10 +190,6 @@ public class Stats : MonoBehaviour
     {
         Add("TrucksGenerated", 1);
         Add("TrucksGenerated_" + type, 1);
-    }
-
-    public void AddWallDamage(int damage)
-    {
     }
 
     public void AddZeroAmmo()

@@ -43,6 +43,9 @@ public class EnemiesTests : GameTest
             var wall = new GameObject("Wall", typeof(BoxCollider2D), typeof(MainBase));
             wall.transform.position = new Vector3(-8.5f, 0);
             wall.GetComponent<BoxCollider2D>().size = new Vector2(1, 10);
+            var damage = wall.GetComponent<MainBase>().WallDamage = wall.AddComponent<WallDamage>();
+            damage.WallSprite = wall.AddComponent<Image>();
+            damage.Wall100 = damage.Wall75 = damage.Wall50 = damage.Wall25 = damage.Wall00 = new[] { new Sprite("wall") };
             _ship = Ship();
             _spawns = new GameObject("Spawns").AddComponent<YAMGEnemiesSpawn>();
             more?.Invoke();
