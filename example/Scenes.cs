@@ -1,4 +1,7 @@
+using System.Linq;
+using Assets.Input;
 using Assets.Props.Init;
+using Assets.Props.Player;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -8,6 +11,8 @@ public static class Scenes
 {
     public const string Loading = "loading";
     public const string Tutorial = "chapter0";
+    // The walls the story's levels name; the menu holds a dot for each.
+    public static readonly string[] Walls = { "MAIN WALL", "NORTH WALL" };
 
     public static void RegisterAll()
     {
@@ -18,17 +23,18 @@ public static class Scenes
     }
 
     // The first scene: the game's services on one object that SoundToggle keeps across scenes,
-    // the loader and one thing it waits for.
+    // the scene's Navigation, the loader and one thing it waits for.
     public static void BuildLoading()
     {
         var services = new GameObject("Services");
         var mode = services.AddComponent<GameMode>();
         mode.ParamTargetGroup = GameMode.TargetGroups.Mobile;
         mode.ParamVersion = GameMode.Versions.Full;
+        mode.ParamUseRotationReload = true; // the device is tilted to vacuum
         services.AddComponent<AudioController>();
-        services.AddComponent<Navigation>();
         services.AddComponent<Stats>();
         services.AddComponent<SoundToggle>();
+        BuildNavigation();
         new GameObject("Loader").AddComponent<GameLoader>();
         new GameObject("Splash").AddComponent<WaitForMe>();
     }
@@ -66,15 +72,354 @@ public static class Scenes
         return child;
     }
 
+    // The first tutorial: the game scene with no level yet, and a chain of steps teaching the ship;
+    // its last step marks the tutorial done and shows the way to the menu.
     public static void BuildChapter0()
     {
+        BuildGame();
+        var panel = BuildTutorialPanel();
+        var move = BuildStep(panel, "Drag to move the ship", true);
+        move.StepOutOnCondition = true;
+        move.gameObject.AddComponent<WaitForCannonMove>();
+        var fire = move.NextStep = BuildStep(panel, "Hold fire to shoot", false);
+        fire.StepOutOnCondition = true;
+        fire.FadeIn = true;
+        fire.gameObject.AddComponent<WaitForCannonFire>();
+        var dock = fire.NextStep = BuildStep(panel, "Dock at the wall to reload", false);
+        dock.StepOutOnCondition = true;
+        dock.gameObject.AddComponent<WaitForConnectToBase>();
+        var done = dock.NextStep = BuildStep(panel, "Ready: to the walls!", false);
+        done.StepKey = "TUTO_FIRST_TIME";
+        var toMenu = UI("ToMenu", panel.gameObject);
+        toMenu.AddComponent<Button>().onClick.AddListener(toMenu.AddComponent<NavigationLink>().LoadMenu);
+        toMenu.SetActive(false);
+        done.gameObject.AddComponent<ActivateObject>().Target = toMenu;
+    }
+
+    // Every scene holds a Navigation with its loading screen; the last one woken is the Instance.
+    public static Navigation BuildNavigation()
+    {
+        var navigation = new GameObject("Navigation").AddComponent<Navigation>();
+        navigation.LoadingUI = Child(navigation.gameObject, "Loading");
+        navigation.LoadingUI.SetActive(false);
+        return navigation;
     }
 
     public static void BuildMainMenu()
     {
+        var canvas = UI("Canvas", null);
+        var navigation = BuildNavigation();
+        var defend = UI("Defend", canvas).AddComponent<Button>();
+        defend.onClick.AddListener(canvas.AddComponent<NavigationLink>().LoadGame);
+        var story = new GameObject("Story").AddComponent<InMenuStory>();
+        story.WallToggles = UI("Walls", canvas).AddComponent<ToggleGroup>();
+        story.WallToggles.allowSwitchOff = true;
+        story.LevelToggles = UI("Levels", canvas).AddComponent<ToggleGroup>();
+        story.LevelPanelAnimator = story.LevelToggles.gameObject.AddComponent<Animator>();
+        story.DefendButtonAnimator = defend.gameObject.AddComponent<Animator>();
+        var levelIcon = BuildLevelIcon("LevelIcon");
+        var bossIcon = BuildLevelIcon("BossIcon");
+        story.Dots = Walls.Select(wall => BuildWall(wall, story, defend, levelIcon, bossIcon)).ToArray();
+
+        var menu = new GameObject("Menu").AddComponent<MenuSelector>();
+        menu.Navigation = navigation;
+        menu.MainMenuDefaultNavigationItem = defend.gameObject;
+        menu.GunFactory = Positioner("GunFactory", canvas);
+        menu.GunFacDefaultNavigationItem = UI("Back", menu.GunFactory.gameObject);
+        var factory = menu.GunFacMenu = menu.GunFactory.gameObject.AddComponent<GunFactoryMenu>();
+        factory.Positioner = menu.GunFactory.gameObject.AddComponent<MenuMultiPositioner>();
+        factory.Positioner.MenuCanvasTransform = (RectTransform)canvas.transform;
+        factory.Positioner.AnimTime = 0.5f;
+        factory.UpgradesMenu = Screen("Upgrades", factory, 0);
+        factory.WeaponsMenu = Screen("Weapons", factory, 1);
+        factory.ShopMenu = Screen("Shop", factory, 2);
+        factory.Positioner.MenuElements = new[] { factory.UpgradesMenu, factory.WeaponsMenu, factory.ShopMenu };
+        factory.WeaponsMenuSwap = Positioner("WeaponsList", factory.WeaponsMenu.gameObject);
+        factory.EquipWeaponMenuSwap = Positioner("EquipWeapon", factory.WeaponsMenu.gameObject);
+        factory.UpgradesToggle = UI("UpgradesTab", factory.gameObject).AddComponent<Toggle>();
+        factory.WeaponsToggle = UI("WeaponsTab", factory.gameObject).AddComponent<Toggle>();
+        factory.ShopToggle = UI("ShopTab", factory.gameObject).AddComponent<Toggle>();
+
+        menu.ConfirmBox = UI("ConfirmBox", canvas).AddComponent<ConfirmBox>();
+        menu.ConfirmBox.PromptLabel = UI("Prompt", menu.ConfirmBox.gameObject).AddComponent<Text>();
+        menu.ConfirmBox.YesButton = UI("Yes", menu.ConfirmBox.gameObject);
+        menu.ConfirmBox.NoButton = UI("No", menu.ConfirmBox.gameObject);
+        menu.ConfirmBox.CloseButton = UI("Close", menu.ConfirmBox.gameObject);
+        menu.ConfirmBox.gameObject.SetActive(false);
     }
 
+    // A wall's dot (its toggle tells the dot) and its panel of level icons under the level toggles.
+    static WallSelector BuildWall(string wall, InMenuStory story, Button defend, GameObject levelIcon, GameObject bossIcon)
+    {
+        var dot = UI(wall, story.WallToggles.gameObject).AddComponent<WallSelector>();
+        dot.LeToggle = dot.gameObject.AddComponent<Toggle>();
+        dot.LeToggle.group = story.WallToggles;
+        dot.LeToggle.onValueChanged.AddListener(on => dot.OnSelectionChanged());
+        dot.LevelBackground = new Texture2D(wall + " background");
+        dot.NewWallArrow = UI("NewWall", dot.gameObject);
+        dot.WallImage = UI("Image", dot.gameObject).AddComponent<Image>();
+        dot.CompletionGauge = UI("Gauge", dot.gameObject).AddComponent<Image>();
+        var panel = dot.LevelSelectionPanel = UI(wall + " levels", story.LevelToggles.gameObject).AddComponent<LevelSelectionPanel>();
+        ((RectTransform)panel.transform).sizeDelta = new Vector2(1000, 500);
+        panel.gameObject.AddComponent<ScrollRect>();
+        panel.gameObject.AddComponent<Assets.UI.MainMenu.LevelIconScrollSmoother>().Speed = 10;
+        panel.Content = UI("Content", panel.gameObject);
+        ((RectTransform)panel.Content.transform).sizeDelta = new Vector2(1000, 500);
+        panel.Content.AddComponent<GridLayoutGroup>();
+        panel.UITextName = UI("WallName", panel.gameObject).AddComponent<Text>();
+        panel.NbIconPerLine = 4;
+        panel.IncomingNavigationItems = new Selectable[0];
+        panel.OutcomingNavigationItem = defend;
+        panel.LevelIconPrefab = levelIcon;
+        panel.BossIconPrefab = bossIcon;
+        return dot;
+    }
+
+    static GameObject BuildLevelIcon(string name)
+    {
+        var icon = GameObject.CreatePrefab(name, typeof(RectTransform), typeof(LevelSelector), typeof(MedalPack));
+        var medals = icon.GetComponent<MedalPack>();
+        medals.GoldMedal = new Sprite("gold");
+        medals.SilverMedal = new Sprite("silver");
+        medals.BronzeMedal = new Sprite("bronze");
+        medals.UncompleteMedal = new Sprite("uncomplete");
+        medals.LockedMedal = new Sprite("locked");
+        icon.GetComponent<LevelSelector>().Medals = medals;
+        icon.GetComponent<LevelSelector>().Medal = UI("Medal", icon).AddComponent<Image>();
+        UI("Toggle", icon).AddComponent<Toggle>();
+        UI("Number", icon).AddComponent<Text>();
+        return icon;
+    }
+
+    static MenuSimplePositioner Positioner(string name, GameObject parent)
+    {
+        var positioner = UI(name, parent).AddComponent<MenuSimplePositioner>();
+        positioner.MoveAnimation = MenuSimplePositioner.MoveDirection.Left;
+        positioner.MenuCanvasTransform = (RectTransform)parent.transform.root;
+        positioner.AnimTime = 0.5f;
+        return positioner;
+    }
+
+    static MenuPositionedElement Screen(string name, GunFactoryMenu factory, int index)
+    {
+        var screen = UI(name, factory.gameObject).AddComponent<MenuPositionedElement>();
+        screen.StartIndex = index;
+        return screen;
+    }
+
+    // An interface object: a RectTransform the size of the screen unless set.
+    public static GameObject UI(string name, GameObject parent)
+    {
+        var ui = new GameObject(name, typeof(RectTransform));
+        ((RectTransform)ui.transform).sizeDelta = new Vector2(1920, 1080);
+        if (parent != null) ui.transform.SetParent(parent.transform);
+        return ui;
+    }
+
+    // The enemies the shipped levels name, each with its spawner under YAMGEnemiesSpawn.
+    public static readonly string[] Enemies = { "Moskito", "Toktok", "Narval", "SpiderMama", "Moskitor", "GreenCell", "JellyFish", "Rhino", "Twin", "LittleGirl" };
+
+    // The level: the wall on the left, the ship docked in front of it, the enemies coming from the
+    // right; the story, the recycler and the vacuum; the end of the level and its screen.
     public static void BuildGame()
     {
+        BuildNavigation();
+        new GameObject("Story").AddComponent<InGameStory>();
+        new GameObject("Input").AddComponent<AutoInput>();
+        new GameObject("Vacuum").AddComponent<RotatingGravity>();
+        var canvas = UI("Canvas", null);
+
+        var recycler = new GameObject("Recycler").AddComponent<Recycler>();
+        recycler.AmmoCapacity = 100;
+        recycler.InitialAmmo = 100;
+        recycler.RecycleBatchSize = 10;
+        recycler.RecycledMetalNotif = new GameObject("MetalNotif").AddComponent<Animator>();
+        recycler.RecycledMetalNotifCount = recycler.RecycledMetalNotif.gameObject.AddComponent<TextMesh>();
+        recycler.RecycledBigGunNotif = new GameObject("BigGunNotif");
+        recycler.RecycledBigGunNotif.AddComponent<Animator>();
+        recycler.RecycledBigGunNotifCount = recycler.RecycledBigGunNotif.AddComponent<TextMesh>();
+        recycler.RecycledSpecialAmmoNotif = new GameObject("SpecialAmmoNotif");
+        recycler.RecycledSpecialAmmoNotif.AddComponent<Animator>();
+        recycler.RecycledSpecialAmmoNotifCount = recycler.RecycledSpecialAmmoNotif.AddComponent<TextMesh>();
+        recycler.GunFlareSprite = new GameObject("GunFlare").AddComponent<SpriteRenderer>();
+
+        var ship = Place(new GameObject("Ship"), -6.5f, -4).AddComponent<SpaceShip>();
+        ship.tag = "Player";
+        ship.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
+        ship.Recycler = recycler;
+        ship.Animator = ship.gameObject.AddComponent<Animator>();
+        ship.Sprite = Child(ship.gameObject, "Sprite");
+        ship.VacuumSprite = Child(ship.gameObject, "VacuumSprite");
+        ship.Muzzle = Place(Child(ship.gameObject, "Muzzle"), -6, -4).transform;
+        ship.UpperBound = Place(new GameObject("ShipTop"), -6.5f, 4);
+        ship.LowerBound = Place(new GameObject("ShipBottom"), -6.5f, -4.5f);
+        ship.ConnectionZone = 0.1f;
+        ship.CannonCooldown = 0.25f;
+        ship.MaxSpeed = new Vector2(0, 10);
+        ship.BigGunButton = UI("BigGunButton", canvas).AddComponent<Toggle>();
+        ship.SpecialAbilityButton = UI("SpecialAbilityButton", canvas).AddComponent<Toggle>();
+        ship.BulletPool = new GameObject("BulletPool").AddComponent<BulletPool>();
+        ship.BulletPool.World = new GameObject("World");
+        ship.BulletPool.NbInEachPool = 10;
+        ship.BulletPool.RegularBulletPrefab = BulletPrefab<RegularBullet>("RegularBullet");
+        ship.BulletPool.AcidBulletPrefab = BulletPrefab<AcidBullet>("AcidBullet");
+        ship.BulletPool.ExplosiveBulletPrefab = BulletPrefab<ExplosiveBullet>("ExplosiveBullet");
+        ship.BulletPool.PiercingBulletPrefab = BulletPrefab<PiercingBullet>("PiercingBullet");
+        ship.BulletPool.DumDumBulletPrefab = BulletPrefab<DumDumBullet>("DumDumBullet");
+        ship.BulletPool.VulcainBulletPrefab = BulletPrefab<RegularBullet>("VulcainBullet");
+        ship.BulletPool.IceBulletPrefab = BulletPrefab<RegularBullet>("IceBullet");
+        var handle = Place(new GameObject("Handle"), -6.5f, -4).AddComponent<SpaceShipHandle>();
+        handle.tag = "handle";
+        handle.Player = ship;
+        handle.DisconnectThreshold = 0.5f;
+
+        var wall = Place(UI("Wall", canvas), -8, 0).AddComponent<WallDamage>();
+        wall.WallSprite = wall.gameObject.AddComponent<Image>();
+        wall.Wall100 = new[] { new Sprite("wall100") };
+        wall.Wall75 = new[] { new Sprite("wall75") };
+        wall.Wall50 = new[] { new Sprite("wall50") };
+        wall.Wall25 = new[] { new Sprite("wall25") };
+        wall.Wall00 = new[] { new Sprite("wall00") };
+        var mainBase = Place(new GameObject("Base"), -8, 0).AddComponent<MainBase>();
+        mainBase.WallDamage = wall;
+        mainBase.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(1, 12);
+
+        var smoke = new GameObject("Smoke").AddComponent<SmokeGenerator>();
+        smoke.SmokeSprites = new[] { new Sprite("smoke") };
+        smoke.OneSmokePrefab = GameObject.CreatePrefab("OneSmoke", typeof(SpriteRenderer), typeof(Smoke));
+        smoke.SmokePoolSize = 5;
+
+        var spawner = new GameObject("Spawner").AddComponent<YAMGEnemiesSpawn>();
+        var line = GameObject.CreatePrefab("Line");
+        for (int i = 0; i < 3; i++) Place(Child(line, "Slot" + i), 9.5f, i - 1);
+        spawner.PatternPrefabs = new[] { line };
+        foreach (string enemy in Enemies)
+        {
+            var spawn = new GameObject(enemy).AddComponent<Spawn>();
+            spawn.transform.SetParent(spawner.transform);
+            spawn.LowerBound = Place(Child(spawn.gameObject, "Low"), 9.5f, -3.5f);
+            spawn.UpperBound = Place(Child(spawn.gameObject, "High"), 9.5f, 4);
+            spawn.Items = new[] { EnemyPrefab(enemy, 1), EnemyPrefab(enemy, 2) };
+        }
+
+        var marks = new GameObject("Marks").AddComponent<MarksGenerator>();
+        var away = marks.gameObject.AddComponent<AwayMark>();
+        away.Name = "Away";
+        away.MetalValue = 3;
+        new GameObject("WinOrLoss").AddComponent<WinOrLossController>().EndGameUI = BuildEndScreen(canvas, marks);
+    }
+
+    // The end screen: the counters of the level, the metal they give as crates to vacuum, the buttons.
+    static EndGameUI BuildEndScreen(GameObject canvas, MarksGenerator marks)
+    {
+        var screen = UI("EndGameUI", canvas);
+        screen.SetActive(false);
+        var end = screen.AddComponent<EndGameUI>();
+        end.TopPanel = UI("Top", screen);
+        end.CentralPanel = UI("Central", screen);
+        end.ButtonPanel = UI("Buttons", screen);
+        end.GameOverText = UI("GameOver", screen);
+        end.SkipOnClickButton = UI("Skip", screen);
+        end.SkipOnClickButton.AddComponent<Button>().onClick.AddListener(end.Skip);
+        end.GlobalCounter = Counter<GlobalMetalCounter>("GlobalMetal", screen);
+
+        var medal = UI("Medal", end.CentralPanel).AddComponent<TextIncrease>();
+        medal.TextUI = medal.gameObject.AddComponent<Text>();
+        medal.MedalImage = UI("MedalImage", medal.gameObject).AddComponent<Image>();
+        medal.MedalImageAnimator = medal.MedalImage.gameObject.AddComponent<Animator>();
+        medal.MetalCounter = Counter<MetalCounter>("MedalMetal", end.CentralPanel);
+        medal.Speed = 100;
+        end.MedalCounter = medal;
+        end.IGBCounter = Switch<IGBTextSwitch>("Bonuses", end.CentralPanel, true);
+        var marksCounter = Switch<MarksTextSwitch>("Marks", end.CentralPanel, true);
+        marksCounter.Marks = marks;
+        marksCounter.MarkCurrentImage = UI("MarkImage", marksCounter.gameObject).AddComponent<Image>();
+        marksCounter.MarkLevelImage = UI("MarkLevel", marksCounter.gameObject).AddComponent<Image>();
+        end.MarksCounter = marksCounter;
+        var descr = Switch<MarksdescrTextSwitch>("MarksDescr", end.CentralPanel, false);
+        descr.Marks = marks;
+        end.MarksDescrCounter = descr;
+
+        end.MetalGenerator = screen.AddComponent<MetalGenerator>();
+        end.MetalGenerator.MetalCrate1 = Crate(1);
+        end.MetalGenerator.MetalCrate5 = Crate(5);
+        end.MetalGenerator.MetalCrate10 = Crate(10);
+        end.MetalGenerator.IGBCreationPoint = end.MetalGenerator.MedalCreationPoint = end.MetalGenerator.MarksCreationPoint = Place(new GameObject("CratesFrom"), 0, 2).transform;
+
+        end.PlayOrRetryButton = UI("PlayOrRetry", end.ButtonPanel).AddComponent<NextLevelButton>();
+        end.PlayOrRetryButton.Pairs = Walls.Select(name => new NextLevelButton.WallNameBackgroundPair { WallName = name, Background = new Texture2D(name + " background") }).ToArray();
+        end.PlayOrRetryButton.gameObject.AddComponent<Button>().onClick.AddListener(end.PlayOrRetryButton.PlayNextLevel);
+        var links = end.ButtonPanel.AddComponent<NavigationLink>();
+        UI("Menu", end.ButtonPanel).AddComponent<Button>().onClick.AddListener(links.LoadMenu);
+        UI("GunFactory", end.ButtonPanel).AddComponent<Button>().onClick.AddListener(links.LoadGunFactory);
+        end.TopPanel.SetActive(false);
+        end.CentralPanel.SetActive(false);
+        end.ButtonPanel.SetActive(false);
+        return end;
+    }
+
+    static T Counter<T>(string name, GameObject parent) where T : MetalCounter
+    {
+        var counter = UI(name, parent).AddComponent<T>();
+        counter.TextUI = counter.gameObject.AddComponent<Text>();
+        counter.StringFormat = "{0}";
+        return counter;
+    }
+
+    static T Switch<T>(string name, GameObject parent, bool withMetal) where T : TextSwitch
+    {
+        var counter = UI(name, parent).AddComponent<T>();
+        counter.TextUI = UI(name + "Text", counter.gameObject).AddComponent<Text>();
+        counter.MetalCounter = withMetal ? Counter<MetalCounter>(name + "Metal", parent) : null;
+        counter.FinalText = "TOTAL";
+        counter.CompletionTime = 2;
+        counter.MaxTimePerText = 0.2f;
+        counter.Speed = 1000;
+        counter.DisplacementInPx = 100;
+        return counter;
+    }
+
+    static GameObject Crate(int metal)
+    {
+        var crate = GameObject.CreatePrefab("Crate" + metal, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(EndGameCrate));
+        crate.tag = "ammunition";
+        crate.GetComponent<EndGameCrate>().NbMetal = metal;
+        return crate;
+    }
+
+    static GameObject BulletPrefab<T>(string name) where T : Bullet
+    {
+        var bullet = GameObject.CreatePrefab(name, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(T));
+        bullet.GetComponent<BoxCollider2D>().size = new Vector2(0.3f, 0.3f);
+        var b = bullet.GetComponent<T>();
+        b.ScreenTravelTime = new Vector2(1, 0);
+        b.HitPoints = 1;
+        b.ExplosionAnimation = GameObject.CreatePrefab(name + "Explosion");
+        return bullet;
+    }
+
+    // An enemy flies left at the wall; shot down, it bursts into scraps that give ammo and metal.
+    static GameObject EnemyPrefab(string name, int level)
+    {
+        var enemy = GameObject.CreatePrefab(name, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(ExplodingPiecesEnemy));
+        enemy.tag = "enemy";
+        var e = enemy.GetComponent<ExplodingPiecesEnemy>();
+        e.Type = (Enemy.EnemiesTypes)System.Enum.Parse(typeof(Enemy.EnemiesTypes), name);
+        e.HitPointsFactor = level;
+        e.ScreenTravelTimeFactor = 1;
+        e.DamageToWall = 10;
+        e.Explosion = GameObject.CreatePrefab(name + "Explosion");
+        var scrap = GameObject.CreatePrefab("Scrap", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(AmmoGarbage));
+        scrap.tag = "ammunition";
+        scrap.GetComponent<AmmoGarbage>().NbAmmo = 10;
+        scrap.GetComponent<AmmoGarbage>().NbMetalFragment = 5;
+        e.Pieces = new[] { scrap };
+        return enemy;
+    }
+
+    static GameObject Place(GameObject go, float x, float y)
+    {
+        go.transform.position = new Vector3(x, y, 0);
+        return go;
     }
 }
