@@ -1,4 +1,6 @@
+using System.IO;
 using System.Linq;
+using Boomlagoon.JSON;
 using Assets.Input;
 using Assets.Props.Init;
 using Assets.Props.Player;
@@ -11,8 +13,11 @@ public static class Scenes
 {
     public const string Loading = "loading";
     public const string Tutorial = "chapter0";
-    // The walls the story's levels name; the menu holds a dot for each.
-    public static readonly string[] Walls = { "MAIN WALL", "NORTH WALL" };
+    // The story's levels, as the game ships them: the menu holds a dot for each wall they name, and
+    // each narration scene they name is registered.
+    static readonly JSONValue[] Levels = JSONObject.Parse(new StreamReader(typeof(Story).Assembly.GetManifestResourceStream("story.json")).ReadToEnd())["Levels"].Array.ToArray();
+    public static readonly string[] Walls = Levels.Select(level => level.Obj["wall"].Str).Distinct().ToArray();
+    public static readonly string[] Narrations = Levels.Where(level => level.Obj.ContainsKey("narration")).Select(level => level.Obj["narration"].Str).ToArray();
 
     public static void RegisterAll()
     {
@@ -20,10 +25,23 @@ public static class Scenes
         Host.RegisterScene(Tutorial, BuildChapter0);
         Host.RegisterScene(Navigation.N_Menu, BuildMainMenu);
         Host.RegisterScene(Navigation.N_Game, BuildGame);
+        foreach (string narration in Narrations)
+            Host.RegisterScene(narration, () => BuildNarration(narration));
     }
 
-    // The first scene: the game's services on one object that SoundToggle keeps across scenes,
-    // the scene's Navigation, the loader and one thing it waits for.
+    // A narration: its images shown one by one, each tap on the screen shows the next.
+    public static void BuildNarration(string name)
+    {
+        BuildNavigation();
+        var images = UI(name, null).AddComponent<NextImage>();
+        images.GetComponent<Image>().sprite = new Sprite(name + "_0");
+        images.NextSprites = new[] { new Sprite(name + "_1"), new Sprite(name + "_2") };
+        images.gameObject.AddComponent<Button>().onClick.AddListener(images.Next);
+    }
+
+    // The first scene: the game's services (SoundToggle applies the sound setting to the audio and
+    // keeps them across scenes, as Stats keeps itself), the scene's Navigation, the loader and one
+    // thing it waits for.
     public static void BuildLoading()
     {
         var services = new GameObject("Services");

@@ -35,6 +35,7 @@ public class StartTests : GameTest
         foreach (string scene in new[] { Scenes.Tutorial, global::Navigation.N_Menu, global::Navigation.N_Game })
             Host.RegisterScene(scene, () =>
             {
+                Scenes.BuildNavigation();
                 new GameObject("Links").AddComponent<NavigationLink>();
                 var narration = new GameObject("Narration");
                 narration.AddComponent<Image>();
@@ -43,9 +44,17 @@ public class StartTests : GameTest
         Host.Build(Scenes.BuildLoading);
         Assert.True(Host.RunUntil(() => Host.CurrentScene == Scenes.Tutorial, 10));
         NavigationLink Link() => Object.FindObjectOfType<NavigationLink>();
-        void Go(System.Action load, string scene) { load(); Host.Step(); Assert.Equal(scene, Host.CurrentScene); }
+        void Go(System.Action load, string scene)
+        {
+            load();
+            Assert.True(global::Navigation.Instance.LoadingUI.activeSelf);
+            Host.Step();
+            Assert.Equal(scene, Host.CurrentScene);
+        }
 
+        Stats.Instance.AddKill(Enemy.EnemiesTypes.Moskito);
         Go(Link().LoadGunFactory, global::Navigation.N_Menu);
+        Assert.Equal(1, Stats.Instance.GetKillCount(true)); // a game's stats stay until the game scene
         Assert.True(global::Navigation.LoadGunFactoryOnMenuLoad);
         Assert.False(global::Navigation.LoadGunFactoryOnMenuLoad); // read once
         Go(global::Navigation.Instance.LoadWeapons, global::Navigation.N_Menu);
@@ -68,9 +77,15 @@ public class StartTests : GameTest
         Assert.Equal(1, Time.timeScale);
 
         Go(Link().LoadGame, global::Navigation.N_Game);
+        Assert.Equal(0, Stats.Instance.GetKillCount(true));
+        global::Navigation.LoadWeaponsOnMenuLoad = true;
         global::Navigation.Instance.Quit();
         Assert.True(Host.QuitRequested);
         Assert.Empty(Host.Errors);
+        Restart();
+        Host.Build(Scenes.BuildLoading);
+        Assert.Equal(1, Stats.Instance.GetKillCount(false)); // saved on the way
+        Assert.True(global::Navigation.LoadWeaponsOnMenuLoad); // saved by Quit
     }
 
     // Job 17: a chain steps in and out on its conditions, skips a done step, runs its work steps.
