@@ -74,6 +74,9 @@ public static class Program
             if (reload || enemy == null) Input.ReleaseButton("Fire"); else if (!Input.GetButton("Fire")) Input.PressButton("Fire");
             bool landed = AGarbage.AllGarbages.All(g => Mathf.Abs(g.transform.position.y - ship.ReloadZone) < 0.01f);
             Input.acceleration = ship.IsConnected && landed ? new Vector3(1, 0, 0) : new Vector3(0, -1, 0);
+            // A twin's deploy clip tells it once it is deployed.
+            foreach (var animator in UnityEngine.Object.FindObjectsOfType<Animator>())
+                if (animator.ConsumeTrigger("Deploy")) animator.SendMessage("Deployed");
             if (end == null && (int)Time.time > second && (second = (int)Time.time) % 5 == 0)
                 Say(second + " s: " + Enemy.NbEnemiesAlive + " enemies in, kills " + kills + ", ammo " + ship.Recycler.Ammo + ", wall " + MainBase.Instance.Health + ", scraps " + AGarbage.AllGarbages.Count);
             if (ended && end == null)

@@ -286,6 +286,7 @@ public static class Scenes
         ship.BulletPool.DumDumBulletPrefab = BulletPrefab<DumDumBullet>("DumDumBullet");
         ship.BulletPool.VulcainBulletPrefab = BulletPrefab<RegularBullet>("VulcainBullet");
         ship.BulletPool.IceBulletPrefab = BulletPrefab<RegularBullet>("IceBullet");
+        BuildWeapons(ship, canvas);
         var handle = Place(new GameObject("Handle"), -6.5f, -4).AddComponent<SpaceShipHandle>();
         handle.tag = "handle";
         handle.Player = ship;
@@ -313,18 +314,100 @@ public static class Scenes
         spawner.PatternPrefabs = new[] { line };
         foreach (string enemy in Enemies)
         {
-            var spawn = new GameObject(enemy).AddComponent<Spawn>();
+            var spawn = Spawner(enemy);
             spawn.transform.SetParent(spawner.transform);
             spawn.LowerBound = Place(Child(spawn.gameObject, "Low"), 9.5f, -3.5f);
             spawn.UpperBound = Place(Child(spawn.gameObject, "High"), 9.5f, 4);
             spawn.Items = new[] { EnemyPrefab(enemy, 1), EnemyPrefab(enemy, 2) };
         }
 
+        var bossGauge = UI("BossGauge", canvas).AddComponent<BossGaugeUpdater>();
+        bossGauge.UIPanel = UI("Panel", bossGauge.gameObject);
+        bossGauge.GaugeImage = UI("Gauge", bossGauge.UIPanel).AddComponent<Image>();
+
         var marks = new GameObject("Marks").AddComponent<MarksGenerator>();
         var away = marks.gameObject.AddComponent<AwayMark>();
         away.Name = "Away";
         away.MetalValue = 3;
         new GameObject("WinOrLoss").AddComponent<WinOrLossController>().EndGameUI = BuildEndScreen(canvas, marks);
+    }
+
+    // Every weapon the ship can equip is on it, switched off; the bonus texts and the reward crates
+    // of kill streaks.
+    static void BuildWeapons(SpaceShip ship, GameObject canvas)
+    {
+        var bonus = new GameObject("Bonus").AddComponent<ActionBonusGiver>();
+        bonus.BonusTextPrefab = GameObject.CreatePrefab("BonusText", typeof(Text));
+        bonus.TextParent = UI("BonusTexts", canvas).transform;
+        var bigGunCrate = Garbage<BigGunGarbage>("BigGunCrate");
+        var abilityCrate = Garbage<SpecialAbilityGarbage>("AbilityCrate");
+
+        var blast = GameObject.CreatePrefab("Blast", typeof(SpriteRenderer)).AddComponent<BlastAction>();
+        blast.BlastAmmoPrefab = GameObject.CreatePrefab("Debris");
+        blast.LeftAngle = blast.RightAngle = 90;
+        Weapon<Blast>(ship, abilityCrate).BlastPrefab = blast.gameObject;
+        var jammer = Weapon<Jammer>(ship, abilityCrate);
+        jammer.WavePrefab = GameObject.CreatePrefab("Wave");
+        jammer.JamDuration = 5;
+        jammer.WarmupDuration = 1;
+        Weapon<SuperFreeze>(ship, abilityCrate);
+        var napalm = Weapon<NapalmShot>(ship, abilityCrate);
+        var cloud = GameObject.CreatePrefab("Cloud", typeof(BoxCollider2D)).AddComponent<NapalmCloud>();
+        cloud.GetComponent<BoxCollider2D>().size = new Vector2(6, 10);
+        cloud.Interval = 0.5f;
+        cloud.Damage = 1;
+        cloud.ExplosionPrefab = GameObject.CreatePrefab("Burn");
+        napalm.NapalmCloudPrefab = cloud.gameObject;
+        napalm.BurnDuration = 2;
+        var secondWall = Weapon<SecondWall>(ship, abilityCrate);
+        secondWall.WallPrefab = GameObject.CreatePrefab("SecondWall", typeof(BoxCollider2D));
+        secondWall.WallPrefab.transform.position = new Vector3(-5, 0, 0);
+
+        var superBullet = BulletPrefab<RegularBullet>("SuperBullet");
+        superBullet.GetComponent<RegularBullet>().HitPoints = 10;
+        var supershot = Weapon<Supershot>(ship, bigGunCrate);
+        supershot.SuperShotBulletPrefab = superBullet;
+        supershot.Muzzle = ship.Muzzle;
+        var vulcain = Weapon<VulcainGun>(ship, bigGunCrate);
+        vulcain.BulletOrigin = vulcain.Muzzle = ship.Muzzle;
+        vulcain.BulletPool = ship.BulletPool;
+        vulcain.FiringAngles = new[] { -5f, 0, 5f };
+        vulcain.RateOfFire = 10;
+        var laser = Weapon<Laser>(ship, bigGunCrate);
+        laser.Muzzle = ship.Muzzle;
+        laser.CostPerSecond = 2;
+        laser.DamagePerSecond = 5;
+        laser.LaserShotVisual = GameObject.CreatePrefab("Beam");
+        laser.LaserHitPrefab = GameObject.CreatePrefab("LaserHit");
+        var atomic = Weapon<AtomicNode>(ship, bigGunCrate);
+        atomic.Muzzle = ship.Muzzle;
+        atomic.ExplodeAfter = 1;
+        atomic.BulletPrefab = GameObject.CreatePrefab("Bomb", typeof(Rigidbody2D), typeof(AtomicBomb), typeof(TriggerExplosion));
+        atomic.BulletPrefab.GetComponent<TriggerExplosion>().Radius = 20;
+        var tesla = Weapon<TeslaGun>(ship, bigGunCrate);
+        tesla.HitPrefab = GameObject.CreatePrefab("Shock");
+        tesla.ShockDamageFactor = 1;
+        tesla.FreezeTime = 1;
+    }
+
+    static T Weapon<T>(SpaceShip ship, GameObject reward) where T : AWeapon
+    {
+        var weapon = ship.gameObject.AddComponent<T>();
+        weapon.enabled = false;
+        weapon.RewardPrefab = reward;
+        return weapon;
+    }
+
+    // A crate to vacuum, holding its garbage.
+    static GameObject Garbage<T>(string name) where T : AGarbage
+    {
+        var crate = GameObject.CreatePrefab(name);
+        var garbage = Child(crate, name + "Garbage");
+        garbage.tag = "ammunition";
+        garbage.AddComponent<Rigidbody2D>();
+        garbage.AddComponent<BoxCollider2D>();
+        garbage.AddComponent<T>();
+        return crate;
     }
 
     // The end screen: the counters of the level, the metal they give as crates to vacuum, the buttons.
@@ -416,22 +499,110 @@ public static class Scenes
         return bullet;
     }
 
-    // An enemy flies left at the wall; shot down, it bursts into scraps that give ammo and metal.
+    // The spawner of an enemy: the special ones place theirs their own way.
+    static Spawn Spawner(string enemy)
+    {
+        var spawner = new GameObject(enemy);
+        switch (enemy)
+        {
+            case "Narval": return spawner.AddComponent<NarvalSpawner>();
+            case "SpiderMama": return spawner.AddComponent<SpiderMamaSpawner>();
+            case "GreenCell": return spawner.AddComponent<GreenCellSpawner>();
+            case "Toktok":
+                var toktoks = spawner.AddComponent<ToktokSpawner>();
+                toktoks.MinSpacePct = 0.3f;
+                return toktoks;
+        }
+        return spawner.AddComponent<Spawn>();
+    }
+
+    // An enemy of a level (its hit points grow with it), with the parts its class looks up.
     static GameObject EnemyPrefab(string name, int level)
     {
-        var enemy = GameObject.CreatePrefab(name, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(ExplodingPiecesEnemy));
-        enemy.tag = "enemy";
-        var e = enemy.GetComponent<ExplodingPiecesEnemy>();
-        e.Type = (Enemy.EnemiesTypes)System.Enum.Parse(typeof(Enemy.EnemiesTypes), name);
-        e.HitPointsFactor = level;
-        e.ScreenTravelTimeFactor = 1;
-        e.DamageToWall = 10;
-        e.Explosion = GameObject.CreatePrefab(name + "Explosion");
-        var scrap = GameObject.CreatePrefab("Scrap", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(AmmoGarbage));
-        scrap.tag = "ammunition";
-        scrap.GetComponent<AmmoGarbage>().NbAmmo = 10;
-        scrap.GetComponent<AmmoGarbage>().NbMetalFragment = 5;
-        e.Pieces = new[] { scrap };
+        var prefab = GameObject.CreatePrefab(name);
+        switch (name)
+        {
+            case "Narval": Enemy<Narval>(prefab, level); break;
+            case "GreenCell": Enemy<Assets.Props.Enemies.GreenCell.GreenCell>(prefab, level).DuplicateSteps = new[] { 0.5f }; break;
+            case "LittleGirl":
+                prefab.AddComponent<TriggerExplosion>().Radius = 2;
+                prefab.GetComponent<TriggerExplosion>().DamageInBoomFactor = 1;
+                Enemy<LittleGirl>(prefab, level);
+                break;
+            case "JellyFish":
+                var jelly = Enemy<Assets.Props.Enemies.Jellyfish.JellyFish>(prefab, level);
+                jelly.VisibleDuration = 2;
+                jelly.InvisibleDuration = 1;
+                jelly.Lights = Child(prefab, "Lights");
+                break;
+            case "Rhino":
+                var rhino = Enemy<Rhino>(prefab, level);
+                rhino.NbTouchedBeforHighSpeed = 3;
+                rhino.HighSpeedFactor = 2;
+                rhino.HeadRenderer = Child(prefab, "Head").AddComponent<SpriteRenderer>();
+                break;
+            case "Moskitor":
+                var boss = Enemy<Moskitor>(prefab, level * 20);
+                boss.AttackInterval = 1;
+                boss.BossGarbagePrefab = GameObject.CreatePrefab("BossCrate", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(BossGarbage));
+                boss.BossGarbagePrefab.tag = "ammunition";
+                var weapon = boss.BossGarbagePrefab.GetComponent<BossGarbage>();
+                weapon.WeaponName = weapon.WeaponFullName = "TESLA_GUN";
+                weapon.UpgradeLevel = 1;
+                break;
+            case "SpiderMama":
+                var mama = Enemy<SpiderMama>(prefab, level * 5);
+                Child(prefab, "CriticalZone").AddComponent<DestroyTrigger>().gameObject.AddComponent<BoxCollider2D>();
+                mama.BabiesCenter = Child(prefab, "Center").transform;
+                mama.BabiesMaxRadius = 2;
+                mama.CriticalExplosion = GameObject.CreatePrefab("CriticalExplosion", typeof(Rigidbody2D), typeof(CriticalExplosion));
+                mama.CriticalExplosion.GetComponent<CriticalExplosion>().ScreenTravelTimeFactor = 1;
+                mama.Babies = new[] { new Vector3(0.5f, 0), new Vector3(-0.5f, 0.5f), new Vector3(0, -0.5f) }.Select(at =>
+                {
+                    var baby = Child(prefab, "SpiderBaby");
+                    baby.transform.localPosition = at;
+                    Enemy<SpiderBaby>(baby, 1).DeploySpeed = 10;
+                    return baby;
+                }).ToArray();
+                break;
+            case "Twin":
+                var twins = prefab.AddComponent<TwinBombs>();
+                twins.UpTwin = Enemy<Twin>(Child(prefab, "UpTwin"), level);
+                twins.DownTwin = Enemy<Twin>(Child(prefab, "DownTwin"), level);
+                twins.UpTwin.transform.localPosition = new Vector3(0, 0.5f);
+                twins.DownTwin.transform.localPosition = new Vector3(0, -0.5f);
+                twins.UpTwin.ShieldActivatingLights = Child(twins.UpTwin.gameObject, "Lights");
+                twins.DownTwin.ShieldActivatingLights = Child(twins.DownTwin.gameObject, "Lights");
+                twins.SharedShield = Child(prefab, "Shield");
+                twins.TimeToGetShield = 1;
+                break;
+            default: Enemy<ExplodingPiecesEnemy>(prefab, level); break;
+        }
+        return prefab;
+    }
+
+    // An enemy flies left at the wall; shot down, it bursts into scraps that give ammo and metal.
+    static T Enemy<T>(GameObject go, int hitPoints) where T : Enemy
+    {
+        go.tag = "enemy";
+        go.AddComponent<Rigidbody2D>();
+        go.AddComponent<BoxCollider2D>();
+        go.AddComponent<Animator>();
+        go.AddComponent<SpriteRenderer>();
+        var enemy = go.AddComponent<T>();
+        enemy.Type = (Enemy.EnemiesTypes)System.Enum.Parse(typeof(Enemy.EnemiesTypes), typeof(T).Name == "ExplodingPiecesEnemy" ? go.name : typeof(T).Name);
+        enemy.HitPointsFactor = hitPoints;
+        enemy.ScreenTravelTimeFactor = 1;
+        enemy.DamageToWall = 10;
+        if (enemy is ExplodingPiecesEnemy exploding)
+        {
+            exploding.Explosion = GameObject.CreatePrefab(go.name + "Explosion");
+            var scrap = GameObject.CreatePrefab("Scrap", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(AmmoGarbage));
+            scrap.tag = "ammunition";
+            scrap.GetComponent<AmmoGarbage>().NbAmmo = 10;
+            scrap.GetComponent<AmmoGarbage>().NbMetalFragment = 5;
+            exploding.Pieces = new[] { scrap };
+        }
         return enemy;
     }
 
