@@ -155,6 +155,7 @@ public class EnemiesTests : GameTest
         Assert.True(Host.RunUntil(() => moskito == null, 200));
         _ship.FiringAreaReleased();
         Assert.Equal(1, _kills);
+        Assert.Equal(1, Stats.Instance.GetKillCount(Enemy.EnemiesTypes.Moskito));
         Assert.Equal(2, Object.FindObjectsOfType<AmmoGarbage>().Length);
         Assert.NotNull(GameObject.Find("Explosion(Clone)"));
         Assert.Single(Object.FindObjectsOfType<Smoke>());
@@ -165,7 +166,9 @@ public class EnemiesTests : GameTest
         Assert.True(Host.RunUntil(() => Enemy.NbEnemiesAlive == 0, 1000));
         Host.Step();
         Assert.Empty(Object.FindObjectsOfType<Enemy>());
+        Assert.Equal(90, MainBase.Instance.Health);
         Assert.Equal(1, _kills);
+        Assert.Equal(1, Stats.Instance.GetKillCount());
         Assert.Empty(Host.Errors);
     }
 
@@ -297,7 +300,8 @@ public class EnemiesTests : GameTest
         Host.Step(2);
         Assert.True(mamas[1] == null);
         Assert.Equal(3, Object.FindObjectsOfType<SpiderBaby>().Length);
-        Assert.Equal(2, _kills);
+        Assert.Equal(2, Stats.Instance.GetKillCount(Enemy.EnemiesTypes.SpiderMama));
+        Assert.Equal(1, Stats.Instance.GetSpiderMamaPerfectCount());
         var explosion = Object.FindObjectOfType<CriticalExplosion>();
         Assert.True(explosion.GetComponent<Rigidbody2D>().velocity.x < 0);
         Assert.Empty(Host.Errors);
@@ -328,7 +332,9 @@ public class EnemiesTests : GameTest
         boss.Touched(5);
         Assert.Equal(0.75f, gauge.fillAmount);
         Assert.True(Host.RunUntil(() => boss.CurrentBehaviour == ABoss.State.AttackingWall, 500));
-        Host.RunFor(2);
+        // It hits the wall every AttackInterval: at once, then after 1 and 2 seconds.
+        Host.RunFor(2.1f);
+        Assert.Equal(70, MainBase.Instance.Health, 0);
         Assert.Equal(Vector2.zero, boss.GetComponent<Rigidbody2D>().velocity);
         Assert.Equal(1, Enemy.NbEnemiesAlive);
 
@@ -336,7 +342,7 @@ public class EnemiesTests : GameTest
         Assert.False(panel.activeSelf);
         Assert.Equal("TESLA_GUN", BossGarbage.Instance.WeaponName);
         Assert.Equal(2, BossGarbage.Instance.UpgradeLevel);
-        Assert.Equal(1, _kills);
+        Assert.Equal(1, Stats.Instance.GetKillCount(Enemy.EnemiesTypes.Moskitor));
         Assert.Empty(Host.Errors);
     }
 
