@@ -162,6 +162,7 @@ public class EnemiesTests : GameTest
 
         // The next one, once the bullets have flown by, reaches the wall, hits it and goes, uncounted.
         Host.RunFor(1.2f);
+        Assert.Empty(Object.FindObjectsOfType<Smoke>()); // the puff is put away for the pool
         _spawns.SpawnEnemies("Moskito", 1, 0, 0);
         Assert.True(Host.RunUntil(() => Enemy.NbEnemiesAlive == 0, 1000));
         Host.Step();
