@@ -24,6 +24,7 @@ public static class ShipScene
         new GameObject("Story").AddComponent<InGameStory>();
         new GameObject("Wall").AddComponent<MainBase>();
         new GameObject("Input").AddComponent<AutoInput>();
+        new GameObject("Smoke").AddComponent<SmokeGenerator>();
 
         Vacuum = new GameObject("Vacuum").AddComponent<RotatingGravity>();
 
@@ -202,22 +203,25 @@ public class GarbageTests : GameTest
         Host.Step();
         Assert.True(ShipScene.Ship.IsConnected);
 
-        // An enemy's garbage falls, is vacuumed into the docked ship and recycled: its ammo, and a
-        // metal each time the scraps pass the batch size, doubled with the premium recycler.
+        // A killed enemy's garbage falls, is vacuumed into the docked ship and recycled: its ammo,
+        // and a metal each time the scraps pass the batch size, doubled with the premium recycler.
         GameObject scrap = ShipScene.GarbagePrefab<AmmoGarbage>("Scrap");
         scrap.GetComponent<AmmoGarbage>().NbAmmo = 10;
         scrap.GetComponent<AmmoGarbage>().NbMetalFragment = 7;
-        GameObject piece = Object.Instantiate(scrap, new Vector3(3, 1, 0), Quaternion.identity);
+        Kill(1, scrap);
+        var piece = Object.FindObjectOfType<AmmoGarbage>();
         Host.Step();
         Assert.True(piece.transform.position.y < 1);
         Assert.True(Host.RunUntil(() => piece == null, 200));
         Assert.Equal(30, ShipScene.Recycler.Ammo);
         Assert.Equal(1, Recycler.MetalRecycled);
         Story.Instance.HasPremiumRecycler = true;
-        piece = Object.Instantiate(scrap, new Vector3(3, 1, 0), Quaternion.identity);
+        Kill(1, scrap);
+        piece = Object.FindObjectOfType<AmmoGarbage>();
         Assert.True(Host.RunUntil(() => piece == null, 200));
         Assert.Equal(40, ShipScene.Recycler.Ammo);
         Assert.Equal(3, Recycler.MetalRecycled);
+        Assert.Equal(3, Stats.Instance.GetMetalCount(true));
 
         // A supply truck brings its crate to the docked ship: the bullets switch to its type until
         // its rounds are spent.
@@ -270,8 +274,7 @@ public class GarbageTests : GameTest
             gun.SendMessage("SupershotLaunched");
         }
         Assert.Equal(3, gun.Rounds);
-        for (int kill = 0; kill < 10; kill++)
-            Enemy.OnEnemyKilled();
+        Kill(10);
         Assert.Contains("BIG GUN ROUNDS +2", giver.TextParent.GetComponentsInChildren<Text>().Select(t => t.text));
 
         // The crate falls and the docked ship vacuums it.
@@ -336,13 +339,13 @@ public class GarbageTests : GameTest
         // Kills each within a second of the last: 5 make a massacre, 10 an extermination.
         for (int kill = 0; kill < 8; kill++)
         {
-            Enemy.OnEnemyKilled();
+            Kill(1);
             Host.RunFor(kill == 3 ? 1.1f : 0.5f);
         }
         Assert.Single(giver.TextParent.GetComponentsInChildren<Text>());
-        for (int kill = 0; kill < 6; kill++)
-            Enemy.OnEnemyKilled();
+        Kill(6);
         Assert.Equal(new[] { bonus.text, "MASSACRE", "EXTERMINATION" }, giver.TextParent.GetComponentsInChildren<Text>().Select(t => t.text));
+        Assert.Equal(new[] { 1, 1, 1 }, new[] { "BOUNCEKILL", "MASSACRE", "EXTERMINATION" }.Select(Stats.Instance.GetInGameBonusCount));
         Assert.Empty(Host.Errors);
     }
 
@@ -367,6 +370,7 @@ public class GarbageTests : GameTest
         Input.acceleration = new Vector3(0, -1, 0);
         Host.Step();
         Assert.False(ShipScene.Ship.VacuumSprite.activeSelf);
+        Assert.Equal(1, Stats.Instance.GetTiltsCount());
         Assert.Empty(Host.Errors);
     }
 
@@ -418,6 +422,19 @@ public class GarbageTests : GameTest
         enemy.transform.position = new Vector3(x, 0, 0);
         enemy.HitPointsFactor = hitPoints;
         return enemy;
+    }
+
+    // Kills n enemies where they stand, as the guns would; each bursts into the pieces given.
+    private static void Kill(int n, params GameObject[] pieces)
+    {
+        for (int i = 0; i < n; i++)
+        {
+            var enemy = new GameObject("Moskito", typeof(BoxCollider2D)) { tag = "enemy" }.AddComponent<ExplodingPiecesEnemy>();
+            enemy.transform.position = new Vector3(3, 1, 0);
+            enemy.Pieces = pieces;
+            enemy.Explosion = GameObject.CreatePrefab("Explosion");
+            enemy.Touched(1);
+        }
     }
 
     private static ActionBonusGiver BonusGiver()
