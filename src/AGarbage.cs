@@ -17,7 +17,7 @@ public abstract class AGarbage : MonoBehaviour
     public static event AllGarbageCollectedEvent OnAllGarbageCollected;
 
     /// <summary>
-    /// Living ammo pieces.
+    /// Ammo pieces in play (counted from their Start until collected or gone).
     /// </summary>
     public static int NB_AMMO_INSTANCES;
 
