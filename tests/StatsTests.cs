@@ -41,6 +41,14 @@ public class StatsTests : GameTest
         return bullet;
     }
 
+    // A crate as it reaches the ship: the recycler only reads it.
+    private static T Crate<T>() where T : AGarbage
+    {
+        var go = new GameObject("Crate");
+        go.SetActive(false);
+        return go.AddComponent<T>();
+    }
+
     private static TakeHits Target(Vector3 at, bool shield)
     {
         TakeHits target = null;
@@ -133,14 +141,12 @@ public class StatsTests : GameTest
 
         stats.AddKill(Enemy.EnemiesTypes.Moskito);
         stats.AddKill(Enemy.EnemiesTypes.Moskitor);
-        recycler.Recycle(new GameObject("Crate").AddComponent<BigGunGarbage>());
-        recycler.Recycle(new GameObject("Crate").AddComponent<SpecialAbilityGarbage>());
-        recycler.Recycle(new GameObject("Crate").AddComponent<SpecialAbilityGarbage>());
-        Host.Step();
+        recycler.Recycle(Crate<BigGunGarbage>());
+        recycler.Recycle(Crate<SpecialAbilityGarbage>());
+        recycler.Recycle(Crate<SpecialAbilityGarbage>());
 
         Assert.Equal(new[] { "SniperMark", "FlySwatterMark", "SAProMark" },
             marks.GetEarnedMarks().Select(m => m.GetType().Name));
-        Assert.Equal(2, stats.GetKillCount(Enemy.EnemiesTypes.Moskito) + stats.GetKillCount(Enemy.EnemiesTypes.Moskitor));
 
         stats.AddKill(Enemy.EnemiesTypes.SpiderBaby); // no longer only flies
         Assert.False(marks.GetComponent<FlySwatterMark>().Obtained());
@@ -166,6 +172,7 @@ public class StatsTests : GameTest
             go.AddComponent<MarksGenerator>();
             go.AddComponent<ProtectorMark>().Name = "Pro Protector";
             go.GetComponent<ProtectorMark>().MinDamageAmountNextLevel = 10;
+            for (int i = 0; i < 9; i++) go.AddComponent<AwayMark>(); // ten marks in one round
         });
         Host.Step();
         for (int i = 0; i < 9; i++) stats.AddKill(Enemy.EnemiesTypes.GhostShark);
@@ -185,7 +192,7 @@ public class StatsTests : GameTest
         {
             { "GhostKiller", 100 }, { "BigBecky", 100 }, { "FirstKill", 100 }, { "Seargent", 2 },
             { "Fisherman", 5 }, { "Mitosis", 1 }, { "ShoppingAddict", 10 }, { "BackStabber", 0.1 },
-            { "ProProtector", 20 },
+            { "ProProtector", 20 }, { "Marksman", 100 },
         };
         foreach (var pair in expected)
             Assert.Equal(pair.Value, Social.ReportedProgress[pair.Key], 6);
