@@ -17,6 +17,7 @@ public class WinOrLossController : MonoBehaviour
 
     void OnDestroy()
     {
+        EndGameCrate.OnAllCratesDestroyed -= MetalCollected;
         if (YAMGEnemiesSpawn.Instance != null)
             YAMGEnemiesSpawn.Instance.OnSpawnsEmpty -= Win;
     }
@@ -25,6 +26,12 @@ public class WinOrLossController : MonoBehaviour
     {
         if (MainBase.Instance.Health <= 0)
             EndGame(false);
+    }
+
+    private void MetalCollected()
+    {
+        EndGameCrate.OnAllCratesDestroyed -= MetalCollected;
+        InGameStory.Instance.GameEnded();
     }
 
     private void Win()
@@ -40,9 +47,14 @@ public class WinOrLossController : MonoBehaviour
 
         YAMGEnemiesSpawn.Instance.RequestSpawnStop();
         MainBase.FinalBaseHealth = MainBase.Instance.Health;
+        // On a win the metal recycled counts once the end screen's crates are in too.
         if (victory)
+        {
             InGameStory.Instance.CurrentLevelCompleted();
-        InGameStory.Instance.GameEnded();
+            EndGameCrate.OnAllCratesDestroyed += MetalCollected;
+        }
+        else
+            InGameStory.Instance.GameEnded();
 
         if (OnGameEnded != null)
             OnGameEnded();

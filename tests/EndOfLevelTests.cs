@@ -177,7 +177,6 @@ public class EndOfLevelTests : GameTest
         Assert.True(_end.Victory);
         Assert.Equal(100, MainBase.FinalBaseHealth);
         Assert.Equal(LevelSelector.Completion.GOLD, Story.Instance.LevelCompletion(Story.Instance.FindLevel(FirstLevel)));
-        Assert.Equal(7, Story.Instance.MetalAvailable);
         Assert.True(Host.RunUntil(() => _end.MedalCounter.Done && _end.IGBCounter.Done && _end.MarksCounter.Done && _end.MarksDescrCounter.Done, 1000));
         Assert.False(_end.GameOverText.activeSelf);
         Assert.Equal("100 %", ((TextIncrease)_end.MedalCounter).TextUI.text);
@@ -188,9 +187,14 @@ public class EndOfLevelTests : GameTest
         _end.Skip();
         Host.RunFor(4);
         Assert.False(_end.ButtonPanel.activeSelf);
-        foreach (var crate in Object.FindObjectsOfType<EndGameCrate>()) Object.Destroy(crate.gameObject); // the vacuum takes them
+        foreach (var crate in Object.FindObjectsOfType<EndGameCrate>())
+        {
+            Recycler.Instance.Recycle(crate); // as the vacuum takes them
+            Object.Destroy(crate.gameObject);
+        }
         Host.Step();
         Assert.True(_end.ButtonPanel.activeSelf);
+        Assert.Equal(7 + 23, Story.Instance.MetalAvailable);
         Assert.True(_end.PlayOrRetryButton.gameObject.activeSelf);
         Host.Step();
         _end.PlayOrRetryButton.PlayNextLevel();
@@ -201,7 +205,7 @@ public class EndOfLevelTests : GameTest
         BuildLevel(SecondLevel);
         Host.Step();
         Assert.Equal(LevelSelector.Completion.GOLD, Story.Instance.LevelCompletion(Story.Instance.FindLevel(FirstLevel)));
-        Assert.Equal(7, Story.Instance.MetalAvailable);
+        Assert.Equal(7 + 23, Story.Instance.MetalAvailable);
     }
 
     [Fact]
