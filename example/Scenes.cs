@@ -411,7 +411,7 @@ public static class Scenes
     }
 
     // The end screen: the counters of the level, the metal they give as crates to vacuum, the buttons.
-    static EndGameUI BuildEndScreen(GameObject canvas, MarksGenerator marks)
+    public static EndGameUI BuildEndScreen(GameObject canvas, MarksGenerator marks)
     {
         var screen = UI("EndGameUI", canvas);
         screen.SetActive(false);

@@ -70,90 +70,10 @@ public class EndOfLevelTests : GameTest
             justInTime.Name = "Just in time";
             justInTime.MetalValue = 5;
 
-            _end = BuildEndScreen();
+            _end = Scenes.BuildEndScreen(null, _marks);
             new GameObject("WinOrLoss").AddComponent<WinOrLossController>().EndGameUI = _end;
         });
         GameCompleted.Instance.OnGameCompleted += () => _gameCompleted = true;
-    }
-
-    private EndGameUI BuildEndScreen()
-    {
-        var screen = Panel("EndGameUI", null);
-        screen.SetActive(false);
-        var end = screen.AddComponent<EndGameUI>();
-        end.TopPanel = Panel("Top", screen);
-        end.CentralPanel = Panel("Central", screen);
-        end.ButtonPanel = Panel("Buttons", screen);
-        end.GameOverText = Panel("GameOver", screen);
-        end.SkipOnClickButton = Panel("Skip", screen);
-        end.GlobalCounter = Metal("Global", screen);
-
-        var medal = Panel("Medal", end.CentralPanel).AddComponent<TextIncrease>();
-        medal.TextUI = medal.gameObject.AddComponent<Text>();
-        medal.MedalImage = Panel("MedalImage", medal.gameObject).AddComponent<Image>();
-        medal.MedalImageAnimator = medal.MedalImage.gameObject.AddComponent<Animator>();
-        medal.MetalCounter = Metal("MedalMetal", end.CentralPanel);
-        medal.Speed = 100;
-        end.MedalCounter = medal;
-        end.IGBCounter = Switch<IGBTextSwitch>("IGB", end.CentralPanel, true);
-        var marks = Switch<MarksTextSwitch>("Marks", end.CentralPanel, true);
-        marks.Marks = _marks;
-        marks.MarkCurrentImage = Panel("MarkImage", marks.gameObject).AddComponent<Image>();
-        marks.MarkLevelImage = Panel("MarkLevel", marks.gameObject).AddComponent<Image>();
-        end.MarksCounter = marks;
-        var descr = Switch<MarksdescrTextSwitch>("MarksDescr", end.CentralPanel, false);
-        descr.Marks = _marks;
-        end.MarksDescrCounter = descr;
-
-        end.MetalGenerator = screen.AddComponent<MetalGenerator>();
-        end.MetalGenerator.MetalCrate1 = Crate(1);
-        end.MetalGenerator.MetalCrate5 = Crate(5);
-        end.MetalGenerator.MetalCrate10 = Crate(10);
-        end.MetalGenerator.IGBCreationPoint = end.MetalGenerator.MedalCreationPoint =
-            end.MetalGenerator.MarksCreationPoint = screen.transform;
-
-        end.PlayOrRetryButton = Panel("PlayOrRetry", end.ButtonPanel).AddComponent<NextLevelButton>();
-        end.PlayOrRetryButton.Pairs = new[] { "MAIN WALL", "NORTH WALL" }.Select(name =>
-            new NextLevelButton.WallNameBackgroundPair { WallName = name, Background = new Texture2D(name + "Background") }).ToArray();
-        end.TopPanel.SetActive(false);
-        end.CentralPanel.SetActive(false);
-        end.ButtonPanel.SetActive(false);
-        return end;
-    }
-
-    private static GameObject Panel(string name, GameObject parent)
-    {
-        var go = new GameObject(name, typeof(RectTransform));
-        if (parent != null) go.transform.SetParent(parent.transform);
-        return go;
-    }
-
-    private static MetalCounter Metal(string name, GameObject parent)
-    {
-        var counter = Panel(name, parent).AddComponent<MetalCounter>();
-        counter.TextUI = counter.gameObject.AddComponent<Text>();
-        counter.StringFormat = "{0}";
-        return counter;
-    }
-
-    private static T Switch<T>(string name, GameObject parent, bool withMetal) where T : TextSwitch
-    {
-        var counter = Panel(name, parent).AddComponent<T>();
-        counter.TextUI = Panel(name + "Text", counter.gameObject).AddComponent<Text>();
-        counter.MetalCounter = withMetal ? Metal(name + "Metal", parent) : null;
-        counter.FinalText = "TOTAL";
-        counter.CompletionTime = 2;
-        counter.MaxTimePerText = 0.2f;
-        counter.Speed = 1000;
-        counter.DisplacementInPx = 100;
-        return counter;
-    }
-
-    private static GameObject Crate(int metal)
-    {
-        var crate = GameObject.CreatePrefab("Crate" + metal, typeof(Rigidbody2D), typeof(EndGameCrate));
-        crate.GetComponent<EndGameCrate>().NbMetal = metal;
-        return crate;
     }
 
     // The ship vacuums 7 metal, then every enemy of the waves is shot down.
