@@ -247,6 +247,47 @@ public static class Scenes
         new GameObject("Vacuum").AddComponent<RotatingGravity>();
         var canvas = UI("Canvas", null);
 
+        var ship = BuildShip(canvas);
+        BuildWeapons(ship, canvas);
+        var handle = Place(new GameObject("Handle"), -6.5f, -4).AddComponent<SpaceShipHandle>();
+        handle.tag = "handle";
+        handle.Player = ship;
+        handle.DisconnectThreshold = 0.5f;
+
+        BuildWall(canvas);
+
+        var smoke = new GameObject("Smoke").AddComponent<SmokeGenerator>();
+        smoke.SmokeSprites = new[] { new Sprite("smoke") };
+        smoke.OneSmokePrefab = GameObject.CreatePrefab("OneSmoke", typeof(SpriteRenderer), typeof(Smoke));
+        smoke.SmokePoolSize = 5;
+
+        var spawner = new GameObject("Spawner").AddComponent<YAMGEnemiesSpawn>();
+        var line = GameObject.CreatePrefab("Line");
+        for (int i = 0; i < 3; i++) Place(Child(line, "Slot" + i), 9.5f, i - 1);
+        spawner.PatternPrefabs = new[] { line };
+        foreach (string enemy in Enemies)
+        {
+            var spawn = Spawner(enemy);
+            spawn.transform.SetParent(spawner.transform);
+            spawn.LowerBound = Place(Child(spawn.gameObject, "Low"), 9.5f, -3.5f);
+            spawn.UpperBound = Place(Child(spawn.gameObject, "High"), 9.5f, 4);
+            spawn.Items = new[] { EnemyPrefab(enemy, 1), EnemyPrefab(enemy, 2) };
+        }
+
+        var bossGauge = UI("BossGauge", canvas).AddComponent<BossGaugeUpdater>();
+        bossGauge.UIPanel = UI("Panel", bossGauge.gameObject);
+        bossGauge.GaugeImage = UI("Gauge", bossGauge.UIPanel).AddComponent<Image>();
+
+        var marks = new GameObject("Marks").AddComponent<MarksGenerator>();
+        var away = marks.gameObject.AddComponent<AwayMark>();
+        away.Name = "Away";
+        away.MetalValue = 3;
+        new GameObject("WinOrLoss").AddComponent<WinOrLossController>().EndGameUI = BuildEndScreen(canvas, marks);
+    }
+
+    // The ship docked in front of the wall, its recycler, its buttons and its bullet pool.
+    public static SpaceShip BuildShip(GameObject canvas)
+    {
         var recycler = new GameObject("Recycler").AddComponent<Recycler>();
         recycler.AmmoCapacity = 100;
         recycler.InitialAmmo = 100;
@@ -286,12 +327,12 @@ public static class Scenes
         ship.BulletPool.DumDumBulletPrefab = BulletPrefab<DumDumBullet>("DumDumBullet");
         ship.BulletPool.VulcainBulletPrefab = BulletPrefab<RegularBullet>("VulcainBullet");
         ship.BulletPool.IceBulletPrefab = BulletPrefab<RegularBullet>("IceBullet");
-        BuildWeapons(ship, canvas);
-        var handle = Place(new GameObject("Handle"), -6.5f, -4).AddComponent<SpaceShipHandle>();
-        handle.tag = "handle";
-        handle.Player = ship;
-        handle.DisconnectThreshold = 0.5f;
+        return ship;
+    }
 
+    // The wall on the left, its sprite showing its state, and the base that takes the hits.
+    public static MainBase BuildWall(GameObject canvas)
+    {
         var wall = Place(UI("Wall", canvas), -8, 0).AddComponent<WallDamage>();
         wall.WallSprite = wall.gameObject.AddComponent<Image>();
         wall.Wall100 = new[] { new Sprite("wall100") };
@@ -302,39 +343,12 @@ public static class Scenes
         var mainBase = Place(new GameObject("Base"), -8, 0).AddComponent<MainBase>();
         mainBase.WallDamage = wall;
         mainBase.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(1, 12);
-
-        var smoke = new GameObject("Smoke").AddComponent<SmokeGenerator>();
-        smoke.SmokeSprites = new[] { new Sprite("smoke") };
-        smoke.OneSmokePrefab = GameObject.CreatePrefab("OneSmoke", typeof(SpriteRenderer), typeof(Smoke));
-        smoke.SmokePoolSize = 5;
-
-        var spawner = new GameObject("Spawner").AddComponent<YAMGEnemiesSpawn>();
-        var line = GameObject.CreatePrefab("Line");
-        for (int i = 0; i < 3; i++) Place(Child(line, "Slot" + i), 9.5f, i - 1);
-        spawner.PatternPrefabs = new[] { line };
-        foreach (string enemy in Enemies)
-        {
-            var spawn = Spawner(enemy);
-            spawn.transform.SetParent(spawner.transform);
-            spawn.LowerBound = Place(Child(spawn.gameObject, "Low"), 9.5f, -3.5f);
-            spawn.UpperBound = Place(Child(spawn.gameObject, "High"), 9.5f, 4);
-            spawn.Items = new[] { EnemyPrefab(enemy, 1), EnemyPrefab(enemy, 2) };
-        }
-
-        var bossGauge = UI("BossGauge", canvas).AddComponent<BossGaugeUpdater>();
-        bossGauge.UIPanel = UI("Panel", bossGauge.gameObject);
-        bossGauge.GaugeImage = UI("Gauge", bossGauge.UIPanel).AddComponent<Image>();
-
-        var marks = new GameObject("Marks").AddComponent<MarksGenerator>();
-        var away = marks.gameObject.AddComponent<AwayMark>();
-        away.Name = "Away";
-        away.MetalValue = 3;
-        new GameObject("WinOrLoss").AddComponent<WinOrLossController>().EndGameUI = BuildEndScreen(canvas, marks);
+        return mainBase;
     }
 
     // Every weapon the ship can equip is on it, switched off; the bonus texts and the reward crates
     // of kill streaks.
-    static void BuildWeapons(SpaceShip ship, GameObject canvas)
+    public static void BuildWeapons(SpaceShip ship, GameObject canvas)
     {
         var bonus = new GameObject("Bonus").AddComponent<ActionBonusGiver>();
         bonus.BonusTextPrefab = GameObject.CreatePrefab("BonusText", typeof(Text));

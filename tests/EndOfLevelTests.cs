@@ -2,7 +2,6 @@ using System.IO;
 using System.Linq;
 using Assets.Props.Player;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 // Issue 8 and issue 11 job 14: the end of a level, its marks and its metal.
@@ -30,30 +29,13 @@ public class EndOfLevelTests : GameTest
             new GameObject("Navigation").AddComponent<Navigation>();
             new GameObject("Story").AddComponent<InGameStory>();
             new GameObject("GameCompleted").AddComponent<GameCompleted>();
-            var recycler = new GameObject("Recycler").AddComponent<Recycler>();
-            recycler.AmmoCapacity = 100;
-            recycler.RecycledMetalNotif = new GameObject("MetalNotif").AddComponent<Animator>();
-            recycler.RecycledMetalNotifCount = new GameObject("MetalNotifCount").AddComponent<TextMesh>();
             new GameObject("Gravity").AddComponent<RotatingGravity>();
             new GameObject("Input").AddComponent<Assets.Input.AutoInput>();
-            var ship = new GameObject("Ship").AddComponent<SpaceShip>();
-            ship.Recycler = recycler;
-            ship.Animator = ship.gameObject.AddComponent<Animator>();
-            ship.VacuumSprite = new GameObject("Vacuum");
-            ship.UpperBound = new GameObject("Upper");
-            ship.LowerBound = new GameObject("Lower");
-            ship.BulletPool = new GameObject("Bullets").AddComponent<BulletPool>();
-            ship.BulletPool.World = new GameObject("World");
+            // The ship stands off the dock: the end screen's crates are left for the test to take in.
+            var ship = Scenes.BuildShip(null);
+            ship.transform.position = new Vector3(-6.5f, 2);
             new GameObject("Handle").AddComponent<SpaceShipHandle>().Player = ship;
-
-            var wall = new GameObject("Wall").AddComponent<WallDamage>();
-            wall.WallSprite = new GameObject("WallSprite", typeof(RectTransform)).AddComponent<Image>();
-            wall.Wall100 = new[] { new Sprite("wall100") };
-            wall.Wall75 = new[] { new Sprite("wall75") };
-            wall.Wall50 = new[] { new Sprite("wall50") };
-            wall.Wall25 = new[] { new Sprite("wall25") };
-            wall.Wall00 = new[] { new Sprite("wall00") };
-            new GameObject("Base").AddComponent<MainBase>().WallDamage = wall;
+            Scenes.BuildWall(null);
 
             var spawner = new GameObject("Spawner").AddComponent<YAMGEnemiesSpawn>();
             var spawn = new GameObject("Moskito").AddComponent<Spawn>();
