@@ -10,16 +10,16 @@ public class WeaponsTests : GameTest
     private SpaceShip _ship;
     private MainBase _wall;
 
-    // The game scene: the ship (ShipScene) with every big gun and special ability on it, off
-    // until equipped, the wall at the left edge, the bonus texts, and the story that loads them.
+    // The game scene: the ship (ShipScene) with the example's weapons on it (every big gun and
+    // special ability, off until equipped, and the bonus texts), the wall at the left edge, and
+    // the story that loads them.
     private void BuildGame(float shipY)
     {
         Host.Build(() =>
         {
             ShipScene.Build();
             _ship = ShipScene.Ship;
-            GameObject ship = _ship.gameObject;
-            ship.transform.position = new Vector3(-7, shipY, 0);
+            _ship.transform.position = new Vector3(-7, shipY, 0);
 
             // The wall at the left edge.
             var wall = GameObject.Find("Wall");
@@ -31,62 +31,10 @@ public class WeaponsTests : GameTest
             _wall = wall.GetComponent<MainBase>();
             _wall.WallDamage = damage;
 
-            var bonus = new GameObject("Bonus").AddComponent<ActionBonusGiver>();
-            bonus.BonusTextPrefab = GameObject.CreatePrefab("BonusText", typeof(Text));
-            bonus.TextParent = new GameObject("BonusTexts").transform;
-            GameObject bigGunCrate = GameObject.CreatePrefab("BigGunCrate");
-            ShipScene.GarbagePrefab<BigGunGarbage>("Crate").transform.SetParent(bigGunCrate.transform);
-
-            var blastAction = GameObject.CreatePrefab("Blast", typeof(SpriteRenderer)).AddComponent<BlastAction>();
-            blastAction.BlastAmmoPrefab = GameObject.CreatePrefab("Debris");
-            blastAction.LeftAngle = blastAction.RightAngle = 90;
-            Weapon<Blast>(ship).BlastPrefab = blastAction.gameObject;
-            Weapon<Jammer>(ship).WavePrefab = GameObject.CreatePrefab("Wave");
-            Weapon<SuperFreeze>(ship);
-            var cloud = GameObject.CreatePrefab("Cloud", typeof(BoxCollider2D)).AddComponent<NapalmCloud>();
-            cloud.GetComponent<BoxCollider2D>().size = new Vector2(6, 10);
-            cloud.Interval = 0.5f;
-            cloud.ExplosionPrefab = GameObject.CreatePrefab("Burn");
-            var napalm = Weapon<NapalmShot>(ship);
-            napalm.NapalmCloudPrefab = cloud.gameObject;
-            napalm.BurnDuration = 2;
-            var secondWall = Weapon<SecondWall>(ship);
-            secondWall.WallPrefab = GameObject.CreatePrefab("SecondWall", typeof(BoxCollider2D));
-            secondWall.WallPrefab.transform.position = new Vector3(-5, 0, 0);
-
-            var superBullet = GameObject.CreatePrefab("SuperBullet", typeof(Rigidbody2D), typeof(BoxCollider2D)).AddComponent<RegularBullet>();
-            superBullet.ScreenTravelTime = new Vector2(1, 0);
-            superBullet.ExplosionAnimation = GameObject.CreatePrefab("Explosion");
-            var supershot = Weapon<Supershot>(ship, bigGunCrate);
-            supershot.SuperShotBulletPrefab = superBullet.gameObject;
-            supershot.Muzzle = _ship.Muzzle;
-            var vulcain = Weapon<VulcainGun>(ship, bigGunCrate);
-            vulcain.BulletOrigin = vulcain.Muzzle = _ship.Muzzle;
-            vulcain.BulletPool = ShipScene.Pool;
-            vulcain.FiringAngles = new[] { -5f, 0, 5f };
-            var laser = Weapon<Laser>(ship, bigGunCrate);
-            laser.Muzzle = _ship.Muzzle;
-            laser.CostPerSecond = 2;
-            laser.LaserShotVisual = GameObject.CreatePrefab("Beam");
-            laser.LaserHitPrefab = GameObject.CreatePrefab("LaserHit");
-            var atomic = Weapon<AtomicNode>(ship, bigGunCrate);
-            atomic.Muzzle = _ship.Muzzle;
-            atomic.BulletPrefab = GameObject.CreatePrefab("Bomb", typeof(Rigidbody2D), typeof(AtomicBomb), typeof(TriggerExplosion));
-            atomic.BulletPrefab.GetComponent<TriggerExplosion>().Radius = 20;
-            var tesla = Weapon<TeslaGun>(ship, bigGunCrate);
-            tesla.HitPrefab = GameObject.CreatePrefab("Shock");
-            tesla.FreezeTime = 1;
+            Scenes.BuildWeapons(_ship, null);
         });
         // The weapon buttons wake one second after the ship.
         Host.RunFor(1.1f);
-    }
-
-    private static T Weapon<T>(GameObject ship, GameObject reward = null) where T : AWeapon
-    {
-        T weapon = ship.AddComponent<T>();
-        weapon.enabled = false;
-        weapon.RewardPrefab = reward;
-        return weapon;
     }
 
     // A Moskito at (x, y); speed 0 stands.
