@@ -5,8 +5,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The ship's objects as the game scene holds them, for any test that needs the player's ship.
-// Call inside Host.Build. The ship stands at x = -7; with the default camera it docks at y = -4.
+// The ship's objects as the game scene holds them (the example's ship, recycler, pool and wall),
+// for any test that needs the player's ship. Call inside Host.Build. The ship stands at x = -7,
+// with 20 rounds and its handle on it; with the default camera it docks at y = -4.
 // The in-game story applies the saved upgrades at start (level 0: a metal per 10 scraps,
 // capacity 100, a shot every 0.25 s, vacuum strength 25).
 public static class ShipScene
@@ -16,59 +17,25 @@ public static class ShipScene
     public static Recycler Recycler;
     public static SpaceShipHandle Handle;
     public static RotatingGravity Vacuum;
-    public static GameObject BulletPrefab;
+    public static MainBase Wall;
 
     public static void Build()
     {
         new GameObject("Stats").AddComponent<Stats>();
         new GameObject("Story").AddComponent<InGameStory>();
-        new GameObject("Wall").AddComponent<MainBase>();
         new GameObject("Input").AddComponent<AutoInput>();
         new GameObject("Smoke").AddComponent<SmokeGenerator>();
-
         Vacuum = new GameObject("Vacuum").AddComponent<RotatingGravity>();
 
-        Recycler = new GameObject("Recycler").AddComponent<Recycler>();
+        Ship = Scenes.BuildShip(null);
+        Ship.transform.position = new Vector3(-7, 2, 0);
+        Recycler = Ship.Recycler;
         Recycler.InitialAmmo = 20;
-        Recycler.RecycledMetalNotif = new GameObject("MetalNotif").AddComponent<Animator>();
-        Recycler.RecycledMetalNotifCount = new GameObject("MetalCount").AddComponent<TextMesh>();
-        Recycler.RecycledBigGunNotif = new GameObject("BigGunNotif", typeof(Animator));
-        Recycler.RecycledBigGunNotifCount = new GameObject("BigGunCount").AddComponent<TextMesh>();
-        Recycler.RecycledSpecialAmmoNotif = new GameObject("SpecialNotif", typeof(Animator));
-        Recycler.RecycledSpecialAmmoNotifCount = new GameObject("SpecialCount").AddComponent<TextMesh>();
-        Recycler.GunFlareSprite = new GameObject("Flare").AddComponent<SpriteRenderer>();
-
-        GameObject bullet = BulletPrefab = GameObject.CreatePrefab("Bullet", typeof(Rigidbody2D), typeof(BoxCollider2D));
-        bullet.GetComponent<BoxCollider2D>().size = new Vector2(0.2f, 0.2f);
-        var regular = bullet.AddComponent<RegularBullet>();
-        regular.ScreenTravelTime = new Vector2(1, 0);
-        regular.HitPoints = 1;
-        regular.ExplosionAnimation = GameObject.CreatePrefab("Explosion");
-        Pool = new GameObject("Pool").AddComponent<BulletPool>();
-        Pool.World = new GameObject("World");
-        Pool.NbInEachPool = 5;
-        Pool.RegularBulletPrefab = Pool.AcidBulletPrefab = Pool.ExplosiveBulletPrefab = Pool.PiercingBulletPrefab =
-            Pool.DumDumBulletPrefab = Pool.VulcainBulletPrefab = Pool.IceBulletPrefab = bullet;
-
-        var ship = new GameObject("Ship", typeof(BoxCollider2D), typeof(Animator)) { tag = "Player" };
-        ship.transform.position = new Vector3(-7, 2, 0);
-        Ship = ship.AddComponent<SpaceShip>();
-        Ship.Animator = ship.GetComponent<Animator>();
-        Ship.Recycler = Recycler;
-        Ship.BulletPool = Pool;
-        Ship.ConnectionZone = 0.1f;
-        Ship.Muzzle = Child("Muzzle", ship, new Vector3(-6, 2, 0)).transform;
-        Ship.Sprite = Child("Sprite", ship, ship.transform.position);
-        Ship.VacuumSprite = Child("VacuumSprite", ship, ship.transform.position);
-        Ship.BigGunButton = new GameObject("BigGunButton").AddComponent<Toggle>();
-        Ship.SpecialAbilityButton = new GameObject("SpecialAbilityButton").AddComponent<Toggle>();
-        Ship.UpperBound = new GameObject("UpperBound");
-        Ship.UpperBound.transform.position = new Vector3(-7, 4, 0);
-        Ship.LowerBound = new GameObject("LowerBound");
-        Ship.LowerBound.transform.position = new Vector3(-7, -4.5f, 0);
-
-        Handle = Child("Handle", ship, ship.transform.position).AddComponent<SpaceShipHandle>();
+        Pool = Ship.BulletPool;
+        Handle = new GameObject("Handle").AddComponent<SpaceShipHandle>();
+        Handle.transform.SetParent(Ship.transform, false);
         Handle.Player = Ship;
+        Wall = Scenes.BuildWall(null);
     }
 
     // A garbage prefab as an exploding enemy holds it: a small falling piece.
@@ -86,14 +53,6 @@ public static class ShipScene
         Input.SetMouseButton(0, true, new Vector3(100, (y + 5) / 10 * Screen.height, 0));
         Host.Step();
         Input.SetMouseButton(0, false, Input.mousePosition);
-    }
-
-    private static GameObject Child(string name, GameObject parent, Vector3 position)
-    {
-        var go = new GameObject(name);
-        go.transform.position = position;
-        go.transform.SetParent(parent.transform);
-        return go;
     }
 }
 
@@ -252,7 +211,7 @@ public class GarbageTests : GameTest
             giver = BonusGiver();
             gun = ShipScene.Ship.gameObject.AddComponent<Supershot>();
             gun.Muzzle = ShipScene.Ship.Muzzle;
-            gun.SuperShotBulletPrefab = ShipScene.BulletPrefab;
+            gun.SuperShotBulletPrefab = ShipScene.Pool.RegularBulletPrefab;
             gun.RewardPrefab = GameObject.CreatePrefab("RewardCrate");
             ShipScene.GarbagePrefab<BigGunGarbage>("BigGunAmmo").transform.SetParent(gun.RewardPrefab.transform);
         });
@@ -288,7 +247,7 @@ public class GarbageTests : GameTest
             ShipScene.Build();
             ShipScene.Ship.transform.position = new Vector3(-7, -5, 0);
             gun = ShipScene.Ship.gameObject.AddComponent<Supershot>();
-            gun.SuperShotBulletPrefab = ShipScene.BulletPrefab;
+            gun.SuperShotBulletPrefab = ShipScene.Pool.RegularBulletPrefab;
         });
         Host.Step();
         Assert.Null(ShipScene.Ship.CurrentBigGun);

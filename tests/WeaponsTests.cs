@@ -11,8 +11,8 @@ public class WeaponsTests : GameTest
     private MainBase _wall;
 
     // The game scene: the ship (ShipScene) with the example's weapons on it (every big gun and
-    // special ability, off until equipped, and the bonus texts), the wall at the left edge, and
-    // the story that loads them.
+    // special ability, off until equipped, and the bonus texts), the wall, and the story
+    // that loads them.
     private void BuildGame(float shipY)
     {
         Host.Build(() =>
@@ -21,16 +21,7 @@ public class WeaponsTests : GameTest
             _ship = ShipScene.Ship;
             _ship.transform.position = new Vector3(-7, shipY, 0);
 
-            // The wall at the left edge.
-            var wall = GameObject.Find("Wall");
-            wall.transform.position = new Vector3(-8.5f, 0, 0);
-            wall.AddComponent<BoxCollider2D>().size = new Vector2(1, 10);
-            var damage = wall.AddComponent<WallDamage>();
-            damage.WallSprite = wall.AddComponent<Image>();
-            damage.Wall100 = damage.Wall75 = damage.Wall50 = damage.Wall25 = damage.Wall00 = new[] { new Sprite("wall") };
-            _wall = wall.GetComponent<MainBase>();
-            _wall.WallDamage = damage;
-
+            _wall = ShipScene.Wall;
             Scenes.BuildWeapons(_ship, null);
         });
         // The weapon buttons wake one second after the ship.
