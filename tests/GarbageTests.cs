@@ -203,18 +203,13 @@ public class GarbageTests : GameTest
     {
         ABigGun.SelectedBigGun = ABigGun.BigGunType.SUPERSHOT;
         PlayerPrefs.SetString("Progression", "{\"supershot\": 1}");
-        Supershot gun = null;
-        ActionBonusGiver giver = null;
         Host.Build(() =>
         {
             ShipScene.Build();
-            giver = BonusGiver();
-            gun = ShipScene.Ship.gameObject.AddComponent<Supershot>();
-            gun.Muzzle = ShipScene.Ship.Muzzle;
-            gun.SuperShotBulletPrefab = ShipScene.Pool.RegularBulletPrefab;
-            gun.RewardPrefab = GameObject.CreatePrefab("RewardCrate");
-            ShipScene.GarbagePrefab<BigGunGarbage>("BigGunAmmo").transform.SetParent(gun.RewardPrefab.transform);
+            Scenes.BuildWeapons(ShipScene.Ship, null);
         });
+        var gun = ShipScene.Ship.GetComponent<Supershot>();
+        var giver = Object.FindObjectOfType<ActionBonusGiver>();
         Host.RunFor(1.1f);
         Assert.Same(gun, ShipScene.Ship.CurrentBigGun);
         Assert.Equal(5, gun.Rounds);
@@ -241,14 +236,13 @@ public class GarbageTests : GameTest
     [Fact]
     public void ABossWeaponRecycledIsUnlockedOrRaisedAndEquipped()
     {
-        Supershot gun = null;
         Host.Build(() =>
         {
             ShipScene.Build();
             ShipScene.Ship.transform.position = new Vector3(-7, -5, 0);
-            gun = ShipScene.Ship.gameObject.AddComponent<Supershot>();
-            gun.SuperShotBulletPrefab = ShipScene.Pool.RegularBulletPrefab;
+            Scenes.BuildWeapons(ShipScene.Ship, null);
         });
+        var gun = ShipScene.Ship.GetComponent<Supershot>();
         Host.Step();
         Assert.Null(ShipScene.Ship.CurrentBigGun);
 
