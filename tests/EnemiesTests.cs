@@ -40,12 +40,7 @@ public class EnemiesTests : GameTest
             smoke.OneSmokePrefab.GetComponent<Smoke>().PuffDuration = 0.5f;
             smoke.SmokeSprites = new[] { new Sprite("smoke") };
             smoke.SmokePoolSize = 4;
-            var wall = new GameObject("Wall", typeof(BoxCollider2D), typeof(MainBase));
-            wall.transform.position = new Vector3(-8.5f, 0);
-            wall.GetComponent<BoxCollider2D>().size = new Vector2(1, 10);
-            var damage = wall.GetComponent<MainBase>().WallDamage = wall.AddComponent<WallDamage>();
-            damage.WallSprite = wall.AddComponent<Image>();
-            damage.Wall100 = damage.Wall75 = damage.Wall50 = damage.Wall25 = damage.Wall00 = new[] { new Sprite("wall") };
+            Scenes.BuildWall(null);
             _ship = Ship();
             _spawns = new GameObject("Spawns").AddComponent<YAMGEnemiesSpawn>();
             more?.Invoke();
@@ -83,44 +78,19 @@ public class EnemiesTests : GameTest
         return prefab;
     }
 
-    private static GameObject BulletPrefab<T>() where T : Bullet
-    {
-        var prefab = GameObject.CreatePrefab(typeof(T).Name, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(T));
-        prefab.GetComponent<BoxCollider2D>().size = new Vector2(0.2f, 0.2f);
-        var bullet = prefab.GetComponent<T>();
-        bullet.ScreenTravelTime = new Vector2(1, 0);
-        bullet.HitPoints = 1;
-        bullet.ExplosionAnimation = GameObject.CreatePrefab("Hit");
-        return prefab;
-    }
-
-    // The undocked ship at the left, firing along y = 0 from its pool.
+    // The example's ship, undocked at the left, firing along y = 0 from its pool; its acid and
+    // explosive bullets set to burn and blow up.
     private static SpaceShip Ship()
     {
-        var ship = new GameObject("Ship", typeof(Animator), typeof(Recycler), typeof(BulletPool), typeof(SpaceShip)).GetComponent<SpaceShip>();
+        var ship = Scenes.BuildShip(null);
         ship.transform.position = new Vector3(-7, 0);
-        ship.Muzzle = ship.transform;
-        ship.Animator = ship.GetComponent<Animator>();
-        ship.VacuumSprite = new GameObject("Vacuum");
-        ship.UpperBound = new GameObject("ShipUp");
-        ship.UpperBound.transform.position = new Vector3(-7, 4);
-        ship.LowerBound = new GameObject("ShipLow");
-        ship.LowerBound.transform.position = new Vector3(-7, -4);
         ship.CannonCooldown = 0.2f;
-        ship.Recycler = ship.GetComponent<Recycler>();
-        ship.Recycler.AmmoCapacity = ship.Recycler.InitialAmmo = 100;
-        var pool = ship.BulletPool = ship.GetComponent<BulletPool>();
-        pool.World = new GameObject("World");
-        pool.NbInEachPool = 10;
-        pool.RegularBulletPrefab = pool.PiercingBulletPrefab = pool.DumDumBulletPrefab = pool.VulcainBulletPrefab = pool.IceBulletPrefab = BulletPrefab<RegularBullet>();
-        pool.AcidBulletPrefab = BulletPrefab<AcidBullet>();
-        var acid = pool.AcidBulletPrefab.GetComponent<AcidBullet>();
+        var acid = ship.BulletPool.AcidBulletPrefab.GetComponent<AcidBullet>();
         acid.Damage = 1;
         acid.Interval = 0.5f;
         acid.Duration = 3;
         acid.EffectPrefab = GameObject.CreatePrefab("AcidDrip");
-        pool.ExplosiveBulletPrefab = BulletPrefab<ExplosiveBullet>();
-        var explosion = pool.ExplosiveBulletPrefab.AddComponent<TriggerExplosion>();
+        var explosion = ship.BulletPool.ExplosiveBulletPrefab.AddComponent<TriggerExplosion>();
         explosion.Radius = 2;
         explosion.DamageInBoomFactor = 2;
         return ship;
