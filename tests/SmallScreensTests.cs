@@ -152,17 +152,12 @@ public class SmallScreensTests : GameTest
     public void SmallScreens_AllGoldImageShowsOnceEveryLevelHasGold()
     {
         Image image = null;
-        InMenuStory story = null;
         Host.Build(() =>
         {
             image = new GameObject("AllGold", typeof(Image), typeof(AllGoldImageActivator)).GetComponent<Image>();
-            story = new GameObject("Story").AddComponent<InMenuStory>();
-            story.Dots = new WallSelector[0];
-            story.LevelToggles = new GameObject("Levels").AddComponent<ToggleGroup>();
-            story.WallToggles = new GameObject("Walls").AddComponent<ToggleGroup>();
-            story.LevelPanelAnimator = new GameObject("LevelPanel").AddComponent<Animator>();
-            story.DefendButtonAnimator = new GameObject("Defend").AddComponent<Animator>();
+            Scenes.BuildMainMenu();
         });
+        var story = Object.FindObjectOfType<InMenuStory>();
         Host.Step();
         Assert.False(image.enabled);
         story.UnlockAllLevels();
