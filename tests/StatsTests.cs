@@ -253,18 +253,13 @@ public class StatsTests : GameTest
     public void OnlineServices_StoryAchievementsReportUnlocksGoldAndPurchases()
     {
         Social.localUser.Authenticate(null);
-        InMenuStory story = null;
         Host.Build(() =>
         {
             new GameObject("Stats").AddComponent<Stats>();
             BuildOnlineServices().AddComponent<StoryAchievements>();
-            story = new GameObject("Story").AddComponent<InMenuStory>();
-            story.Dots = new WallSelector[0];
-            story.LevelToggles = new GameObject("Levels").AddComponent<ToggleGroup>();
-            story.WallToggles = new GameObject("Walls").AddComponent<ToggleGroup>();
-            story.LevelPanelAnimator = new GameObject("LevelPanel").AddComponent<Animator>();
-            story.DefendButtonAnimator = new GameObject("Defend").AddComponent<Animator>();
+            Scenes.BuildMainMenu();
         });
+        var story = UnityEngine.Object.FindObjectOfType<InMenuStory>();
         Host.Step();
         Assert.False(Social.ReportedProgress.ContainsKey("AllGold"));
 
