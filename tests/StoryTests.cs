@@ -46,12 +46,12 @@ public class StoryTests : GameTest
         return story;
     }
 
+    // The example's main menu, its story loaded.
     private static InMenuStory LoadMenuStory()
     {
-        InMenuStory story = null;
-        Host.Build(() => story = MenuStory());
+        Host.Build(Scenes.BuildMainMenu);
         Host.Step();
-        return story;
+        return UnityEngine.Object.FindObjectOfType<InMenuStory>();
     }
 
     [Fact]
@@ -343,7 +343,7 @@ public class StoryTests : GameTest
             Make<Image>("Mask").transform.SetParent(laser.transform);
             gate = Make<RequireLevelsCompleted>("AfterTheBoss");
             gate.RequiredLevelIds = new[] { "MW4" };
-            MenuStory();
+            Scenes.BuildMainMenu();
         });
         Host.Step();
         InMenuStory story = InMenuStory.Instance;
@@ -463,7 +463,7 @@ public class StoryTests : GameTest
         IAPPurchase purchase = null;
         Host.Build(() =>
         {
-            MenuStory();
+            Scenes.BuildMainMenu();
             iap = Make<IAP>("Shop");
             iap.Products.Add(new Product { name = "metal_1000", price = "0,99 €" });
             iap.Products.Add(new Product { name = "premium_recycler", price = "2,99 €" });
