@@ -388,7 +388,6 @@ public class StoryTests : GameTest
         EquippableWeapon laser = null, blast = null;
         EquippedWeaponPanel panel = null;
         ToggleImitator imitator = null;
-        Navigation navigation = null;
         Host.Build(() =>
         {
             laser = Weapon("LASER");
@@ -405,24 +404,10 @@ public class StoryTests : GameTest
             imitator = new GameObject("Line", typeof(Toggle)).AddComponent<ToggleImitator>();
             imitator.OtherToggle = panel.BigGunLineToggle;
 
-            var factory = Make<GunFactoryMenu>("GunFactory");
-            var canvas = (RectTransform)new GameObject("Canvas", typeof(RectTransform)).transform;
-            factory.Positioner = Make<MenuMultiPositioner>("Positioner");
-            factory.Positioner.MenuCanvasTransform = canvas;
-            factory.UpgradesMenu = Ui<MenuPositionedElement>("UpgradesMenu");
-            factory.WeaponsMenu = Ui<MenuPositionedElement>("WeaponsMenu");
-            factory.WeaponsMenu.StartIndex = 1;
-            factory.ShopMenu = Ui<MenuPositionedElement>("ShopMenu");
-            factory.Positioner.MenuElements = new[] { factory.UpgradesMenu, factory.WeaponsMenu, factory.ShopMenu };
-            factory.WeaponsMenuSwap = Ui<MenuSimplePositioner>("Weapons");
-            factory.EquipWeaponMenuSwap = Ui<MenuSimplePositioner>("EquipWeapon");
-            factory.WeaponsMenuSwap.MenuCanvasTransform = factory.EquipWeaponMenuSwap.MenuCanvasTransform = canvas;
-            factory.UpgradesToggle = Make<Toggle>("Tab");
-            factory.WeaponsToggle = Make<Toggle>("Tab");
-            factory.ShopToggle = Make<Toggle>("Tab");
             Make<Stats>("Stats");
-            navigation = Make<Navigation>("Navigation");
+            Scenes.BuildMainMenu();
         });
+        var navigation = UnityEngine.Object.FindObjectOfType<Navigation>();
         Host.RegisterScene(Navigation.N_Game, () => { });
         Host.Step();
 
