@@ -34,18 +34,6 @@ public class StoryTests : GameTest
 
     private static T Make<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }
 
-    // The menu scene's story, with the walls a test gives it.
-    private static InMenuStory MenuStory(params WallSelector[] walls)
-    {
-        var story = Make<InMenuStory>("Story");
-        story.Dots = walls;
-        story.LevelToggles = Make<ToggleGroup>("LevelToggles");
-        story.WallToggles = Make<ToggleGroup>("WallToggles");
-        story.LevelPanelAnimator = Make<Animator>("LevelPanel");
-        story.DefendButtonAnimator = Make<Animator>("DefendButton");
-        return story;
-    }
-
     // The example's main menu, its story loaded.
     private static InMenuStory LoadMenuStory()
     {
@@ -192,31 +180,6 @@ public class StoryTests : GameTest
         typeof(MainBase).GetProperty("FinalBaseHealth").SetValue(null, health);
     }
 
-    // A wall dot with its level panel, as the menu scene holds them.
-    private static WallSelector Wall(string name, Transform levels, GameObject icon)
-    {
-        var wall = Make<WallSelector>(name);
-        wall.NewWallArrow = new GameObject("NewWall");
-        wall.LevelBackground = new Texture2D(name + " background");
-        wall.LeToggle = wall.gameObject.AddComponent<Toggle>();
-        wall.LeToggle.onValueChanged.AddListener(on => wall.OnSelectionChanged());
-        wall.CompletionGauge = Make<Image>("Gauge");
-
-        var panel = Ui<LevelSelectionPanel>(name + " levels", levels);
-        ((RectTransform)panel.transform).sizeDelta = new Vector2(400, 300);
-        panel.gameObject.AddComponent<ScrollRect>();
-        panel.gameObject.AddComponent<LevelIconScrollSmoother>();
-        panel.Content = Ui<GridLayoutGroup>("Content", panel.transform).gameObject;
-        ((RectTransform)panel.Content.transform).sizeDelta = new Vector2(400, 100);
-        panel.UITextName = Make<Text>("WallName");
-        panel.NbIconPerLine = 2;
-        panel.IncomingNavigationItems = new Selectable[0];
-        panel.OutcomingNavigationItem = Make<Button>("Defend");
-        panel.LevelIconPrefab = panel.BossIconPrefab = icon;
-        wall.LevelSelectionPanel = panel;
-        return wall;
-    }
-
     private static GameObject LevelIcon(MedalPack medals)
     {
         GameObject icon = GameObject.CreatePrefab("Icon", typeof(RectTransform), typeof(Toggle));
@@ -237,31 +200,21 @@ public class StoryTests : GameTest
         Restart();
         PlayerPrefs.SetString("TargetGroup", "PCConsole"); // what GameMode saves on a PC build
 
-        WallSelector main = null, north = null;
-        MenuSelector menu = null;
         Host.Build(() =>
         {
-            var medals = Make<MedalPack>("Medals");
-            medals.GoldMedal = new Sprite("gold");
-            medals.BronzeMedal = new Sprite("bronze");
-            medals.UncompleteMedal = new Sprite("uncomplete");
-            medals.LockedMedal = new Sprite("locked");
-            var levels = Make<ToggleGroup>("Levels");
-            main = Wall("MAIN WALL", levels.transform, LevelIcon(medals));
-            north = Wall("NORTH WALL", levels.transform, LevelIcon(medals));
-            story = MenuStory(main, north);
-            story.LevelToggles = levels;
-            main.LeToggle.group = north.LeToggle.group = story.WallToggles;
-
-            menu = Make<MenuSelector>("Menu");
-            menu.Navigation = Make<Navigation>("Navigation");
+            Scenes.BuildMainMenu();
             Make<Stats>("Stats");
-            menu.GunFactory = Ui<MenuSimplePositioner>("GunFactory");
-            menu.GunFactory.MenuCanvasTransform = (RectTransform)new GameObject("Canvas", typeof(RectTransform)).transform;
-            menu.ConfirmBox = ConfirmBox();
-            menu.ConfirmBox.gameObject.SetActive(false);
+            // The main wall's panel: two icons a line, a 300 high panel, icons with their toggle on them.
+            var panel = GameObject.Find("MAIN WALL levels").GetComponent<LevelSelectionPanel>();
+            panel.LevelIconPrefab = panel.BossIconPrefab = LevelIcon(panel.LevelIconPrefab.GetComponent<MedalPack>());
+            panel.NbIconPerLine = 2;
+            ((RectTransform)panel.transform).sizeDelta = new Vector2(400, 300);
+            ((RectTransform)panel.Content.transform).sizeDelta = new Vector2(400, 100);
         });
         Host.Step();
+        story = UnityEngine.Object.FindObjectOfType<InMenuStory>();
+        WallSelector main = story.Dots[0], north = story.Dots[1];
+        var menu = UnityEngine.Object.FindObjectOfType<MenuSelector>();
 
         // The main wall is chosen by default and its panel selects its first incomplete level.
         Assert.Equal("MAIN WALL", story.ActiveWall);
