@@ -102,18 +102,13 @@ public class StatsTests : GameTest
     public void Stats_StreakKillsAndCratesFeedTheMarks()
     {
         Stats stats = NewStats();
-        var ship = new GameObject("Ship", typeof(Blast), typeof(Supershot));
-        Recycler recycler = null;
+        SpaceShip ship = null;
         MarksGenerator marks = null;
         SniperMark sniper = null, sniperNext = null;
         Host.Build(() =>
         {
-            ship.AddComponent<SpaceShip>();
-            recycler = new GameObject("Recycler").AddComponent<Recycler>();
-            recycler.RecycledBigGunNotif = new GameObject("BigGunNotif", typeof(Animator));
-            recycler.RecycledBigGunNotifCount = new GameObject("Count").AddComponent<TextMesh>();
-            recycler.RecycledSpecialAmmoNotif = new GameObject("SpecialNotif", typeof(Animator));
-            recycler.RecycledSpecialAmmoNotifCount = new GameObject("Count").AddComponent<TextMesh>();
+            ship = Scenes.BuildShip(null);
+            Scenes.BuildWeapons(ship, null);
 
             var go = new GameObject("Marks");
             marks = go.AddComponent<MarksGenerator>();
@@ -127,9 +122,9 @@ public class StatsTests : GameTest
             go.AddComponent<BigGunProMark>();
             go.AddComponent<SAProMark>();
         });
-        ship.GetComponent<SpaceShip>().EquipBigGun(ABigGun.BigGunType.SUPERSHOT);
-        ship.GetComponent<SpaceShip>().EquipSpecialAbility(ASpecialAbility.SpecialAbilities.BLAST);
-        ship.SetActive(false); // only the ship's weapons take part here
+        ship.EquipBigGun(ABigGun.BigGunType.SUPERSHOT);
+        ship.EquipSpecialAbility(ASpecialAbility.SpecialAbilities.BLAST);
+        ship.gameObject.SetActive(false); // only the ship's weapons take part here
 
         TakeHits enemy = Target(new Vector3(3, 0, 0), false);
         foreach (bool hit in new[] { true, true, false, true, true, true })
@@ -141,9 +136,9 @@ public class StatsTests : GameTest
 
         stats.AddKill(Enemy.EnemiesTypes.Moskito);
         stats.AddKill(Enemy.EnemiesTypes.Moskitor);
-        recycler.Recycle(Crate<BigGunGarbage>());
-        recycler.Recycle(Crate<SpecialAbilityGarbage>());
-        recycler.Recycle(Crate<SpecialAbilityGarbage>());
+        ship.Recycler.Recycle(Crate<BigGunGarbage>());
+        ship.Recycler.Recycle(Crate<SpecialAbilityGarbage>());
+        ship.Recycler.Recycle(Crate<SpecialAbilityGarbage>());
 
         Assert.Equal(new[] { "SniperMark", "FlySwatterMark", "SAProMark" },
             marks.GetEarnedMarks().Select(m => m.GetType().Name));
