@@ -67,12 +67,12 @@ public class StatsTests : GameTest
     [Fact]
     public void Stats_GameCountersResetOnTheGameSceneAndTotalsSurviveARestart()
     {
-        Host.RegisterScene(Navigation.N_Game, () => new GameObject("Navigation").AddComponent<Navigation>());
-        Host.RegisterScene(Navigation.N_Menu, () => new GameObject("Navigation").AddComponent<Navigation>());
+        Host.RegisterScene(Navigation.N_Game, () => Scenes.BuildNavigation());
+        Host.RegisterScene(Navigation.N_Menu, () => Scenes.BuildNavigation());
         Host.Build(() =>
         {
             new GameObject("Stats").AddComponent<Stats>();
-            new GameObject("Navigation").AddComponent<Navigation>();
+            Scenes.BuildNavigation();
         });
 
         Navigation.Instance.LoadGameLevel();
