@@ -26,7 +26,7 @@ public class EndOfLevelTests : GameTest
         Host.Build(() =>
         {
             new GameObject("Stats").AddComponent<Stats>();
-            new GameObject("Navigation").AddComponent<Navigation>();
+            Scenes.BuildNavigation();
             new GameObject("Story").AddComponent<InGameStory>();
             new GameObject("GameCompleted").AddComponent<GameCompleted>();
             new GameObject("Gravity").AddComponent<RotatingGravity>();
