@@ -14,6 +14,7 @@ public abstract class GameTest : IDisposable
     {
         Application.DataPath = DataPath;
         Host.Restart();
+        UnityEngine.Random.InitState(1);
     }
 
     // A program stop and start: the objects go, the saved data stays.
