@@ -116,14 +116,15 @@ namespace UnityEngine
 
         private static bool Alive(MonoBehaviour b) { return !b.destroyed && b.isActiveAndEnabled && b.gameObject.inScene; }
 
+        // The behaviours on the active objects of the scene, in the order the objects were made.
+        private static List<MonoBehaviour> SceneBehaviours()
+        {
+            return AllObjects.Where(g => g.inScene && g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+        }
+
         private static List<MonoBehaviour> Running()
         {
-            var list = new List<MonoBehaviour>();
-            foreach (GameObject go in AllObjects.ToList())
-                if (go.inScene && go.activeInHierarchy)
-                    foreach (Component c in go.components)
-                        if (c is MonoBehaviour b && b.started && b.enabled) list.Add(b);
-            return list;
+            return SceneBehaviours().Where(b => b.started && b.enabled).ToList();
         }
 
         internal static void Added(MonoBehaviour b)
@@ -158,12 +159,8 @@ namespace UnityEngine
             while (more)
             {
                 more = false;
-                foreach (GameObject go in AllObjects.OrderBy(g => g.order).ToList())
-                {
-                    if (!go.inScene || !go.activeInHierarchy) continue;
-                    foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList())
-                        if (!b.awoken || (b.enabled && !b.onEnableCalled)) { Wake(b); more = true; }
-                }
+                foreach (MonoBehaviour b in SceneBehaviours())
+                    if (!b.awoken || (b.enabled && !b.onEnableCalled)) { Wake(b); more = true; }
             }
         }
 
@@ -173,16 +170,12 @@ namespace UnityEngine
             while (more)
             {
                 more = false;
-                foreach (GameObject go in AllObjects.OrderBy(g => g.order).ToList())
+                foreach (MonoBehaviour b in SceneBehaviours())
                 {
-                    if (!go.inScene || !go.activeInHierarchy) continue;
-                    foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList())
-                    {
-                        if (!b.awoken || b.started || !b.enabled || b.destroyed) continue;
-                        b.started = true;
-                        more = true;
-                        Messages.Call(b, "Start");
-                    }
+                    if (!b.awoken || b.started || !b.isActiveAndEnabled) continue;
+                    b.started = true;
+                    more = true;
+                    Messages.Call(b, "Start");
                 }
                 if (more) WakeAll();
             }
@@ -190,13 +183,9 @@ namespace UnityEngine
 
         private static void ResumeCoroutines(bool fixedStep)
         {
-            foreach (GameObject go in AllObjects.ToList())
-            {
-                if (!go.inScene || !go.activeInHierarchy) continue;
-                foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList())
-                    foreach (Coroutine c in b.coroutines.ToList())
-                        if (!b.destroyed && b.gameObject.activeInHierarchy && c.Ready(fixedStep)) c.Advance();
-            }
+            foreach (MonoBehaviour b in SceneBehaviours())
+                foreach (Coroutine c in b.coroutines.ToList())
+                    if (!b.destroyed && b.gameObject.activeInHierarchy && c.Ready(fixedStep)) c.Advance();
         }
 
         internal static void AddInvocation(MonoBehaviour b, string method, float time, float repeat)
