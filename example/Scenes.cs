@@ -139,13 +139,10 @@ public static class Scenes
         var bossIcon = BuildLevelIcon("BossIcon");
         story.Dots = Walls.Select(wall => BuildWall(wall, story, defend, levelIcon, bossIcon)).ToArray();
 
-        var menu = new GameObject("Menu").AddComponent<MenuSelector>();
-        menu.Navigation = navigation;
-        menu.MainMenuDefaultNavigationItem = defend.gameObject;
-        menu.GunFactory = Positioner("GunFactory", canvas);
-        menu.GunFacDefaultNavigationItem = UI("Back", menu.GunFactory.gameObject);
-        var factory = menu.GunFacMenu = menu.GunFactory.gameObject.AddComponent<GunFactoryMenu>();
-        factory.Positioner = menu.GunFactory.gameObject.AddComponent<MenuMultiPositioner>();
+        // The gun factory and its positioners start before the menu, which shows them at its start.
+        var gunFactory = Positioner("GunFactory", canvas);
+        var factory = gunFactory.gameObject.AddComponent<GunFactoryMenu>();
+        factory.Positioner = gunFactory.gameObject.AddComponent<MenuMultiPositioner>();
         factory.Positioner.MenuCanvasTransform = (RectTransform)canvas.transform;
         factory.Positioner.AnimTime = 0.5f;
         factory.UpgradesMenu = Screen("Upgrades", factory, 0);
@@ -157,6 +154,13 @@ public static class Scenes
         factory.UpgradesToggle = UI("UpgradesTab", factory.gameObject).AddComponent<Toggle>();
         factory.WeaponsToggle = UI("WeaponsTab", factory.gameObject).AddComponent<Toggle>();
         factory.ShopToggle = UI("ShopTab", factory.gameObject).AddComponent<Toggle>();
+
+        var menu = new GameObject("Menu").AddComponent<MenuSelector>();
+        menu.Navigation = navigation;
+        menu.MainMenuDefaultNavigationItem = defend.gameObject;
+        menu.GunFactory = gunFactory;
+        menu.GunFacDefaultNavigationItem = UI("Back", gunFactory.gameObject);
+        menu.GunFacMenu = factory;
 
         menu.ConfirmBox = UI("ConfirmBox", canvas).AddComponent<ConfirmBox>();
         menu.ConfirmBox.PromptLabel = UI("Prompt", menu.ConfirmBox.gameObject).AddComponent<Text>();

@@ -35,7 +35,7 @@ public class StartTests : GameTest
         foreach (string scene in new[] { Scenes.Tutorial, global::Navigation.N_Menu, global::Navigation.N_Game })
             Host.RegisterScene(scene, () =>
             {
-                Scenes.BuildNavigation();
+                if (scene == global::Navigation.N_Menu) Scenes.BuildMainMenu(); else Scenes.BuildNavigation();
                 new GameObject("Links").AddComponent<NavigationLink>();
                 var narration = new GameObject("Narration");
                 narration.AddComponent<Image>();
@@ -51,29 +51,34 @@ public class StartTests : GameTest
             Host.Step();
             Assert.Equal(scene, Host.CurrentScene);
         }
+        // The menu opens at once on the screen asked for, the flags read once.
+        void Opens(System.Func<GunFactoryMenu, Toggle> tab)
+        {
+            Assert.Empty(Host.Errors);
+            Assert.Equal(tab != null, MenuSelector.Instance.GunFactory.IsVisible);
+            if (tab != null) Assert.True(tab(GunFactoryMenu.Instance).isOn);
+            Assert.False(global::Navigation.LoadGunFactoryOnMenuLoad || global::Navigation.LoadWeaponsOnMenuLoad);
+        }
 
         Stats.Instance.AddKill(Enemy.EnemiesTypes.Moskito);
         Go(Link().LoadGunFactory, global::Navigation.N_Menu);
         Assert.Equal(1, Stats.Instance.GetKillCount(true)); // a game's stats stay until the game scene
-        Assert.True(global::Navigation.LoadGunFactoryOnMenuLoad);
-        Assert.False(global::Navigation.LoadGunFactoryOnMenuLoad); // read once
+        Opens(factory => factory.UpgradesToggle);
         Go(global::Navigation.Instance.LoadWeapons, global::Navigation.N_Menu);
+        Opens(factory => factory.WeaponsToggle);
         Go(global::Navigation.Instance.LoadTutorial, Scenes.Tutorial);
-        Assert.True(global::Navigation.LoadWeaponsOnMenuLoad);
-        Assert.False(global::Navigation.LoadWeaponsOnMenuLoad);
 
         global::Navigation.LoadWeaponsOnMenuLoad = true;
         var narration = Object.FindObjectOfType<NextImage>();
         narration.Next();
         Assert.Equal("page 2", narration.GetComponent<Image>().sprite.name);
         Go(narration.Next, global::Navigation.N_Menu); // after the last image: the screen asked for
-        Assert.False(global::Navigation.LoadGunFactoryOnMenuLoad);
-        Assert.True(global::Navigation.LoadWeaponsOnMenuLoad);
+        Opens(factory => factory.WeaponsToggle);
 
         global::Navigation.LoadGunFactoryOnMenuLoad = true;
         Time.timeScale = 0;
         Go(Link().LoadMenu, global::Navigation.N_Menu);
-        Assert.False(global::Navigation.LoadGunFactoryOnMenuLoad);
+        Opens(null);
         Assert.Equal(1, Time.timeScale);
 
         Go(Link().LoadGame, global::Navigation.N_Game);
