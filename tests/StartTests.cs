@@ -32,6 +32,7 @@ public class StartTests : GameTest
     [Fact]
     public void Navigation()
     {
+        Story.DisableNarration(); // a narration due from another test's level, which a restart does not clear
         foreach (string scene in new[] { Scenes.Tutorial, global::Navigation.N_Menu, global::Navigation.N_Game })
             Host.RegisterScene(scene, () =>
             {
