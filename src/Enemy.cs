@@ -94,7 +94,7 @@ public class Enemy : TakeHits
 
     protected override void _doDie()
     {
-        // A hit at exactly zero hit points kills again; the death counts once.
+        // Gone through the wall this frame (ReachedWall), it is still there to be hit: not killed as well.
         if (Dead)
         {
             return;

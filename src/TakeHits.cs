@@ -27,8 +27,7 @@ public class TakeHits : MonoBehaviour
 
     public  float Touched(float damage)
     {
-        // Skipped only below zero, so an enemy at exactly zero can still take damage.
-        if(HitPoints < 0)
+        if(HitPoints <= 0)
         {
             return 0;
         }

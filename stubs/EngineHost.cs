@@ -103,8 +103,8 @@ namespace UnityEngine
             if (Time.timeScale > 0)
             {
                 foreach (MonoBehaviour b in Running()) if (Alive(b)) Messages.Call(b, "FixedUpdate");
-                ResumeCoroutines(true);
                 Physics2D.Simulate();
+                ResumeCoroutines(true);
             }
             foreach (MonoBehaviour b in Running()) if (Alive(b)) Messages.Call(b, "Update");
             ResumeCoroutines(false);

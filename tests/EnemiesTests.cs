@@ -140,6 +140,18 @@ public class EnemiesTests : GameTest
         Assert.Equal(90, MainBase.Instance.Health);
         Assert.Equal(1, _kills);
         Assert.Equal(1, Stats.Instance.GetKillCount());
+
+        // Brought to exactly zero, then hit again in the same frame: a LittleGirl dies and explodes once.
+        var girl = Place(EnemyPrefab<LittleGirl>("LittleGirl", Enemy.EnemiesTypes.LittleGirl, 2, 0), 2, 0);
+        var boom = girl.gameObject.AddComponent<TriggerExplosion>();
+        boom.Radius = 1;
+        boom.DamageInBoomFactor = 1;
+        var near = Place(EnemyPrefab<ExplodingPiecesEnemy>("Target", Enemy.EnemiesTypes.Moskito, 3, 0), 2.5f, 0);
+        Host.Step();
+        girl.Touched(2);
+        girl.Touched(1);
+        Assert.Equal(2, near.HitPoints);
+        Assert.Equal(2, _kills);
         Assert.Empty(Host.Errors);
     }
 
@@ -390,6 +402,15 @@ public class EnemiesTests : GameTest
         _spawns.CancelAndKillSpawns();
         Host.Step();
         Assert.True(empty);
+
+        // An enemy switched on where a bullet stands starts with its full hit points before the hit.
+        var bullet = new GameObject("Bullet", typeof(Rigidbody2D), typeof(BoxCollider2D)).AddComponent<RegularBullet>();
+        bullet.transform.position = new Vector3(8, 1);
+        bullet.HitPoints = 1;
+        bullet.ExplosionAnimation = GameObject.CreatePrefab("Explosion");
+        _spawns.SpawnEnemies("Moskito.1.Line", 0, 0.1f, 0.1f);
+        Host.RunFor(0.2f);
+        Assert.Equal(new[] { 2f, 1f }, Object.FindObjectsOfType<Enemy>().OrderBy(e => e.transform.position.y).Select(e => e.HitPoints));
 
         // The built-in level: its Toktoks are spread out, at least 30% of the band apart.
         var builtIn = new GameObject("Step").AddComponent<SetSpawnersLevel>();

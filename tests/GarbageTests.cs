@@ -381,6 +381,7 @@ public class GarbageTests : GameTest
             enemy.transform.position = new Vector3(3, 1, 0);
             enemy.Pieces = pieces;
             enemy.Explosion = GameObject.CreatePrefab("Explosion");
+            enemy.HitPoints = 1;
             enemy.Touched(1);
         }
     }
