@@ -60,12 +60,12 @@ public class VulcainGun : ABigGun {
 		AudioController.Play("vulcain");
 
 		Bullet bullet = BulletPool.GetVulcainBullet();
-		bullet.HitPoints = _bulletDamageFactor;
 		bullet.transform.position = Muzzle.position;
 		// The firing angles are cycled in order, so the spread repeats every FiringAngles.Length
 		// shots.
 		bullet.transform.RotateAround(BulletOrigin.position, Vector3.forward, FiringAngles[_currentFiringAngleIndex]);
 		bullet.gameObject.SetActive(true);
+		bullet.HitPoints = _bulletDamageFactor;
 		_currentFiringAngleIndex = (_currentFiringAngleIndex + 1) % FiringAngles.Length;
 
 		StartCoroutine(DoFire());

@@ -151,6 +151,7 @@ public class WeaponsTests : GameTest
     [Fact]
     public void BigGuns()
     {
+        PlayerPrefs.SetString("Progression", "{\"vulcain_gun\": 2}"); // its power 1.5
         BuildGame(2);
         const ASpecialAbility.SpecialAbilities none = ASpecialAbility.SpecialAbilities.NOTHING;
 
@@ -166,10 +167,13 @@ public class WeaponsTests : GameTest
         Assert.True(Host.RunUntil(() => target == null, 100));
         Assert.Equal(4, supershot.Rounds);
 
-        // Vulcain: fires a spread of bullets from its event until its rounds run out.
+        // Vulcain: fires a spread of bullets with the power of its level from its event until its
+        // rounds run out.
         target = MakeEnemy(0, 2, 100);
         var vulcain = Deploy<VulcainGun>(ABigGun.BigGunType.VULCAIN_GUN, none);
         _ship.SendMessage("VulcainIsLive");
+        Host.Step();
+        Assert.Equal(1.5f, Assert.Single(Object.FindObjectsOfType<Bullet>(), b => b.name.StartsWith("VulcainBullet")).HitPoints);
         Assert.True(Host.RunUntil(() => !vulcain.InUse, 100));
         Assert.Equal(0, vulcain.Rounds);
         Host.RunFor(0.5f);
