@@ -152,7 +152,11 @@ public class GarbageTests : GameTest
             drop.TruckPrefab.transform.position = new Vector3(10, -4, 0);
             GameObject crate = GameObject.CreatePrefab("AcidCrate", typeof(BoxCollider2D));
             crate.AddComponent<BulletCrate>().BulletType = BulletPool.BulletType.Acid;
-            drop.CrateInfosArray = new[] { new SpecialBulletDrop.CrateInfo { BulletName = "AcidBullet", BulletType = BulletPool.BulletType.Acid, CratePrefab = crate } };
+            GameObject regular = GameObject.CreatePrefab("RegularCrate", typeof(BoxCollider2D));
+            regular.AddComponent<BulletCrate>().BulletType = BulletPool.BulletType.Regular;
+            drop.CrateInfosArray = new[] {
+                new SpecialBulletDrop.CrateInfo { BulletName = "RegularBullet", BulletType = BulletPool.BulletType.Regular, CratePrefab = regular },
+                new SpecialBulletDrop.CrateInfo { BulletName = "AcidBullet", BulletType = BulletPool.BulletType.Acid, CratePrefab = crate } };
         });
         Host.Step();
         Assert.True(ShipScene.Ship.IsConnected);
@@ -195,6 +199,17 @@ public class GarbageTests : GameTest
         Host.RunFor(0.3f);
         Input.ReleaseButton("Fire");
         Assert.Equal(BulletPool.BulletType.Regular, ShipScene.Ship.CurrentBulletType);
+
+        // Run dry, the ship gets a truck of regular ammo; docked, it takes the crate's rounds.
+        Host.Step();
+        Input.PressButton("Fire");
+        Assert.True(Host.RunUntil(() => ShipScene.Recycler.Ammo == 0, 1000));
+        Input.ReleaseButton("Fire");
+        ShipScene.Touch(-5);
+        Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BulletCrate>() != null, 200));
+        Assert.Equal(BulletPool.BulletType.Regular, Object.FindObjectOfType<BulletCrate>().BulletType);
+        Assert.True(Host.RunUntil(() => ShipScene.Recycler.Ammo > 0, 200));
+        Assert.Equal(30, ShipScene.Recycler.Ammo); // the story's rounds for the regular crate
         Assert.Empty(Host.Errors);
     }
 

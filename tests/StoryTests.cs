@@ -52,7 +52,7 @@ public class StoryTests : GameTest
         Assert.Same(story, Story.Instance);
         Assert.Equal(story.Levels.Length, _loaded["Levels"].Array.Length);
         Assert.Equal(new[] { "RECYCLER", "AMMO CAPACITY", "MAIN CANNON", "TECH CREW", "VACUUMER", "RATE OF FIRE",
-            "AcidBullet", "ExplosiveBullet", "PiercingBullet", "DumDumBullet" }, story.Upgrades.Select(p => p.Key));
+            "RegularBullet", "AcidBullet", "ExplosiveBullet", "PiercingBullet", "DumDumBullet" }, story.Upgrades.Select(p => p.Key));
         foreach (JSONObject item in story.Upgrades.Select(p => p.Value.Obj))
             Assert.Equal(item["prices"].Array.Length, (item["values"] ?? item["chance"]).Array.Length);
         // The weapons find their entry by their enum name, with the levels the cheats give (2 and 3).
