@@ -80,10 +80,10 @@ public abstract class AWeapon : MonoBehaviour {
 	/// re-subscribes.
 	/// </summary>
 	protected void NotifyWeaponFired() {
+		// The unsubscribe before the new subscribe keeps CheckReward from being attached twice
+		// and counting one kill twice.
+		Enemy.OnEnemyKilled -= CheckReward;
 		if (_stopListeningForKillsCoroutine != null) {
-			// The unsubscribe before the new subscribe keeps CheckReward from being attached twice
-			// and counting one kill twice.
-			Enemy.OnEnemyKilled -= CheckReward;
 			StopCoroutine(_stopListeningForKillsCoroutine);
 		}
 

@@ -180,15 +180,20 @@ public class WeaponsTests : GameTest
         Assert.True(target.HitPoints < 100);
 
         // Laser: the beam burns what is in its line (20 a second) and spends its rounds by the
-        // second (2 a second, until one would be left).
+        // second (2 a second, until one would be left). A kill counts once toward its reward, even
+        // when the beam's clip goes live twice.
+        Enemy small = MakeEnemy(2, 2, 1);
         var laser = Deploy<Laser>(ABigGun.BigGunType.LASER, none);
         float hitPoints = target.HitPoints;
+        _ship.SendMessage("LaserIsLive");
         _ship.SendMessage("LaserIsLive");
         Host.RunFor(0.9f);
         Assert.True(laser.InUse);
         Assert.True(Host.RunUntil(() => !laser.InUse, 10));
         Assert.Equal(0, laser.Rounds);
         Assert.InRange(hitPoints - target.HitPoints, 18, 20);
+        Assert.True(small == null);
+        Assert.Equal(laser.RewardRequirement - 1, laser.KillsRemaining);
 
         // Atomic node: the bomb leaves from its event and blows up the enemies around it.
         target = MakeEnemy(0, -2, 1);
