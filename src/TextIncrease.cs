@@ -92,6 +92,8 @@ public class TextIncrease : ICounter
 	{
 		if (Done) return;
 
+		// The medal's metal is counted here, so one still due from Update is called off.
+		CancelInvoke("AddMetal");
 		AudioController.Stop("EGP_Counter Wall FINAL 02_mono");
 		_percent = _shield;
 		TextUI.text = _percent + " %";

@@ -79,9 +79,14 @@ public class EndOfLevelTests : GameTest
         Assert.True(_end.Victory);
         Assert.Equal(100, MainBase.FinalBaseHealth);
         Assert.Equal(LevelSelector.Completion.GOLD, Story.Instance.LevelCompletion(Story.Instance.FindLevel(FirstLevel)));
+        // Skipped in the second between the shield's count and its medal's metal: counted once.
+        var medal = (TextIncrease)_end.MedalCounter;
+        Assert.True(Host.RunUntil(() => medal.TextUI.text == "100 %", 1000));
+        medal.Skip();
         Assert.True(Host.RunUntil(() => _end.MedalCounter.Done && _end.IGBCounter.Done && _end.MarksCounter.Done && _end.MarksDescrCounter.Done, 1000));
         Assert.False(_end.GameOverText.activeSelf);
-        Assert.Equal("100 %", ((TextIncrease)_end.MedalCounter).TextUI.text);
+        Host.RunFor(1.1f);
+        Assert.Equal(20, medal.MetalCounter.CurrentValue);
         Assert.Equal(20 + 3, _end.MedalCounter.MetalEarned + _end.MarksCounter.MetalEarned);
         Assert.Equal(new[] { "Away" }, _marks.GetEarnedMarks().Select(mark => mark.Name)); // the wall stood well above 10
         Assert.False(_gameCompleted);
