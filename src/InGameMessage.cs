@@ -31,7 +31,8 @@ public class InGameMessage : MonoBehaviour
 			Debug.Log(message);
 			return;
 		}
-		// By-name start so StopCoroutine by string could stop it.
+		// By-name start so StopCoroutine by string stops a message still shown, and its wait.
+		StopCoroutine("DoShowMessage");
 		StartCoroutine("DoShowMessage", message);
 	}
 

@@ -31,6 +31,15 @@ public class EngineTests : GameTest
         Host.RunFor(0.2f);
         Assert.True(finished); // WaitForSeconds
         Assert.False(box.activeSelf);
+        int calls = 0;
+        message.Show("one", () => calls++);
+        Host.RunFor(0.5f);
+        message.Show("two", () => calls++); // shown for its own time, its callback run once
+        Host.RunFor(0.6f);
+        Assert.True(box.activeSelf);
+        Host.RunFor(0.5f);
+        Assert.Equal(1, calls);
+        Assert.False(box.activeSelf);
 
         var fps = new GameObject("Fps").AddComponent<FPSTracker>();
         Host.Step(10);
@@ -53,9 +62,10 @@ public class EngineTests : GameTest
         Assert.Empty(Host.Errors);
     }
 
-    private class MessageProbe : MonoBehaviour
+    internal class MessageProbe : MonoBehaviour
     {
-        public int StepIns;
+        public int StepIns, StepOuts;
         private void StepInVerified() { StepIns++; }
+        private void StepOutVerified() { StepOuts++; }
     }
 }
