@@ -108,7 +108,7 @@ public abstract class Bullet : MonoBehaviour {
 		if (diff.y < 0)
 			angle *= -1;
 
-		transform.Rotate(Vector3.forward, angle);
+		transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
 		GetComponent<Rigidbody2D>().velocity = BulletForce;
 
 		if (OnBounce != null)

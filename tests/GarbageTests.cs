@@ -287,9 +287,14 @@ public class GarbageTests : GameTest
         {
             new GameObject("Stats").AddComponent<Stats>();
             giver = BonusGiver();
-            Target("Shield", 3, 100).BounceBullets = true;
+            // A bullet fired at 45 degrees bounces off the shield straight back, away from it.
+            TakeHits shield = Target("Shield", 3, 100);
+            shield.BounceBullets = true;
+            shield.transform.position = new Vector3(3, 3, 0);
             target = Target("Target", -3, 1);
+            target.transform.position = new Vector3(-3, -3, 0);
             var bullet = new GameObject("Bullet", typeof(Rigidbody2D), typeof(BoxCollider2D)).AddComponent<RegularBullet>();
+            bullet.transform.rotation = Quaternion.AngleAxis(45, Vector3.forward);
             bullet.GetComponent<BoxCollider2D>().size = new Vector2(0.2f, 0.2f);
             bullet.ScreenTravelTime = new Vector2(1, 0);
             bullet.HitPoints = 1;
