@@ -26,8 +26,8 @@ public class ShowVariable : MonoBehaviour
     }
 
     /// <summary>
-    /// Values are filled in order of discovery across all components, not by their index in
-    /// VariableNames. A name found on two components uses two slots, which can overrun the array.
+    /// Each value takes the slot of its name in VariableNames, from the first component that has
+    /// it; a null value shows empty.
     /// </summary>
     private string[] GetVarValues()
     {
@@ -36,19 +36,21 @@ public class ShowVariable : MonoBehaviour
         foreach (var component in Target.GetComponents<MonoBehaviour>())
         {
             var type = component.GetType();
-            foreach (var varName in VariableNames)
+            for (int i = 0; i < VariableNames.Length; i++)
             {
+                if (values[i] != null) continue;
+                var varName = VariableNames[i];
                 var field = type.GetField(varName);
                 if (field != null)
                 {
-                    values[found] = field.GetValue(component).ToString();
+                    values[i] = System.Convert.ToString(field.GetValue(component));
                     found++;
                     continue;
                 }
                 var prop = type.GetProperty(varName);
                 if (prop != null)
                 {
-                    values[found] = prop.GetValue(component, new object[0]).ToString();
+                    values[i] = System.Convert.ToString(prop.GetValue(component, new object[0]));
                     found++;
                 }
             }

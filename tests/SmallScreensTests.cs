@@ -80,7 +80,7 @@ public class SmallScreensTests : GameTest
     {
         LoadingBar bar = null;
         IncreaseNumberLabel counter = null;
-        Text fps = null;
+        Text fps = null, fpsAndKey = null;
         Host.Build(() =>
         {
             bar = new GameObject("LoadingBar").AddComponent<LoadingBar>();
@@ -98,6 +98,13 @@ public class SmallScreensTests : GameTest
             show.Target = tracker.gameObject;
             show.Format = "{0} FPS";
             show.VariableNames = new[] { "AverageFps" };
+            // A name every component has, and a field left null on the second component.
+            tracker.gameObject.AddComponent<OneTime>();
+            fpsAndKey = new GameObject("FpsAndKeyLabel").AddComponent<Text>();
+            show = fpsAndKey.gameObject.AddComponent<ShowVariable>();
+            show.Target = tracker.gameObject;
+            show.Format = "{0}: {1} FPS, key '{2}'";
+            show.VariableNames = new[] { "name", "AverageFps", "TutorialKey" };
         });
 
         bar.NumberOfSteps = 4;
@@ -118,6 +125,7 @@ public class SmallScreensTests : GameTest
         Host.Step();
         Assert.Equal("0", count.text);
         Assert.Equal("50 FPS", fps.text);
+        Assert.Equal("Fps: 50 FPS, key ''", fpsAndKey.text);
     }
 
     [Fact]
