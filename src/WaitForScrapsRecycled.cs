@@ -3,14 +3,22 @@ using UnityEngine;
 public class WaitForScrapsRecycled : MonoBehaviour
 {
     /// <summary>
-    /// A new handler is added on every physics tick, so the message repeats; the step ignores the
-    /// extras.
+    /// One handler for the step's life, so each reload sends the message once; the step ignores it
+    /// unless it waits.
     /// </summary>
-    void FixedUpdate()
+    void Start()
     {
-        Recycler.Instance.OnAmmoReloaded += delegate
-        {
-            SendMessage("StepOutVerified", SendMessageOptions.DontRequireReceiver);
-        };
+        Recycler.Instance.OnAmmoReloaded += ScrapsRecycled;
+    }
+
+    void ScrapsRecycled()
+    {
+        SendMessage("StepOutVerified", SendMessageOptions.DontRequireReceiver);
+    }
+
+    void OnDestroy()
+    {
+        if (Recycler.Instance != null)
+            Recycler.Instance.OnAmmoReloaded -= ScrapsRecycled;
     }
 }

@@ -150,5 +150,16 @@ public class StartTests : GameTest
             PlayerPrefs.Save();
             Restart();
         }
+
+        // A step waiting for the scraps to be recycled hears each reload once.
+        EngineTests.MessageProbe probe = null;
+        Host.Build(() =>
+        {
+            ShipScene.Build();
+            probe = new GameObject("Recycle", typeof(WaitForScrapsRecycled)).AddComponent<EngineTests.MessageProbe>();
+        });
+        Host.RunFor(1);
+        Recycler.Instance.Reload(1);
+        Assert.Equal(1, probe.StepOuts);
     }
 }
