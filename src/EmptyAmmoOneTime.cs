@@ -4,13 +4,21 @@ public class EmptyAmmoOneTime : MonoBehaviour
 {
     void Start()
     {
+        Recycler.Instance.OnAmmoEmpty += AmmoEmpty;
+    }
+
+    void AmmoEmpty()
+    {
         // Only an empty ammo with no garbage left lets the step start.
-        Recycler.Instance.OnAmmoEmpty += delegate
+        if (AGarbage.AllGarbages.Count == 0)
         {
-            if (AGarbage.AllGarbages.Count == 0)
-            {
-                SendMessage("StepInVerified");
-            }
-        };
+            SendMessage("StepInVerified");
+        }
+    }
+
+    void OnDestroy()
+    {
+        if (Recycler.Instance != null)
+            Recycler.Instance.OnAmmoEmpty -= AmmoEmpty;
     }
 }

@@ -4,10 +4,18 @@ public class WaitForTruckCatch : MonoBehaviour
 {
     void Start()
     {
+        Recycler.Instance.OnAmmoTypeChanged += AmmoTypeChanged;
+    }
+
+    void AmmoTypeChanged(BulletPool.BulletType type, Color color)
+    {
         // Any change of ammo type counts as a catch.
-        Recycler.Instance.OnAmmoTypeChanged += delegate (BulletPool.BulletType type, Color color)
-        {
-            SendMessage("StepInVerified");
-        };
+        SendMessage("StepInVerified");
+    }
+
+    void OnDestroy()
+    {
+        if (Recycler.Instance != null)
+            Recycler.Instance.OnAmmoTypeChanged -= AmmoTypeChanged;
     }
 }
