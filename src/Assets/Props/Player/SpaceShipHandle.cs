@@ -20,7 +20,7 @@ namespace Assets.Props.Player
             Assets.Input.AutoInput.Input.OnInputTouched += MoveToScreenPos;
         }
 
-        private void Destroy()
+        private void OnDestroy()
         {
             if (Assets.Input.AutoInput.Input != null)
                 Assets.Input.AutoInput.Input.OnInputTouched -= MoveToScreenPos;
