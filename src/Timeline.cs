@@ -14,8 +14,7 @@ public class Timeline : MonoBehaviour
 
 	private void Update()
 	{
-		// deltaTime is already scaled, so this applies timeScale twice.
-		_runTime += Time.deltaTime * Time.timeScale;
+		_runTime += Time.deltaTime;
 		// Until TotalTime is positive the fill stays unchanged.
 		if(YAMGEnemiesSpawn.Instance.TotalTime > 0f)
 			_line.fillAmount = _runTime / YAMGEnemiesSpawn.Instance.TotalTime;
