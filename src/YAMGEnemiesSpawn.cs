@@ -171,6 +171,7 @@ public class YAMGEnemiesSpawn : MonoBehaviour
     {
         if (Win)
         {
+            Win = false;
             if (OnSpawnsEmpty != null) OnSpawnsEmpty();
         }
 
