@@ -248,7 +248,8 @@ namespace Assets.Props.Player
             // value is 2.
             CanFire = false;
             yield return new WaitForSeconds(CannonCooldown);
-            CanFire = true;
+            // A lock taken during the cooldown keeps the cannon off until it is released.
+            CanFire = !_locked;
 
             if (_isFiring)
                 StartCoroutine(DoFire());
