@@ -14,6 +14,7 @@ public class MetalGenerator : MonoBehaviour
 
 	private float _minWait;
 	private float _maxWait;
+	private int _nbCreating;
 
 	/// <summary>
 	/// Spreads the summed reward across three creation points: each of the first two gets a third
@@ -37,16 +38,16 @@ public class MetalGenerator : MonoBehaviour
 		nbMarks5 = nb5 - (nbIgb5 + nbMedal5);
 		nbMarks10 = nb10 - (nbIgb10 + nbMedal10);
 
-		StartCoroutine(CreateCrates(nbIgb1, nbIgb5, nbIgb10, IGBCreationPoint));
-		StartCoroutine(CreateCrates(nbMedal1, nbMedal5, nbMedal10, MedalCreationPoint));
-		StartCoroutine(CreateCrates(nbMarks1, nbMarks5, nbMarks10, MarksCreationPoint));
-
 		// Wait times are based on the marks batch only, the largest of the three; if it is empty,
 		// the division by zero gives infinite waits.
 		int totalNb = nbMarks1 + nbMarks5 + nbMarks10;
 		float avgWait = distributionTime / totalNb;
 		_minWait = avgWait - 0.2f * avgWait;
 		_maxWait = avgWait + 0.2f * avgWait;
+
+		StartCoroutine(CreateCrates(nbIgb1, nbIgb5, nbIgb10, IGBCreationPoint));
+		StartCoroutine(CreateCrates(nbMedal1, nbMedal5, nbMedal10, MedalCreationPoint));
+		StartCoroutine(CreateCrates(nbMarks1, nbMarks5, nbMarks10, MarksCreationPoint));
 	}
 
 	/// <summary>
@@ -74,6 +75,7 @@ public class MetalGenerator : MonoBehaviour
 	{
 		const string soundId = "EGP_Counter Transfo Metal-Argent FINAL_mono";
 		AudioController.Play(soundId);
+		_nbCreating++;
 		while(nb1 > 0 || nb5 > 0 || nb10 > 0)
 		{
 			// About a one-in-nine chance of a ten per step; it is forced once only tens remain.
@@ -98,10 +100,11 @@ public class MetalGenerator : MonoBehaviour
 				}
 			}
 
-			// Each wait is average plus or minus 20%, with that average set after the coroutines
-			// start.
+			// Each wait is average plus or minus 20%.
 			yield return new WaitForSeconds(Random.Range(_minWait, _maxWait));
 		}
-		AudioController.Stop(soundId);
+		// The three batches share the sound; the last one to end stops it.
+		if (--_nbCreating == 0)
+			AudioController.Stop(soundId);
 	}
 }
