@@ -85,6 +85,7 @@ public class EndOfLevelTests : GameTest
         medal.Skip();
         Assert.True(Host.RunUntil(() => _end.MedalCounter.Done && _end.IGBCounter.Done && _end.MarksCounter.Done && _end.MarksDescrCounter.Done, 1000));
         Assert.False(_end.GameOverText.activeSelf);
+        Assert.Equal("100 %", medal.TextUI.text);
         Host.RunFor(1.1f);
         Assert.Equal(20, medal.MetalCounter.CurrentValue);
         Assert.Equal(20 + 3, _end.MedalCounter.MetalEarned + _end.MarksCounter.MetalEarned);
