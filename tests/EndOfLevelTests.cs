@@ -4,7 +4,7 @@ using Assets.Props.Player;
 using UnityEngine;
 using Xunit;
 
-// Issue 8 and issue 11 job 14: the end of a level, its marks and its metal.
+// The end of a level, its marks and its metal.
 public class EndOfLevelTests : GameTest
 {
     private const string FirstLevel = "main_wall_1", SecondLevel = "main_wall_2", LastLevel = "north_wall_3";

@@ -7,7 +7,7 @@ using Xunit;
 
 public class StartTests : GameTest
 {
-    // Job 1: the loading scene goes to the first tutorial on a first run, to the menu later.
+    // The loading scene goes to the first tutorial on a first run, to the menu later.
     [Fact]
     public void Start()
     {
@@ -27,7 +27,7 @@ public class StartTests : GameTest
         }
     }
 
-    // Job 2: menu, game, gun factory, weapons, tutorial, quit; the flags read once; stats saved
+    // Menu, game, gun factory, weapons, tutorial, quit; the flags read once; stats saved
     // and reset on the game scene.
     [Fact]
     public void Navigation()
@@ -94,7 +94,7 @@ public class StartTests : GameTest
         Assert.True(global::Navigation.LoadWeaponsOnMenuLoad); // saved by Quit
     }
 
-    // Job 17: a chain steps in and out on its conditions, skips a done step, runs its work steps.
+    // A chain steps in and out on its conditions, skips a done step, runs its work steps.
     [Fact]
     public void TutorialSteps()
     {

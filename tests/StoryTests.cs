@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The story (issue 3) and the menu jobs of issue 11: progression, main menu, gun factory, weapons, shop.
+// The story and the menus: progression, main menu, gun factory, weapons, shop.
 public class StoryTests : GameTest
 {
     private JSONObject _loaded;
