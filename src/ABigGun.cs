@@ -37,10 +37,10 @@ public abstract class ABigGun : AWeapon {
     }
 
 	protected override void GiveReward() {
-		GameObject bonusText = (GameObject)Instantiate(ActionBonusGiver.Instance.BonusTextPrefab, ScreenCenter, Quaternion.identity);
+		GameObject bonusText = Instantiate(ActionBonusGiver.Instance.BonusTextPrefab, ScreenCenter, Quaternion.identity);
 		bonusText.transform.SetParent(ActionBonusGiver.Instance.TextParent);
 
-		GameObject reward = (GameObject)Instantiate(RewardPrefab, WorldScreenCenter, Quaternion.identity);
+		GameObject reward = Instantiate(RewardPrefab, WorldScreenCenter, Quaternion.identity);
 		BigGunGarbage garbage = reward.GetComponentInChildren<BigGunGarbage>();
 		// Without a BigGunGarbage child, the bonus text stays empty and no crate event is raised.
 		if (garbage == null)

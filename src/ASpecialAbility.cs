@@ -57,10 +57,10 @@ public abstract class ASpecialAbility : AWeapon
 
     protected override void GiveReward()
     {
-        var go = (GameObject)Instantiate(ActionBonusGiver.Instance.BonusTextPrefab, ScreenCenter, Quaternion.identity);
+        var go = Instantiate(ActionBonusGiver.Instance.BonusTextPrefab, ScreenCenter, Quaternion.identity);
         go.transform.SetParent(ActionBonusGiver.Instance.TextParent);
 
-        var crate = (GameObject)Instantiate(RewardPrefab, WorldScreenCenter, Quaternion.identity);
+        var crate = Instantiate(RewardPrefab, WorldScreenCenter, Quaternion.identity);
 
         // The reward crate is spawned before the prefab is checked; if it has no
         // SpecialAbilityGarbage the text stays unset and no event fires.

@@ -48,9 +48,8 @@ public class ActionBonusGiver : MonoBehaviour
         {
             if (!_watchedBullets.Add(bullet))
                 continue;
-            Bullet watched = bullet;
-            watched.OnBounce += () => _bouncedBullets.Add(watched);
-            watched.OnDamageDealt += (thing, dmg) => BulletDamageDealt(watched, thing);
+            bullet.OnBounce += () => _bouncedBullets.Add(bullet);
+            bullet.OnDamageDealt += (thing, dmg) => BulletDamageDealt(bullet, thing);
         }
         _bouncedBullets.RemoveWhere(b => b == null || !b.gameObject.activeInHierarchy);
     }

@@ -13,8 +13,7 @@ public class BlastAction : MonoBehaviour
     void Start ()
     {
 		// Existing debris is blown away and held out of the vacuum for 5 s.
-		LinkedList<AGarbage> ag = AGarbage.AllGarbages;
-        foreach (AGarbage b in ag)
+        foreach (AGarbage b in AGarbage.AllGarbages)
         {
             b.NoVaccumForSeconds(5);
             b.BlowUp(LeftAngle, RightAngle, HitPointsPerGarbage);

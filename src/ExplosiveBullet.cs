@@ -28,8 +28,7 @@ public class ExplosiveBullet : Bullet
             return 0;
         }
 
-        float damage = something.Touched(HitPoints);
-        return damage;
+        return something.Touched(HitPoints);
     }
 
     protected override void BulletDestroyed()

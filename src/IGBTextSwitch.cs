@@ -15,7 +15,7 @@ public class IGBTextSwitch : TextSwitch
 		foreach(KeyValuePair<string, int> count in collected)
 		{
 			Texts[i]       = count.Key;
-			MetalValues[i] = Mathf.RoundToInt(count.Value);
+			MetalValues[i] = count.Value;
 			i++;
 		}
 

@@ -66,8 +66,7 @@ public class InGameStory : Story
 
     public void GameEnded()
     {
-        int metalRecycled = Recycler.MetalRecycled;
-        MetalAvailable += metalRecycled;
+        MetalAvailable += Recycler.MetalRecycled;
         Save();
     }
 

@@ -62,8 +62,7 @@ public class InMenuStory : Story
 
 		dot.OnWallSelected += WallSelected;
 
-		IOrderedEnumerable<JSONValue> orderedLevelsForWall = null; 
-		orderedLevelsForWall = GetOrderedLevelsForWall(dot.name);
+		IOrderedEnumerable<JSONValue> orderedLevelsForWall = GetOrderedLevelsForWall(dot.name);
 		if (!orderedLevelsForWall.Any())
 		{
 			dot.LevelSelectionPanel.gameObject.SetActive(false);
@@ -151,8 +150,7 @@ public class InMenuStory : Story
 	private void BuyItem(JSONObject obj, double price)
 	{
 		MetalAvailable -= price;
-	    bool unlocked = IsUnlocked(obj);
-	    if (!unlocked)
+	    if (!IsUnlocked(obj))
 	    {
 	        // An item gets a zero entry first so its progress counter can be incremented.
 	        Progression.Add(obj["id"].Str, 0);
@@ -175,26 +173,18 @@ public class InMenuStory : Story
 
 	public void UnlockAllGuns()
 	{
-		var guns = BigGuns;
-		foreach (JSONValue gun in guns)
+		foreach (JSONValue gun in BigGuns)
 		{
-			var gunJson = gun.Obj;
-			var gunId = gunJson["id"].Str;
-
-			Progression.Add(gunId, 2);
+			Progression.Add(gun.Obj["id"].Str, 2);
 		}
 		Save();
 	}
 
     public void UnlockAllSa()
     {
-        var sas = SpecialAbilities;
-        foreach (JSONValue sa in sas)
+        foreach (JSONValue sa in SpecialAbilities)
         {
-            var saJson = sa.Obj;
-            var saId = saJson["id"].Str;
-
-            Progression.Add(saId, 3);
+            Progression.Add(sa.Obj["id"].Str, 3);
         }
         Save();
     }

@@ -23,7 +23,7 @@ public class Jammer : ASpecialAbility
         _canMove = true;
 
         _wave = Instantiate(WavePrefab);
-        _wave.gameObject.SetActive(false);
+        _wave.SetActive(false);
     }
 
     void SpecialAbilityIsLive()
@@ -55,7 +55,7 @@ public class Jammer : ASpecialAbility
         if (OnJammed != null)
             OnJammed();
 
-        _wave.gameObject.SetActive(true);
+        _wave.SetActive(true);
 
         // Every TakeHits object that bounces bullets is destroyed.
         var takeHits = FindObjectsOfType<TakeHits>();
@@ -87,7 +87,7 @@ public class Jammer : ASpecialAbility
 
         // The ability retracts itself after JamDuration.
         SpaceShip.Instance.RetractSpecialAbility();
-        _wave.gameObject.SetActive(false);
+        _wave.SetActive(false);
     }
 
     private IEnumerator ResetVelocity(Enemy enemy, float inSeconds)

@@ -233,7 +233,7 @@ public class LevelSelectionPanel : MonoBehaviour {
 		float iconHeight = (totalHeight/heightInLines)/(totalHeight-visibleContentHeight);
 
 		for(int i=0; i<_sortedLevelToggles.Count;i++) {
-			var lineNumberFromTop = Mathf.Floor((float)i/(float)NbIconPerLine);
+			var lineNumberFromTop = Mathf.Floor((float)i/NbIconPerLine);
 			var lineNumberFromBottom = heightInLines - lineNumberFromTop - 1;
 
 			var toggleSelector = _sortedLevelToggles[i];

@@ -66,7 +66,7 @@ public class MetalGenerator : MonoBehaviour
 	/// </summary>
 	private static void Create(GameObject crate, Transform transform, int nbMetal)
 	{
-		GameObject obj = Instantiate(crate, transform.position, ExplodingPiecesEnemy.GetRandomRotation()) as GameObject;
+		GameObject obj = Instantiate(crate, transform.position, ExplodingPiecesEnemy.GetRandomRotation());
 		var v = new Vector2(-(Random.value*5), Random.value* 5);
 		obj.GetComponent<Rigidbody2D>().AddForce(v, ForceMode2D.Impulse);
 	}

@@ -175,7 +175,7 @@ public class Recycler : MonoBehaviour
         FireMetalRecycledEvent(nbMetal);
         MetalRecycled += nbMetal;
         RecycledMetalNotif.SetTrigger("Popup");
-        RecycledMetalNotifCount.text = string.Format("+{0}", (int)nbMetal);
+        RecycledMetalNotifCount.text = string.Format("+{0}", nbMetal);
     }
 
     public void Recycle(BigGunGarbage garbage)

@@ -30,7 +30,7 @@ public class SmokeGenerator : MonoBehaviour {
 		for (int i = 0; i < SmokePoolSize; i++)
 		{
 			// Each pooled smoke gets a random rotation and sprite once, when it is created.
-			GameObject newObj = Instantiate(OneSmokePrefab, transform.position, ExplodingPiecesEnemy.GetRandomRotation()) as GameObject;
+			GameObject newObj = Instantiate(OneSmokePrefab, transform.position, ExplodingPiecesEnemy.GetRandomRotation());
 			newObj.GetComponent<SpriteRenderer>().sprite = SmokeSprites[UnityEngine.Random.Range(0, SmokeSprites.Length)];
 			newObj.transform.parent = newParent.transform;
 			_pool.Enqueue(newObj.GetComponent<Smoke>());

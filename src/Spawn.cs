@@ -69,7 +69,7 @@ public class Spawn : MonoBehaviour
             // m.Start. Quantity and End are ignored.
             for (int i = 0; i < m.Pattern.transform.childCount; ++i)
             {
-                var enemy = SpawnOne(m.EnemyLevel, m.Pattern.transform.GetChild(i).transform.position);
+                var enemy = SpawnOne(m.EnemyLevel, m.Pattern.transform.GetChild(i).position);
                 enemy.SetActive(false);
 
                 var args = new SpawnArgs { Wait = m.Start, Item = enemy };

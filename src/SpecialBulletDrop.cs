@@ -168,12 +168,12 @@ public class SpecialBulletDrop : MonoBehaviour
     {
         yield return new WaitForSeconds(time);
 
-        GameObject go = (GameObject)Instantiate(TruckPrefab);
-        GameObject crate = (GameObject)Instantiate(crateInfo.CratePrefab);
+        GameObject go = Instantiate(TruckPrefab);
+        GameObject crate = Instantiate(crateInfo.CratePrefab);
         crate.GetComponent<BulletCrate>().Rounds = crateInfo.Rounds;
 
         // TruckPrefab needs a Sprite/CrateAnchor child. The crate rides along with it.
-        crate.transform.parent = go.transform.FindChild("Sprite").FindChild("CrateAnchor").transform;
+        crate.transform.parent = go.transform.FindChild("Sprite").FindChild("CrateAnchor");
         crate.transform.localPosition = Vector2.zero;
 
         Stats.Instance.AddTruckGenerated(crate.GetComponent<BulletCrate>().BulletType);

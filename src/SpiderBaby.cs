@@ -31,8 +31,7 @@ public class SpiderBaby : ExplodingPiecesEnemy
         // Ends on exact equality, which MoveTowards reaches on its final step.
         while (transform.position != targetPosition)
         {
-            Vector3 newPosition = Vector3.MoveTowards(transform.position, targetPosition, Time.deltaTime * DeploySpeed);
-            transform.position = newPosition;
+            transform.position = Vector3.MoveTowards(transform.position, targetPosition, Time.deltaTime * DeploySpeed);
             yield return null;
         }
 

@@ -24,8 +24,7 @@ public class TeslaGun : ABigGun {
 
 		AudioController.Play("tesla_gun");
 
-		Enemy[] enemies = Enemy.GetAllLivingEnemies();
-		foreach (var enemy in enemies) {
+		foreach (var enemy in Enemy.GetAllLivingEnemies()) {
 			GameObject hit = Instantiate(HitPrefab);
 			hit.transform.Rotate(Vector3.forward, Random.value * 180);
 			float dmg = enemy.Touched(ShockDamageFactor * TakeHits.MoskitoHitPoints);

@@ -63,8 +63,7 @@ public abstract class TextSwitch : ICounter
 		if (TextUI.rectTransform.offsetMin.x < -0.001)
 		{
 			float currentX = TextUI.rectTransform.offsetMin.x;
-			float s = Speed * Time.deltaTime;
-			currentX += s;
+			currentX += Speed * Time.deltaTime;
 			// Snapping to zero ends the slide (also when a step lands on zero), so OnTextInPlace fires once per text.
 			if (currentX > -0.001f)
 			{

@@ -42,8 +42,7 @@ public class WallDamage : MonoBehaviour {
         else if (health <= 75 && _currentHealth <= 75 && health > 50 && _currentHealth > 50) return;
         else if (health <= 100 && _currentHealth <= 100 && health > 75 && _currentHealth > 75) return;
 
-        Sprite newBackground = GetSprite(_levelTextureName, health);
-        WallSprite.sprite = newBackground;
+        WallSprite.sprite = GetSprite(_levelTextureName, health);
         _currentHealth = health;
     }
 

@@ -99,8 +99,7 @@ public class YAMGEnemiesSpawn : MonoBehaviour
         }
         if (json == string.Empty) return;
 
-        JSONArray parsed = JSONArray.Parse(json);
-        StartSpawns(parsed);
+        StartSpawns(JSONArray.Parse(json));
     }
 
     public void StartSpawns(JSONArray events)

@@ -54,8 +54,7 @@ namespace Assets.Props.Init
         {
             get
             {
-                var val = PlayerPrefs.GetInt("UseRotationReload", 0);
-                return val != 0;
+                return PlayerPrefs.GetInt("UseRotationReload", 0) != 0;
             }
             private set
             {

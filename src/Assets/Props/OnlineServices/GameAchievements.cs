@@ -89,8 +89,7 @@ namespace Assets.Props.OnlineServices
         {
             // SingleOrDefault throws when more than one frozen enemy is a Moskitor.
             Enemy enemy = frozenEnemies.SingleOrDefault(enemy2 => enemy2.Type == Enemy.EnemiesTypes.Moskitor);
-            Moskitor moskitor = null;
-            if (enemy != null) moskitor = enemy as Moskitor;
+            Moskitor moskitor = enemy as Moskitor;
 
             // Only counts if the Moskitor was attacking the wall when it was frozen.
             if (moskitor != null && moskitor.CurrentBehaviour == ABoss.State.AttackingWall)

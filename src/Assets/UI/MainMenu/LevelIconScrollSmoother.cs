@@ -35,8 +35,7 @@ namespace Assets.UI.MainMenu {
 				// The Lerp takes a fixed fraction of the remaining distance each frame, so the
 				// motion slows as it nears the target. It stops once Approximately reports a
 				// match.
-				float verticalPosition = Mathf.Lerp(_scrollArea.verticalNormalizedPosition, NormalizedTarget, Time.deltaTime * Speed);
-				_scrollArea.verticalNormalizedPosition = verticalPosition;
+				_scrollArea.verticalNormalizedPosition = Mathf.Lerp(_scrollArea.verticalNormalizedPosition, NormalizedTarget, Time.deltaTime * Speed);
 			} else {
 				_autoMoving = false;
 			}
