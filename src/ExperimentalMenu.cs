@@ -7,20 +7,20 @@ using UnityEngine.UI;
 
 public class ExperimentalMenu : MonoBehaviour
 {
-	//ui Text componentas
-	private Text[] _paths;
+	// The labels that show the level names
+	private Text[] _levelLabels;
 
 	void Start()
 	{
 		// Each text in the children gets its own slot; the whole list is hidden until a level list
 		// arrives.
 		Text[] texts = GetComponentsInChildren<Text>();
-		_paths = new Text[texts.Length];
+		_levelLabels = new Text[texts.Length];
 
 		for(int i = 0; i < texts.Length; i++)
 		{
-			_paths[i] = texts[i].GetComponentInChildren<Text>();
-			_paths[i].gameObject.SetActive(false);
+			_levelLabels[i] = texts[i].GetComponentInChildren<Text>();
+			_levelLabels[i].gameObject.SetActive(false);
 		}
 	}
 
@@ -37,12 +37,12 @@ public class ExperimentalMenu : MonoBehaviour
 		// The reply is a comma-separated list, sorted alphabetically before display.
 		var levels = www.text.Split(',').OrderBy(x => x).ToArray();
 		// Only as many levels as there are labels are shown; extra names are dropped.
-		var numToDisplay = Mathf.Min(_paths.Length, levels.Length);
+		var numToDisplay = Mathf.Min(_levelLabels.Length, levels.Length);
 
 		for(int i = 0; i < numToDisplay; i++)
 		{
-			_paths[i].text = levels[i];
-			_paths[i].gameObject.SetActive(true);
+			_levelLabels[i].text = levels[i];
+			_levelLabels[i].gameObject.SetActive(true);
 		}
 	}
 

@@ -24,7 +24,7 @@ public class GreenCellSpawner : ConstrainedSpawner
         var child = base.SpawnOne(index, position);
         var cell = child.GetComponent<GreenCell>();
         // Marks the cell as spawner-made; GreenCell.Start relies on this callback being set.
-        cell.SpawnGreenCellChildren = SpawnChilden;
+        cell.SpawnGreenCellChildren = SpawnChildren;
 
         return child;
     }
@@ -33,7 +33,7 @@ public class GreenCellSpawner : ConstrainedSpawner
     /// Both children land left of the parent, one above and one below it, each one step away on
     /// both axes.
     /// </summary>
-    void SpawnChilden(Vector2 parentViewportPosition, float positionZ, int level)
+    void SpawnChildren(Vector2 parentViewportPosition, float positionZ, int level)
     {
         float belowParentFullHeight = (parentViewportPosition.y - _viewportLowerSpawnBound);
         float aboveParentFullHeight = (_viewportUpperSpawnBound - parentViewportPosition.y);

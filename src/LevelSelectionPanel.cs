@@ -43,19 +43,19 @@ public class LevelSelectionPanel : MonoBehaviour {
     public void CreateSelection(IOrderedEnumerable<JSONValue> levels, InMenuStory story) {
 		_sortedLevelSelectors.Clear();
 		_sortedLevelToggles.Clear();
-		var levelNumber = levels.Count();
-		int nbLines = Mathf.CeilToInt(levelNumber / (float)NbIconPerLine);
+		var nbLevels = levels.Count();
+		int nbLines = Mathf.CeilToInt(nbLevels / (float)NbIconPerLine);
 
 		var rectTransform = (RectTransform)Content.transform;
 		var gridLayout = Content.GetComponent<GridLayoutGroup>();
 		Rect gridRect = RectTransformUtility.CalculateRelativeRectTransformBounds(rectTransform);
 
 		float totalAvailableWidth = gridRect.size.x - gridLayout.padding.left - gridLayout.padding.right - ((NbIconPerLine - 1) * gridLayout.spacing.x);
-		float pannelWidth = totalAvailableWidth / NbIconPerLine;
+		float cellWidth = totalAvailableWidth / NbIconPerLine;
 
-		float totalHeight = (pannelWidth * nbLines) + gridLayout.spacing.y * (nbLines - 1) + gridLayout.padding.top + gridLayout.padding.bottom;
+		float totalHeight = (cellWidth * nbLines) + gridLayout.spacing.y * (nbLines - 1) + gridLayout.padding.top + gridLayout.padding.bottom;
 
-		gridLayout.cellSize = new Vector2(pannelWidth, pannelWidth);
+		gridLayout.cellSize = new Vector2(cellWidth, cellWidth);
 		rectTransform.anchoredPosition = new Vector2(0, 0);
 		rectTransform.sizeDelta = new Vector2(0, totalHeight);
 
@@ -230,7 +230,7 @@ public class LevelSelectionPanel : MonoBehaviour {
 		float heightInLines = Mathf.Ceil(_sortedLevelToggles.Count / (float)NbIconPerLine);
 		// This is one row's height as a fraction of the scrollable range. It divides by zero when
 		// the content is no taller than the view.
-		float iconHeight = (totalHeight/heightInLines)/(totalHeight-visibleContentHeight);
+		float lineNormalizedHeight = (totalHeight/heightInLines)/(totalHeight-visibleContentHeight);
 
 		for(int i=0; i<_sortedLevelToggles.Count;i++) {
 			var lineNumberFromTop = Mathf.Floor((float)i/NbIconPerLine);
@@ -240,7 +240,7 @@ public class LevelSelectionPanel : MonoBehaviour {
 			var autoScroll = toggleSelector.gameObject.AddComponent<LevelIconAutoScroll>();
 			autoScroll.LineNumberFromTop = lineNumberFromTop;
 			autoScroll.LineNumberFromBottom = lineNumberFromBottom;
-			autoScroll.LineNormalizedHeight = iconHeight;
+			autoScroll.LineNormalizedHeight = lineNormalizedHeight;
 			autoScroll.ScrollArea = scroller;
 			autoScroll.Smoother = smoother;
 		}

@@ -32,7 +32,7 @@ public class LittleGirl : ExplodingPiecesEnemy
         // Full health uses the same formula as TakeHits.MaxHitPoints.
         int totalHitPoints = (int)(HitPointsFactor * TakeHits.MoskitoHitPoints);
 
-        float ratioHealtLeft = HitPoints / totalHitPoints;
+        float healthRatioLeft = HitPoints / totalHitPoints;
 
         if (_animator == null)
         {
@@ -41,11 +41,11 @@ public class LittleGirl : ExplodingPiecesEnemy
 
 
         // Below a third of health it is Stage2; between a third and two thirds it is Stage1.
-        if (ratioHealtLeft < 1.0f/3.0f)
+        if (healthRatioLeft < 1.0f/3.0f)
         {
             _animator.SetTrigger("Stage2");
         }
-        else if (ratioHealtLeft < 2.0f/3.0f)
+        else if (healthRatioLeft < 2.0f/3.0f)
         {
             _animator.SetTrigger("Stage1");
         }

@@ -113,12 +113,12 @@ public class MenuSimplePositioner : MonoBehaviour
 
 		while (!TargetReached())
 		{
-			var newtargetOffset = Vector2.MoveTowards(
+			var newOffset = Vector2.MoveTowards(
 				                      _rectTransform.offsetMin,
 				                      targetOffset,
 				                      speed * Time.deltaTime);
 
-			SetOffset(newtargetOffset);
+			SetOffset(newOffset);
 			yield return null;
 		}
 	}
@@ -186,8 +186,8 @@ public class MenuSimplePositioner : MonoBehaviour
 	/// offsetMin and offsetMax are set to the same value, so the panel keeps its anchored size and
 	/// only moves.
 	/// </summary>
-	private void SetOffset(Vector2 newtargetOffset) {
-		_rectTransform.offsetMin = newtargetOffset;
-		_rectTransform.offsetMax = newtargetOffset;
+	private void SetOffset(Vector2 newOffset) {
+		_rectTransform.offsetMin = newOffset;
+		_rectTransform.offsetMax = newOffset;
 	}
 }

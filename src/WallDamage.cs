@@ -18,7 +18,7 @@ public class WallDamage : MonoBehaviour {
 	private string _levelTextureName = string.Empty;
 	private int _currentHealth;
 
-	#region <<< Unity calbacks
+	#region <<< Unity callbacks
 
 	private void Start () {
 		_levelTextureName = WallSelector.LevelBackgroundTexture;
@@ -46,7 +46,7 @@ public class WallDamage : MonoBehaviour {
         _currentHealth = health;
     }
 
-	private Sprite GetSprite(string spriteName, int health)
+	private Sprite GetSprite(string textureName, int health)
 	{
 		Sprite[] spritesOfHealth;
         if (health <= 0) spritesOfHealth = Wall00;
@@ -58,7 +58,7 @@ public class WallDamage : MonoBehaviour {
 
         foreach (Sprite sprite in spritesOfHealth)
 		{
-			if(sprite.name.Contains(spriteName))
+			if(sprite.name.Contains(textureName))
 				return sprite;
 		}
 

@@ -88,7 +88,7 @@ namespace Assets.Props.OnlineServices
         private void TimeFreezeReporter(Enemy[] frozenEnemies)
         {
             // SingleOrDefault throws when more than one frozen enemy is a Moskitor.
-            Enemy enemy = frozenEnemies.SingleOrDefault(enemy2 => enemy2.Type == Enemy.EnemiesTypes.Moskitor);
+            Enemy enemy = frozenEnemies.SingleOrDefault(frozen => frozen.Type == Enemy.EnemiesTypes.Moskitor);
             Moskitor moskitor = enemy as Moskitor;
 
             // Only counts if the Moskitor was attacking the wall when it was frozen.

@@ -28,12 +28,12 @@ namespace Assets.Props.OnlineServices
         private void MetalReport()
         {
             Int64 metalCollected = Stats.Instance.GetMetalCount(false);
-            const int CARRER_START_VALUE = 1000;
+            const int CAREER_START_VALUE = 1000;
             const int GOOD_RECYCLER_VALUE = 10000;
             const int WARLORD_VALUE = 100000;
 
             // 500 metal gives 50%, 5% and 0.5%; values over 100% are sent unchanged.
-            AchievementsConnection.Report(Names.CarrerStart, 100d * metalCollected / CARRER_START_VALUE);
+            AchievementsConnection.Report(Names.CarrerStart, 100d * metalCollected / CAREER_START_VALUE);
             AchievementsConnection.Report(Names.GoodRecycler, 100d * metalCollected / GOOD_RECYCLER_VALUE);
             AchievementsConnection.Report(Names.Warlord, 100d * metalCollected / WARLORD_VALUE);
         }
@@ -41,7 +41,7 @@ namespace Assets.Props.OnlineServices
         private void CheckReportFromStat(string statKey, int previousTotalValue, int newTotalValue, int previousGameValue, int newGameValue)
         {
             // These three checks run for every stat key, before the switch.
-            ReportInGameBonusAchivemements(statKey, newTotalValue);
+            ReportInGameBonusAchievements(statKey, newTotalValue);
             ReportMarkRelatedAchievements(statKey, newTotalValue);
             ReportSpecificEnemyAchievements(statKey);
 
@@ -63,7 +63,7 @@ namespace Assets.Props.OnlineServices
             }
         }
 
-        private void ReportInGameBonusAchivemements(string statKey, int newTotalValue)
+        private void ReportInGameBonusAchievements(string statKey, int newTotalValue)
         {
             const string BACK_STAB_ENDING = "BOUNCEKILL";
             const int BACK_STAB_TOTAL_COUNTS = 1000;
