@@ -10,7 +10,7 @@ using UnityEngine;
 public abstract class ASpecialAbility : AWeapon
 {
     #region events
-    public delegate void OnAbilityCrateEarnedHandler(SpecialAbilities bigGunType);
+    public delegate void OnAbilityCrateEarnedHandler(SpecialAbilities abilityType);
     public static event OnAbilityCrateEarnedHandler OnAbilityCrateEarned;
     #endregion
 
@@ -64,12 +64,12 @@ public abstract class ASpecialAbility : AWeapon
 
         // The reward crate is spawned before the prefab is checked; if it has no
         // SpecialAbilityGarbage the text stays unset and no event fires.
-        var sag = crate.GetComponentInChildren<SpecialAbilityGarbage>();
-        if (sag == null)
+        var garbage = crate.GetComponentInChildren<SpecialAbilityGarbage>();
+        if (garbage == null)
             return;
 
         go.GetComponent<UnityEngine.UI.Text>().text = string.Format("SPEC AB ROUNDS +{0}", Reward);
-        sag.NbSpecialAbilityAmmo = Reward;
+        garbage.NbSpecialAbilityAmmo = Reward;
 
         if (OnAbilityCrateEarned != null)
             OnAbilityCrateEarned(SpecialAbilityType);

@@ -34,8 +34,8 @@ public class Blast : ASpecialAbility
 
         // create prefab
         GameObject go = Instantiate(BlastPrefab);
-        BlastAction ba = go.GetComponent<BlastAction>();
-        ba.HitPointsPerGarbage = _hitPointsPerGarbageOnBlast;
+        BlastAction blastAction = go.GetComponent<BlastAction>();
+        blastAction.HitPointsPerGarbage = _hitPointsPerGarbageOnBlast;
     }
 
     void BlastLaunched()

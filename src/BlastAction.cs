@@ -13,10 +13,10 @@ public class BlastAction : MonoBehaviour
     void Start ()
     {
 		// Existing debris is blown away and held out of the vacuum for 5 s.
-        foreach (AGarbage b in AGarbage.AllGarbages)
+        foreach (AGarbage garbage in AGarbage.AllGarbages)
         {
-            b.NoVaccumForSeconds(5);
-            b.BlowUp(LeftAngle, RightAngle, HitPointsPerGarbage);
+            garbage.NoVaccumForSeconds(5);
+            garbage.BlowUp(LeftAngle, RightAngle, HitPointsPerGarbage);
         }
 
         // position debris pile at the bottom of the screen
@@ -32,10 +32,10 @@ public class BlastAction : MonoBehaviour
         go.transform.position = pos;
         // New debris gets the same 5 s vacuum immunity and blow-up as the existing pieces.
         AGarbage[] garbages = go.GetComponentsInChildren<AGarbage>();
-        foreach (AGarbage b in garbages)
+        foreach (AGarbage garbage in garbages)
         {
-            b.NoVaccumForSeconds(5);
-            b.BlowUp(LeftAngle, RightAngle, HitPointsPerGarbage);
+            garbage.NoVaccumForSeconds(5);
+            garbage.BlowUp(LeftAngle, RightAngle, HitPointsPerGarbage);
         }
     }
 

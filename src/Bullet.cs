@@ -28,7 +28,7 @@ public abstract class Bullet : MonoBehaviour {
 
 	private int _nbHits;
 
-	Vector3 BulletForce {
+	Vector3 BulletVelocity {
 		get {
 			var widthOfView = Camera.main.orthographicSize * Camera.main.aspect * 2.0f;
 			var heightOfView = Camera.main.orthographicSize * 2.0f;
@@ -62,7 +62,7 @@ public abstract class Bullet : MonoBehaviour {
 	}
 
 	protected void RecomputeVelocity() {
-		GetComponent<Rigidbody2D>().velocity = BulletForce;
+		GetComponent<Rigidbody2D>().velocity = BulletVelocity;
 	}
 
 	private void OnTriggerEnter2D(Collider2D coll) {
@@ -86,8 +86,8 @@ public abstract class Bullet : MonoBehaviour {
 			return;
 
 		BulletDestroyed();
-		GameObject explo = Instantiate(ExplosionAnimation);
-		explo.transform.position = transform.position;
+		GameObject explosion = Instantiate(ExplosionAnimation);
+		explosion.transform.position = transform.position;
 
 		if (DestroyWhenExplode)
 			Destroy(gameObject);
@@ -109,7 +109,7 @@ public abstract class Bullet : MonoBehaviour {
 			angle *= -1;
 
 		transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
-		GetComponent<Rigidbody2D>().velocity = BulletForce;
+		GetComponent<Rigidbody2D>().velocity = BulletVelocity;
 
 		if (OnBounce != null)
 			OnBounce();

@@ -8,13 +8,13 @@ using UnityEngine.UI;
 [RequireComponent(typeof(Image))]
 public class CompletionJauge : MonoBehaviour
 {
-    public class C
+    public class Progress
     {
         public int Current;
         public int Total;
     }
 
-    void SetupCompletion(C completion)
+    void SetupCompletion(Progress completion)
     {
         GetComponent<Image>().fillAmount = (float)completion.Current / (completion.Total - 1);
     }

@@ -5,8 +5,8 @@ public class ExterminatorMark : Mark
 {
 	public override bool Obtained()
 	{
-		int inGameBonusEc = Stats.Instance.GetInGameBonusCount("EXTERMINATION");
+		int exterminations = Stats.Instance.GetInGameBonusCount("EXTERMINATION");
 		// Needs at least three EXTERMINATION bonuses.
-		return inGameBonusEc >= 3;
+		return exterminations >= 3;
 	}
 }

@@ -6,16 +6,16 @@ public class FPSTracker : MonoBehaviour
 	public bool PrintOnScreen;
 	
 	private float _averageFps;
-	private int qty = 0;
+	private int _frameCount = 0;
 
 	public long AverageFps { get { return (long)_averageFps; } }
 
 	private void Update()
 	{
-		qty++;
+		_frameCount++;
 		// A running mean over every frame since start, not a moving window; early spikes fade
 		// slowly.
-		_averageFps += (1.0f / Time.deltaTime - _averageFps) / qty;
+		_averageFps += (1.0f / Time.deltaTime - _averageFps) / _frameCount;
 	}
 
 	private void OnGUI()

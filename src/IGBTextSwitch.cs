@@ -12,10 +12,10 @@ public class IGBTextSwitch : TextSwitch
 		MetalValues = new int[ nb + 1 ];
 
 		var i = 0;
-		foreach(KeyValuePair<string, int> count in collected)
+		foreach(KeyValuePair<string, int> bonus in collected)
 		{
-			Texts[i]       = count.Key;
-			MetalValues[i] = count.Value;
+			Texts[i]       = bonus.Key;
+			MetalValues[i] = bonus.Value;
 			i++;
 		}
 

@@ -72,10 +72,10 @@ public class InGameStory : Story
 
     public bool IsBossLevel(string levelfile)
     {
-        foreach(JSONValue justJSON in Levels)
+        foreach(JSONValue level in Levels)
         {
-            if (justJSON.Obj["levelfile"].Str != levelfile) continue;
-            return (justJSON.Obj.ContainsKey("boss") && justJSON.Obj["boss"].Boolean);
+            if (level.Obj["levelfile"].Str != levelfile) continue;
+            return (level.Obj.ContainsKey("boss") && level.Obj["boss"].Boolean);
         }
 
         return false;
@@ -84,10 +84,10 @@ public class InGameStory : Story
     JSONObject _findCurrentLevel()
     {
         string levelfile = LevelSelector.SelectedLevel;
-        foreach (JSONValue justJSON in Levels)
+        foreach (JSONValue level in Levels)
         {
-            if (justJSON.Obj["levelfile"].Str != levelfile) continue;
-            return justJSON.Obj;
+            if (level.Obj["levelfile"].Str != levelfile) continue;
+            return level.Obj;
         }
 
         return null;

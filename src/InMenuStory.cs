@@ -127,9 +127,9 @@ public class InMenuStory : Story
 	/// <summary>
 	/// Fails without change if the item is unknown or metal falls short.
 	/// </summary>
-	public bool Buy(string text, double price)
+	public bool Buy(string itemName, double price)
 	{
-		JSONObject foundItem = FindItemNamed(text);
+		JSONObject foundItem = FindItemNamed(itemName);
 		if (foundItem == null)
 		{
 			return false;
@@ -141,21 +141,21 @@ public class InMenuStory : Story
 		BuyItem(foundItem, price);
 		if (OnItemBought != null)
 		{
-			OnItemBought(text);
+			OnItemBought(itemName);
 		}
 		
 		return true;
 	}
 	
-	private void BuyItem(JSONObject obj, double price)
+	private void BuyItem(JSONObject item, double price)
 	{
 		MetalAvailable -= price;
-	    if (!IsUnlocked(obj))
+	    if (!IsUnlocked(item))
 	    {
 	        // An item gets a zero entry first so its progress counter can be incremented.
-	        Progression.Add(obj["id"].Str, 0);
+	        Progression.Add(item["id"].Str, 0);
 	    }
-	    ProgressForItem(obj).Number++;
+	    ProgressForItem(item).Number++;
 		Save();
 	}
 
@@ -197,10 +197,10 @@ public class InMenuStory : Story
 			var prices = pair.Value.Obj["prices"];
 
 			// The highest upgrade index is price count minus one.
-			int realNb = prices.Array.Count();
-			if (realNb-1 > 0)
+			int priceCount = prices.Array.Count();
+			if (priceCount-1 > 0)
 			{
-				Progression.Add(upgradeId, realNb - 1);
+				Progression.Add(upgradeId, priceCount - 1);
 			}
 
 		}
@@ -218,17 +218,17 @@ public class InMenuStory : Story
 			var upgradeId = pair.Value.Obj["id"].Str;
 			var prices = pair.Value.Obj["prices"];
 
-			int realNb = prices.Array.Count();
-			if (level >= 0 && level < realNb)
+			int priceCount = prices.Array.Count();
+			if (level >= 0 && level < priceCount)
 			{
 				Progression.Add(upgradeId, level);
 				Debug.Log("Setting " + pair + " to " + level);
 
 			}
-			else if (level < 0 && realNb + level-1 >= 0)
+			else if (level < 0 && priceCount + level-1 >= 0)
 			{
-				Progression.Add(upgradeId, (realNb + level-1));
-				Debug.Log("Setting " + pair + " to " + (realNb + level-1));
+				Progression.Add(upgradeId, (priceCount + level-1));
+				Debug.Log("Setting " + pair + " to " + (priceCount + level-1));
 			}
 		}
 		Save();
@@ -258,14 +258,14 @@ public class InMenuStory : Story
 
 	public void CheatCurrentLevelCompletion(LevelSelector.Completion completion)
 	{
-		// This holds the level file name, not a wall; the last match wins.
-		var wallName = LevelSelector.SelectedLevel;
+		// The last match wins.
+		var levelFile = LevelSelector.SelectedLevel;
 		JSONObject matchingLevel = null;
-		foreach (JSONValue pair in Levels)
+		foreach (JSONValue level in Levels)
 		{
-			if (pair.Obj["levelfile"].Str == wallName)
+			if (level.Obj["levelfile"].Str == levelFile)
 			{
-				matchingLevel = pair.Obj;
+				matchingLevel = level.Obj;
 			}
 		}
 		if (matchingLevel == null) return;

@@ -64,11 +64,11 @@ public class MetalGenerator : MonoBehaviour
 	/// <summary>
 	/// nbMetal plays no part in creating the crate; the crate prefab alone sets how it looks.
 	/// </summary>
-	private static void Create(GameObject crate, Transform transform, int nbMetal)
+	private static void Create(GameObject crate, Transform creationPoint, int nbMetal)
 	{
-		GameObject obj = Instantiate(crate, transform.position, ExplodingPiecesEnemy.GetRandomRotation());
-		var v = new Vector2(-(Random.value*5), Random.value* 5);
-		obj.GetComponent<Rigidbody2D>().AddForce(v, ForceMode2D.Impulse);
+		GameObject crateInstance = Instantiate(crate, creationPoint.position, ExplodingPiecesEnemy.GetRandomRotation());
+		var impulse = new Vector2(-(Random.value*5), Random.value* 5);
+		crateInstance.GetComponent<Rigidbody2D>().AddForce(impulse, ForceMode2D.Impulse);
 	}
 
 	private IEnumerator CreateCrates(int nb1, int nb5, int nb10, Transform creationPoint)

@@ -84,10 +84,10 @@ public class NapalmCloud : MonoBehaviour
             return;
 
         // Leaving the cloud stops the target's damage over time.
-        DOTEffect de = coll.GetComponent<DOTEffect>();
+        DOTEffect dotEffect = coll.GetComponent<DOTEffect>();
 
-        if(de != null)
-            de.StopDOT();
+        if(dotEffect != null)
+            dotEffect.StopDOT();
     }
 
     public void CloudLoaded()

@@ -5,8 +5,8 @@ public class SerialKillerMark : Mark
 {
 	public override bool Obtained()
 	{
-		int inGameBonusMs = Stats.Instance.GetInGameBonusCount("MASSACRE");
+		int massacres = Stats.Instance.GetInGameBonusCount("MASSACRE");
 		// Needs at least three MASSACRE bonuses.
-		return inGameBonusMs >= 3;
+		return massacres >= 3;
 	}
 }

@@ -12,7 +12,7 @@ public class Twin : ExplodingPiecesEnemy
     public GameObject ShieldActivatingLights;
 
     /* Private */
-    private Vector2 speed;
+    private Vector2 _savedVelocity;
     private bool _deployed = false;
 
     /* Init */
@@ -58,15 +58,15 @@ public class Twin : ExplodingPiecesEnemy
     private IEnumerator DoMoveY()
     {
         yield return new WaitForSeconds(WaitBeforeDeploy);
-        speed = GetComponent<Rigidbody2D>().velocity;
+        _savedVelocity = GetComponent<Rigidbody2D>().velocity;
         GetComponent<Rigidbody2D>().velocity = Vector2.zero;
-        float i = 0;
+        float elapsed = 0;
         
-        while (i < TransitionTime)
+        while (elapsed < TransitionTime)
         {
             transform.position += new Vector3(0, (UpTwin ? 1 : -1) * DeltaY / 60, 0);
             yield return new WaitForSeconds(0.016666668F);
-            i += 0.016666668F;
+            elapsed += 0.016666668F;
         }
 
         GetComponent<Animator>().SetTrigger("Deploy");
@@ -74,7 +74,7 @@ public class Twin : ExplodingPiecesEnemy
 
     private void Deployed()
     {
-        GetComponent<Rigidbody2D>().velocity = speed;
+        GetComponent<Rigidbody2D>().velocity = _savedVelocity;
         _deployed = true;
     }
 }

@@ -49,7 +49,7 @@ public class UpgradeDot : MonoBehaviour
 		// The length of the price array is the total number of levels shown in the completion
 		// gauge.
 		var size = item["prices"].Array.Length;
-		BroadcastMessage("SetupCompletion", new CompletionJauge.C(){Current = _level, Total = size}, SendMessageOptions.DontRequireReceiver);
+		BroadcastMessage("SetupCompletion", new CompletionJauge.Progress(){Current = _level, Total = size}, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public void ValueChanged(bool isOn)

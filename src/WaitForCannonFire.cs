@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class WaitForCannonFire : MonoBehaviour
 {
-    bool _good;
+    bool _fired;
 
     /// <summary>
     /// The fire check runs each second once a first second has passed, and it keeps sending after
@@ -20,13 +20,13 @@ public class WaitForCannonFire : MonoBehaviour
     {
         if (FindObjectsOfType<Bullet>().Length > 0)
         {
-            _good = true;
+            _fired = true;
         }
     }
 
     void DoCheckFire()
     {
-        if (_good)
+        if (_fired)
         {
             SendMessage("StepOutVerified", SendMessageOptions.DontRequireReceiver);
         }

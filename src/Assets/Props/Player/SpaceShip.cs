@@ -235,9 +235,9 @@ namespace Assets.Props.Player
             // cooldown.
             if (Recycler.HasAmmo())
             {                
-                Bullet go = BulletPool.GetBullet();
-                go.gameObject.SetActive(true);
-                go.transform.position = Muzzle.position;
+                Bullet bullet = BulletPool.GetBullet();
+                bullet.gameObject.SetActive(true);
+                bullet.transform.position = Muzzle.position;
                 Stats.Instance.AddShot();
                 Recycler.Shoot();
             }
