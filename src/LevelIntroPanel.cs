@@ -22,9 +22,9 @@ public class LevelIntroPanel : MonoBehaviour
 			// The level JSON must have "day"; "name" is optional.
 			LevelInfoText.text = string.Format("{0} / LEVEL {1}", WallSelector.SelectedWall, levelJson["day"].Number);
 
-			var name = levelJson.ContainsKey("name") ? levelJson["name"].Str : "Unnamed";
+			var levelName = levelJson.ContainsKey("name") ? levelJson["name"].Str : "Unnamed";
 
-			LevelNameText.text = string.Format("{0}", name);
+			LevelNameText.text = string.Format("{0}", levelName);
 		}
 		GetComponent<Animator>().SetTrigger("Go");
 	}

@@ -11,7 +11,7 @@ public class NarvalSpawner : Spawn
 
     public void SpawnNarvals()
     {
-        var explosion = new SpawnMessage
+        var narvalWave = new SpawnMessage
         {
             Quantity = 20,
             Start = 0,
@@ -20,7 +20,7 @@ public class NarvalSpawner : Spawn
             Pattern = null,
         };
 
-        SpawnSeveral(explosion);
+        SpawnSeveral(narvalWave);
     }
 
     public override void SpawnSeveral(SpawnMessage m)
@@ -37,13 +37,13 @@ public class NarvalSpawner : Spawn
         // With 20 narvals, each row has 5. Fewer than 4 gives 0, so the row then changes with
         // every narval.
         var quantityByRow = _quantity / 4;
-        var spawned = base.SpawnOne(index, position);
+        var narval = base.SpawnOne(index, position);
         _spawned++;
 
         // Updated after the spawn, so it only affects where the next narval is placed.
         _spawnPhase = quantityByRow == 0 ? _spawned : _spawned / quantityByRow;
 
-        return spawned;
+        return narval;
     }
 
     protected override Vector3 SpawnLocation()

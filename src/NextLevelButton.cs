@@ -31,12 +31,11 @@ public class NextLevelButton : MonoBehaviour
 	public void SetWinOrLoss(bool victory)
 	{
 		var currentLevel = Story.Instance.FindLevel(LevelSelector.SelectedLevel);
-		// Despite the name, this only checks for a non-empty narration; narrated levels get no
-		// next-level button.
-		var isNarratedOrWon = currentLevel.ContainsKey("narration") && currentLevel["narration"] != null
+		// Narrated levels get no next-level button.
+		var hasNarration = currentLevel.ContainsKey("narration") && currentLevel["narration"] != null
 		                      && currentLevel["narration"].Str != null && currentLevel["narration"].Str != string.Empty;
 
-		if (!victory || isNarratedOrWon)
+		if (!victory || hasNarration)
 		{
 			gameObject.SetActive(false);
 			return;

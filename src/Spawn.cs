@@ -105,25 +105,25 @@ public class Spawn : MonoBehaviour
     protected virtual GameObject SpawnOne(int index, Vector3? position = null)
     {
         var spawnedEnemy = Instantiate(Items[index]);
-        var colEnemy = spawnedEnemy.GetComponent<Enemy>();
-        if (colEnemy != null)
+        var enemy = spawnedEnemy.GetComponent<Enemy>();
+        if (enemy != null)
         {
-            colEnemy.Level = index;
+            enemy.Level = index;
         }
         else
         {
             // Prefabs without an Enemy on the root get the level on every child Enemy.
-            var colls = spawnedEnemy.GetComponentsInChildren<Enemy>();
-            foreach (var coll in colls)
+            var childEnemies = spawnedEnemy.GetComponentsInChildren<Enemy>();
+            foreach (var childEnemy in childEnemies)
             {
-                coll.Level = index;
+                childEnemy.Level = index;
             }
         }
 
         spawnedEnemy.transform.position = position ?? SpawnLocation();
         spawnedEnemy.transform.parent = transform;
-        // colEnemy is null in the child-enemy case.
-        YAMGEnemiesSpawn.Instance.EnemyCreated(colEnemy);
+        // enemy is null in the child-enemy case.
+        YAMGEnemiesSpawn.Instance.EnemyCreated(enemy);
 
         return spawnedEnemy;
     }
@@ -155,22 +155,22 @@ public class Spawn : MonoBehaviour
 
         for (int i = 0; i < transform.childCount; ++i)
         {
-            var takeHits = transform.GetChild(i).GetComponentsInChildren<ExplodingPiecesEnemy>(true);
-            if (takeHits.Length == 0)
+            var enemies = transform.GetChild(i).GetComponentsInChildren<ExplodingPiecesEnemy>(true);
+            if (enemies.Length == 0)
             {
                 continue;
             }
-            foreach (var item in takeHits)
+            foreach (var enemy in enemies)
             {
                 // Skips active enemies already at zero health. Inactive ones are always hit.
-                if (item.gameObject.activeSelf && item.HitPoints <= 0)
+                if (enemy.gameObject.activeSelf && enemy.HitPoints <= 0)
                 {
                     continue;
                 }
-                item.Touched(item.HitPoints);
+                enemy.Touched(enemy.HitPoints);
                 // An enemy that was still waiting is counted as spawned now, matching the count
                 // SpawnOneDelayed would have made.
-                if (!item.gameObject.activeSelf)
+                if (!enemy.gameObject.activeSelf)
                 {
                     YAMGEnemiesSpawn.Instance.EnemySpawned();
                 }

@@ -34,7 +34,7 @@ public class TakeHits : MonoBehaviour
 
         // Damage actually absorbed, capped at the remaining health. With 2 HP and 5 damage, it is
         // 2.
-        float remainder = (HitPoints - damage) > 0 ? damage: HitPoints;
+        float absorbedDamage = (HitPoints - damage) > 0 ? damage: HitPoints;
         
         HitPoints -= damage;
 
@@ -44,12 +44,12 @@ public class TakeHits : MonoBehaviour
         // Bouncing enemies do not report to the global listeners.
         if (OnAnyEnemyTouched != null && !BounceBullets)
         {
-            OnAnyEnemyTouched(remainder, wasKilled);
+            OnAnyEnemyTouched(absorbedDamage, wasKilled);
         }
 
         if (OnTouched != null)
         {
-            OnTouched(remainder, wasKilled);
+            OnTouched(absorbedDamage, wasKilled);
         }
 
         if (wasKilled)
@@ -57,16 +57,16 @@ public class TakeHits : MonoBehaviour
             _doDie();
         }
 
-        Kickback(remainder);
+        Kickback(absorbedDamage);
 
-        return remainder;
+        return absorbedDamage;
     }
 
     public void Kickback(float strength)
     {
         // Pushes the enemy right by absorbed damage over HitPointsFactor, divided by 5.
-        float percentMaxPoints = (strength/HitPointsFactor)/5;
-        transform.position += new Vector3(percentMaxPoints, 0, 0);
+        float pushDistance = (strength/HitPointsFactor)/5;
+        transform.position += new Vector3(pushDistance, 0, 0);
     }
 
     protected virtual void _doDie()

@@ -15,10 +15,10 @@ public class TintTransitionFeature : SpecificFeature
 
     protected override void SpecificAction()
     {
-        var tintTransition = GetComponent<Selectable>();
-        if(tintTransition != null)
+        var selectable = GetComponent<Selectable>();
+        if(selectable != null)
         {
-            tintTransition.transition = Selectable.Transition.ColorTint;
+            selectable.transition = Selectable.Transition.ColorTint;
         }
     }
 }
