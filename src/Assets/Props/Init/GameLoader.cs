@@ -19,7 +19,7 @@ namespace Assets.Props.Init
                     if (PlayerPrefs.HasKey("TUTO_FIRST_TIME"))
                         Navigation.Instance.LoadMenu();
                     else
-                        Navigation.Instance.LoadLevel("chapter0");
+                        Navigation.Instance.LoadLevel(Navigation.N_Tutorial);
                 };   
             }
         }

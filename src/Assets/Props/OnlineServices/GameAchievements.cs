@@ -55,8 +55,8 @@ namespace Assets.Props.OnlineServices
 
         private void DamageOverTimeReport(string dotEffectName)
         {
-            // Only the effect named exactly "Acid" counts.
-            if (dotEffectName == "Acid")
+            // Only the acid effect counts.
+            if (dotEffectName == AcidBullet.EffectName)
                 AchievementsConnection.Report(Names.Chemist);
         }
 

@@ -63,8 +63,8 @@ namespace Assets.Props.OnlineServices
             // These ten names count as "all upgrades"; the four special bullet names come from the
             // enum's ToString, so they must match the item names in the story data.
             string[] allUpgrades = new[] {
-                "AMMO CAPACITY", "MAIN CANNON", "RATE OF FIRE", "RECYCLER",
-                "TECH CREW", "VACUUMER",
+                SpaceShipUpgrades.AmmoCapId, SpaceShipUpgrades.MainCannonId, SpaceShipUpgrades.RateOfFireId, SpaceShipUpgrades.RecyclerId,
+                SpaceShipUpgrades.TechCrewId, SpaceShipUpgrades.VacuumerId,
                 SpecialBulletDrop.Types.AcidBullet.ToString(), SpecialBulletDrop.Types.DumDumBullet.ToString(),
                 SpecialBulletDrop.Types.ExplosiveBullet.ToString(), SpecialBulletDrop.Types.PiercingBullet.ToString()
             };
