@@ -21,7 +21,7 @@ public static class Program
             Scenes.RegisterAll();
             SceneManager.LoadScene(Scenes.Loading);
             Host.RunUntil(() => Host.CurrentScene != Scenes.Loading && Host.CurrentScene != "", 500);
-            if (Host.CurrentScene == Scenes.Tutorial) PlayTutorial();
+            if (Host.CurrentScene == Navigation.N_Tutorial) PlayTutorial();
             if (!Host.RunUntil(() => Host.CurrentScene == Navigation.N_Menu, 500)) break;
             Host.Step(2);
             Say("menu: wall " + WallSelector.SelectedWall + ", level " + LevelSelector.SelectedLevel + ", metal " + Story.Instance.MetalAvailable);

@@ -12,7 +12,6 @@ using UnityEngine.UI;
 public static class Scenes
 {
     public const string Loading = "loading";
-    public const string Tutorial = "chapter0";
     // The story's levels, as the game ships them: the menu holds a dot for each wall they name, and
     // each narration scene they name is registered.
     static readonly JSONValue[] Levels = JSONObject.Parse(new StreamReader(typeof(Story).Assembly.GetManifestResourceStream("story.json")).ReadToEnd())["Levels"].Array.ToArray();
@@ -22,7 +21,7 @@ public static class Scenes
     public static void RegisterAll()
     {
         Host.RegisterScene(Loading, BuildLoading);
-        Host.RegisterScene(Tutorial, BuildChapter0);
+        Host.RegisterScene(Navigation.N_Tutorial, BuildChapter0);
         Host.RegisterScene(Navigation.N_Menu, BuildMainMenu);
         Host.RegisterScene(Navigation.N_Game, BuildGame);
         foreach (string narration in Narrations)

@@ -13,12 +13,12 @@ public class StartTests : GameTest
     {
         for (int run = 1; run <= 2; run++)
         {
-            Host.RegisterScene(Scenes.Tutorial, () => { });
+            Host.RegisterScene(global::Navigation.N_Tutorial, () => { });
             Host.RegisterScene(global::Navigation.N_Menu, () => { });
             Host.Build(Scenes.BuildLoading);
             Assert.Equal(run == 2, GameMode.IsDebugMode);
             Assert.True(Host.RunUntil(() => Host.CurrentScene != "", 10));
-            Assert.Equal(run == 1 ? Scenes.Tutorial : global::Navigation.N_Menu, Host.CurrentScene);
+            Assert.Equal(run == 1 ? global::Navigation.N_Tutorial : global::Navigation.N_Menu, Host.CurrentScene);
             Assert.Empty(Host.Errors);
             PlayerPrefs.SetInt("TUTO_FIRST_TIME", 1); // what the tutorial's last step saves
             PlayerPrefs.Save();
@@ -33,7 +33,7 @@ public class StartTests : GameTest
     public void Navigation()
     {
         Story.DisableNarration(); // a narration due from another test's level, which a restart does not clear
-        foreach (string scene in new[] { Scenes.Tutorial, global::Navigation.N_Menu, global::Navigation.N_Game })
+        foreach (string scene in new[] { global::Navigation.N_Tutorial, global::Navigation.N_Menu, global::Navigation.N_Game })
             Host.RegisterScene(scene, () =>
             {
                 if (scene == global::Navigation.N_Menu) Scenes.BuildMainMenu(); else Scenes.BuildNavigation();
@@ -43,7 +43,7 @@ public class StartTests : GameTest
                 narration.AddComponent<NextImage>().NextSprites = new[] { new Sprite("page 2") };
             });
         Host.Build(Scenes.BuildLoading);
-        Assert.True(Host.RunUntil(() => Host.CurrentScene == Scenes.Tutorial, 10));
+        Assert.True(Host.RunUntil(() => Host.CurrentScene == global::Navigation.N_Tutorial, 10));
         NavigationLink Link() => Object.FindObjectOfType<NavigationLink>();
         void Go(System.Action load, string scene)
         {
@@ -67,7 +67,7 @@ public class StartTests : GameTest
         Opens(factory => factory.UpgradesToggle);
         Go(global::Navigation.Instance.LoadWeapons, global::Navigation.N_Menu);
         Opens(factory => factory.WeaponsToggle);
-        Go(global::Navigation.Instance.LoadTutorial, Scenes.Tutorial);
+        Go(global::Navigation.Instance.LoadTutorial, global::Navigation.N_Tutorial);
 
         global::Navigation.LoadWeaponsOnMenuLoad = true;
         var narration = Object.FindObjectOfType<NextImage>();
