@@ -200,13 +200,13 @@ namespace UnityEngine
                 if (!go.inScene) continue;
                 foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList())
                 {
-                    foreach (Invocation i in b.invocations.ToList())
+                    foreach (Invocation invocation in b.invocations.ToList())
                     {
-                        if (b.destroyed || i.due > Time.time + 1e-5f || !b.invocations.Contains(i)) continue;
-                        if (i.repeat < 0) b.invocations.Remove(i);
-                        else i.due += Math.Max(i.repeat, FrameTime);
-                        MethodInfo m = Messages.Find(b.GetType(), i.method, 0);
-                        if (m == null) Debug.LogError("Invoke: " + i.method + " not found on " + b.GetType().Name);
+                        if (b.destroyed || invocation.due > Time.time + 1e-5f || !b.invocations.Contains(invocation)) continue;
+                        if (invocation.repeat < 0) b.invocations.Remove(invocation);
+                        else invocation.due += Math.Max(invocation.repeat, FrameTime);
+                        MethodInfo m = Messages.Find(b.GetType(), invocation.method, 0);
+                        if (m == null) Debug.LogError("Invoke: " + invocation.method + " not found on " + b.GetType().Name);
                         else Messages.Invoke(b, m, new object[0]);
                     }
                 }

@@ -652,12 +652,12 @@ namespace UnityEngine
                         return;
                     }
                     if (!moved) { _stack.Pop(); continue; }
-                    object y = top.Current;
-                    if (y is IEnumerator nested) { _stack.Push(nested); continue; }
-                    if (y is WaitForSeconds w) _resumeAt = Time.time + w.seconds;
-                    else if (y is WaitForFixedUpdate) _waitFixed = true;
-                    else if (y is Coroutine c) _waitFor = c;
-                    else if (y is WWW www) _www = www;
+                    object yielded = top.Current;
+                    if (yielded is IEnumerator nested) { _stack.Push(nested); continue; }
+                    if (yielded is WaitForSeconds w) _resumeAt = Time.time + w.seconds;
+                    else if (yielded is WaitForFixedUpdate) _waitFixed = true;
+                    else if (yielded is Coroutine c) _waitFor = c;
+                    else if (yielded is WWW www) _www = www;
                     else _resumeFrame = Time.frameCount + 1; // null or anything else: the next frame
                     return;
                 }

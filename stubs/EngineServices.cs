@@ -127,7 +127,7 @@ namespace UnityEngine
         private static readonly HashSet<string> ButtonsHeld = new HashSet<string>();
         private static readonly HashSet<KeyCode> KeysDown = new HashSet<KeyCode>();
         private static readonly Dictionary<string, float> Axes = new Dictionary<string, float>();
-        private static readonly bool[] Mouse = new bool[3];
+        private static readonly bool[] MouseHeld = new bool[3];
         private static readonly bool[] MouseDown = new bool[3];
         private static readonly bool[] MouseUp = new bool[3];
 
@@ -139,7 +139,7 @@ namespace UnityEngine
         public static bool GetButton(string buttonName) { return ButtonsHeld.Contains(buttonName); }
         public static float GetAxis(string axisName) { return Axes.TryGetValue(axisName, out float v) ? v : 0; }
         public static bool GetKeyDown(KeyCode key) { return KeysDown.Contains(key); }
-        public static bool GetMouseButton(int button) { return Mouse[button]; }
+        public static bool GetMouseButton(int button) { return MouseHeld[button]; }
         public static bool GetMouseButtonDown(int button) { return MouseDown[button]; }
         public static bool GetMouseButtonUp(int button) { return MouseUp[button]; }
 
@@ -151,9 +151,9 @@ namespace UnityEngine
         public static void SetMouseButton(int button, bool held, Vector3 position)
         {
             mousePosition = position;
-            if (held && !Mouse[button]) MouseDown[button] = true;
-            if (!held && Mouse[button]) MouseUp[button] = true;
-            Mouse[button] = held;
+            if (held && !MouseHeld[button]) MouseDown[button] = true;
+            if (!held && MouseHeld[button]) MouseUp[button] = true;
+            MouseHeld[button] = held;
         }
 
         internal static void EndFrame()
@@ -170,7 +170,7 @@ namespace UnityEngine
             EndFrame();
             ButtonsHeld.Clear();
             Axes.Clear();
-            Array.Clear(Mouse, 0, 3);
+            Array.Clear(MouseHeld, 0, 3);
             acceleration = new Vector3(0, -1, 0);
         }
     }
