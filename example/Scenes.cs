@@ -136,7 +136,7 @@ public static class Scenes
         story.DefendButtonAnimator = defend.gameObject.AddComponent<Animator>();
         var levelIcon = BuildLevelIcon("LevelIcon");
         var bossIcon = BuildLevelIcon("BossIcon");
-        story.Dots = Walls.Select(wall => BuildWall(wall, story, defend, levelIcon, bossIcon)).ToArray();
+        story.Dots = Walls.Select(wall => BuildWallDot(wall, story, defend, levelIcon, bossIcon)).ToArray();
 
         // The gun factory and its positioners start before the menu, which shows them at its start.
         var gunFactory = Positioner("GunFactory", canvas);
@@ -144,9 +144,9 @@ public static class Scenes
         factory.Positioner = gunFactory.gameObject.AddComponent<MenuMultiPositioner>();
         factory.Positioner.MenuCanvasTransform = (RectTransform)canvas.transform;
         factory.Positioner.AnimTime = 0.5f;
-        factory.UpgradesMenu = Screen("Upgrades", factory, 0);
-        factory.WeaponsMenu = Screen("Weapons", factory, 1);
-        factory.ShopMenu = Screen("Shop", factory, 2);
+        factory.UpgradesMenu = MenuScreen("Upgrades", factory, 0);
+        factory.WeaponsMenu = MenuScreen("Weapons", factory, 1);
+        factory.ShopMenu = MenuScreen("Shop", factory, 2);
         factory.Positioner.MenuElements = new[] { factory.UpgradesMenu, factory.WeaponsMenu, factory.ShopMenu };
         factory.WeaponsMenuSwap = Positioner("WeaponsList", factory.WeaponsMenu.gameObject);
         factory.EquipWeaponMenuSwap = Positioner("EquipWeapon", factory.WeaponsMenu.gameObject);
@@ -170,7 +170,7 @@ public static class Scenes
     }
 
     // A wall's dot (its toggle tells the dot) and its panel of level icons under the level toggles.
-    static WallSelector BuildWall(string wall, InMenuStory story, Button defend, GameObject levelIcon, GameObject bossIcon)
+    static WallSelector BuildWallDot(string wall, InMenuStory story, Button defend, GameObject levelIcon, GameObject bossIcon)
     {
         var dot = UI(wall, story.WallToggles.gameObject).AddComponent<WallSelector>();
         dot.LeToggle = dot.gameObject.AddComponent<Toggle>();
@@ -221,7 +221,7 @@ public static class Scenes
         return positioner;
     }
 
-    static MenuPositionedElement Screen(string name, GunFactoryMenu factory, int index)
+    static MenuPositionedElement MenuScreen(string name, GunFactoryMenu factory, int index)
     {
         var screen = UI(name, factory.gameObject).AddComponent<MenuPositionedElement>();
         screen.StartIndex = index;
@@ -507,13 +507,13 @@ public static class Scenes
 
     static GameObject BulletPrefab<T>(string name) where T : Bullet
     {
-        var bullet = GameObject.CreatePrefab(name, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(T));
-        bullet.GetComponent<BoxCollider2D>().size = new Vector2(0.3f, 0.3f);
-        var b = bullet.GetComponent<T>();
-        b.ScreenTravelTime = new Vector2(1, 0);
-        b.HitPoints = 1;
-        b.ExplosionAnimation = GameObject.CreatePrefab(name + "Explosion");
-        return bullet;
+        var prefab = GameObject.CreatePrefab(name, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(T));
+        prefab.GetComponent<BoxCollider2D>().size = new Vector2(0.3f, 0.3f);
+        var bullet = prefab.GetComponent<T>();
+        bullet.ScreenTravelTime = new Vector2(1, 0);
+        bullet.HitPoints = 1;
+        bullet.ExplosionAnimation = GameObject.CreatePrefab(name + "Explosion");
+        return prefab;
     }
 
     // The spawner of an enemy: the special ones place theirs their own way.
@@ -563,9 +563,9 @@ public static class Scenes
                 boss.AttackInterval = 1;
                 boss.BossGarbagePrefab = GameObject.CreatePrefab("BossCrate", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(BossGarbage));
                 boss.BossGarbagePrefab.tag = "ammunition";
-                var weapon = boss.BossGarbagePrefab.GetComponent<BossGarbage>();
-                weapon.WeaponName = weapon.WeaponFullName = "TESLA_GUN";
-                weapon.UpgradeLevel = 1;
+                var bossGarbage = boss.BossGarbagePrefab.GetComponent<BossGarbage>();
+                bossGarbage.WeaponName = bossGarbage.WeaponFullName = "TESLA_GUN";
+                bossGarbage.UpgradeLevel = 1;
                 break;
             case "SpiderMama":
                 var mama = Enemy<SpiderMama>(prefab, level * 5);
@@ -599,7 +599,7 @@ public static class Scenes
     }
 
     // An enemy flies left at the wall; shot down, it bursts into scraps that give ammo and metal.
-    static T Enemy<T>(GameObject go, int hitPoints) where T : Enemy
+    static T Enemy<T>(GameObject go, int hitPointsFactor) where T : Enemy
     {
         go.tag = "enemy";
         go.AddComponent<Rigidbody2D>();
@@ -608,7 +608,7 @@ public static class Scenes
         go.AddComponent<SpriteRenderer>();
         var enemy = go.AddComponent<T>();
         enemy.Type = (Enemy.EnemiesTypes)System.Enum.Parse(typeof(Enemy.EnemiesTypes), typeof(T).Name == "ExplodingPiecesEnemy" ? go.name : typeof(T).Name);
-        enemy.HitPointsFactor = hitPoints;
+        enemy.HitPointsFactor = hitPointsFactor;
         enemy.ScreenTravelTimeFactor = 1;
         enemy.DamageToWall = 10;
         if (enemy is ExplodingPiecesEnemy exploding)
