@@ -160,8 +160,7 @@ public class EnemiesTests : GameTest
     {
         BuildLevel();
         var target = EnemyPrefab<ExplodingPiecesEnemy>("Target", Enemy.EnemiesTypes.Moskito, 10, 0);
-        var hit = Place(target, 2, 0);
-        var near = new[] { hit, Place(target, 2.5f, 1), Place(target, 2.5f, -1) };
+        var near = new[] { Place(target, 2, 0), Place(target, 2.5f, 1), Place(target, 2.5f, -1) };
         var far = Place(target, 2, 4);
         Host.Step();
 
@@ -339,7 +338,7 @@ public class EnemiesTests : GameTest
             " {\"enemy\": \"Moskito.0.Line\", \"start\": 2, \"end\": 2, \"quantity\": 0}]");
         Image timeline = null;
         Text levelInfo = null, levelName = null;
-        Spawn toktoks = null;
+        ToktokSpawner toktoks = null;
         bool empty = false;
         BuildLevel(() =>
         {
@@ -360,7 +359,7 @@ public class EnemiesTests : GameTest
             timeline = new GameObject("Timeline").AddComponent<Image>();
             timeline.gameObject.AddComponent<Timeline>();
             toktoks = Spawner<ToktokSpawner>("Toktok", -3, 3, EnemyPrefab<ExplodingPiecesEnemy>("Toktok", Enemy.EnemiesTypes.Toktok, 1, 0));
-            ((ToktokSpawner)toktoks).MinSpacePct = 0.3f;
+            toktoks.MinSpacePct = 0.3f;
             new GameObject("Story").AddComponent<InGameStory>();
             var intro = new GameObject("Intro", typeof(Animator)).AddComponent<LevelIntroPanel>();
             levelInfo = intro.LevelInfoText = new GameObject("Info").AddComponent<Text>();

@@ -150,13 +150,13 @@ public class GarbageTests : GameTest
             anchor.transform.SetParent(new GameObject("Sprite").transform);
             anchor.transform.parent.SetParent(drop.TruckPrefab.transform);
             drop.TruckPrefab.transform.position = new Vector3(10, -4, 0);
-            GameObject crate = GameObject.CreatePrefab("AcidCrate", typeof(BoxCollider2D));
-            crate.AddComponent<BulletCrate>().BulletType = BulletPool.BulletType.Acid;
+            GameObject acid = GameObject.CreatePrefab("AcidCrate", typeof(BoxCollider2D));
+            acid.AddComponent<BulletCrate>().BulletType = BulletPool.BulletType.Acid;
             GameObject regular = GameObject.CreatePrefab("RegularCrate", typeof(BoxCollider2D));
             regular.AddComponent<BulletCrate>().BulletType = BulletPool.BulletType.Regular;
             drop.CrateInfosArray = new[] {
                 new SpecialBulletDrop.CrateInfo { BulletName = "RegularBullet", BulletType = BulletPool.BulletType.Regular, CratePrefab = regular },
-                new SpecialBulletDrop.CrateInfo { BulletName = "AcidBullet", BulletType = BulletPool.BulletType.Acid, CratePrefab = crate } };
+                new SpecialBulletDrop.CrateInfo { BulletName = "AcidBullet", BulletType = BulletPool.BulletType.Acid, CratePrefab = acid } };
         });
         Host.Step();
         Assert.True(ShipScene.Ship.IsConnected);
